@@ -1,0 +1,11 @@
+using UnityEngine;
+using Facebook;
+using LitJson;
+
+/// <summary>
+/// Inherits everything from FaceBookHelper and overrides nothing.
+/// </summary>
+public class FaceBookAndriodHelper : FaceBookHelper
+{
+
+}

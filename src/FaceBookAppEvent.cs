@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it has no behaviour.
+/// </summary>
+public class FaceBookAppEvent : MonoBehaviour {
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Mitavio.Tools;
+using LitJson;
+using Mitavio.Platform;
+using ZALMERIOEngine;
+
+/// <summary>
+/// Component with no members.
+/// </summary>
+public class HaiMaSDKHelper : MonoBehaviour
+{
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Mitavio.Tools;
+using ZALMERIOEngine;
+
+/// <summary>
+/// Component with no members.
+/// </summary>
+public class IOSJailbreakSDKHelper : MonoBehaviour
+{
+
+}

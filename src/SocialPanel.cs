@@ -1,0 +1,16 @@
+using UnityEngine;
+using PureMVC.Patterns;
+using PureMVC.Interfaces;
+using JZWLEngine.Managers;
+using Net;
+using NetProtocol;
+using JZWLEngine.Core;
+using NetRequest;
+using NetResponse;
+
+/// <summary>
+/// Has no members yet.
+/// </summary>
+public class SocialPanel : Panel
+{
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using PureMVC.Patterns;
+using PureMVC.Interfaces;
+
+using Net;
+using NetRequest;
+using NetResponse;
+using NetProtocol;
+
+using JZWLEngine.Managers;
+
+using JZWLEngine.Core;
+
+    public class SuperLotteryMediator : Mediator
+    {
+        public static string NAME = "SuperLotteryMediator";
+        public SuperLotteryMediator():base(SuperLotteryMediator.NAME)
+        {
+
+        }
+        public override void OnRegister()
+        {
+            base.OnRegister();
+        }
+        public override void OnRemove()
+        {
+            
+        }
+        /// <summary>
+        /// Returns an empty list, so HandleNotification never receives anything and its switch only
+        /// takes the default branch.
+        /// </summary>
+        public override IList<string> ListNotificationInterests()
+        {
+            return new List<string>();
+        }
+
+        public override void HandleNotification(INotification notification)
+        {
+            switch (notification.Name)
+            {
+                default:
+                    break;
+            }
+        }
+
+    }
