@@ -56,7 +56,7 @@ public class BackPackMediator : Mediator
 		notifications.Add(BackPackNotes.BACKPACK_HIDE_CHOSE_HERO_PANEL);
         notifications.Add(BackPackNotes.SHOW_GOODS_FROM_PANEL);
         notifications.Add(BackPackNotes.BACKPACK_SHOW_GOODS_DETAILS_PANEL);
-        notifications.Add(BackPackNotes.HIDE_HERO_SOULSTONE_SOURCE);
+        notifications.Add(HeroNotes.HIDE_HERO_SOULSTONE_SOURCE);
         return notifications;
 	}
 	public override void HandleNotification(INotification notification)
@@ -132,7 +132,7 @@ public class BackPackMediator : Mediator
             case BackPackNotes.BACKPACK_SHOW_GOODS_DETAILS_PANEL:
                 _ShowGoodsDetailsPanel((int)notification.Body);
                 break;
-            case BackPackNotes.HIDE_HERO_SOULSTONE_SOURCE:
+            case HeroNotes.HIDE_HERO_SOULSTONE_SOURCE:
                 _HideGoodsFromPanel();
                 break;
             default:

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ZALMERIOEngine.Utilities;
+using JZWLEngine.Util;
 
 [Serializable]
 public class CameraData

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ZALMERIOEngine.Audios;
+using JZWLEngine.Audio;
 
 public class CameraDrag : MonoBehaviour
 {

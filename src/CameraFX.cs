@@ -1,6 +1,6 @@
 using UnityEngine;
-using ZALMERIOEngine;
-using ZALMERIOEngine.Utilities;
+using JZWLEngine;
+using JZWLEngine.Util;
 
 public class CameraFX : MonoBehaviour
 {
@@ -98,7 +98,7 @@ public class CameraFX : MonoBehaviour
 		}));
 
 		StartCoroutine(DelayCall.DoAfter(shadowDuration, ()=>{
-			Time.timeScale = Engine.mTimeScale;
+			Time.timeScale = JZWLBaseEngine.mTimeScale;
 		}));
 		
 		// Random offset of radius up to 100, shaken over 0.15 s.

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ZALMERIOEngine.Managers;
-using ZALMERIOEngine.Net.Protocol;
+using JZWLEngine.Managers;
+using JZWLEngine.Net.Protocol;
 using NetProtocol;
 using Config;
 

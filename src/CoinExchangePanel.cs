@@ -43,7 +43,7 @@ public class CoinExchangePanel : Panel {
     protected override void _Init() {
         Pool.GetComponent<UIEventListener>(btnCancel).onClick += _OnClickBtnCancel;
         Pool.GetComponent<UIEventListener>(btnOK).onClick += _OnClickBtnOK;
-        EventManager.AddListener<System.Action>(PlayerManager.instance, GameEvent.UPDATE_PLAYER, _OnPlayerInfoUpdate);
+        EventManager.AddListener<System.Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _OnPlayerInfoUpdate);
         UpdateContent();
     }
 
@@ -89,12 +89,12 @@ public class CoinExchangePanel : Panel {
         }
 
         else {
-            Facade.Instance.SendNotification(NotifyConst.COIN_EXCHANGE);
+            Facade.Instance.SendNotification(ShopNotes.COIN_EXCHANGE);
         }
     }
 
     private void _OnPlayerInfoUpdate() {
-        Facade.Instance.SendNotification(NotifyConst.UPDATE_SKILL_CONTENT);
+        Facade.Instance.SendNotification(HeroNotes.UPDATE_SKILL_CONTENT);
     }
 
 
@@ -110,8 +110,8 @@ public class CoinExchangePanel : Panel {
         Audio.PlayClickCancle();
         ToClosePanel();
 
-        EventManager.instance.DispatchEvent(ShopGoodsManager.instance, GameEvent.CLOSE_COIN_EXCHANGE_PANEL);
-        Facade.Instance.SendNotification(NotifyConst.TASK_HIDE_TARGET_PANEL, GotoCmd.Type.Gold);
+        EventManager.instance.DispatchEvent(ShopGoodsManager.instance, ShopGoodsManager.CLOSE_COIN_EXCHANGE_PANEL);
+        Facade.Instance.SendNotification(TaskNotes.TASK_HIDE_TARGET_PANEL, GotoCmd.Type.Gold);
     }
 
     protected override void _Dispose() {

@@ -180,7 +180,7 @@ public class CommodityItem : MonoBehaviour {
             parent.ShowBossSpeaking(ShopBossSpeakManager.SpeakType.SELL_OUT);
         }
         else {
-            Facade.Instance.SendNotification(NotifyConst.SHOW_SHOP_GOODS_TIPS_PANEL, shopCommodity);
+            Facade.Instance.SendNotification(ShopNotes.SHOW_SHOP_GOODS_TIPS_PANEL, shopCommodity);
         }
 	}
 

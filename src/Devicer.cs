@@ -1,6 +1,6 @@
 using UnityEngine;
-using ZALMERIOEngine.Managers;
-using ZALMERIOEngine.Utils;
+using JZWLEngine.Managers;
+using JZWLEngine.Utils;
 
 /// <summary>
 /// Lazily creates a GameObject holding the single component on first access.

@@ -465,24 +465,24 @@ public class DotaMediator : Mediator
                 // Replay type 99 is a tutorial battle; it starts the fight tutorial as well.
                 if (proxy.data.type == DotaType.Replay && proxy.data.replayData.type == 99)//教学战斗
                 {
-                    SendNotification(Notes.SHOW_TOTURIAL, new object[] { ToturialType.Learn_fight, 0 });
+                    SendNotification(GuideNotes.SHOW_TOTURIAL, new object[] { ToturialType.Learn_fight, 0 });
                 }
                 break;
             case DotaNotes.DOTA_NEXT_OPP:// 切换场景结构最好是先渐变遮罩 然后删除为之前的场景 在加载下一场景
                 // Scene swap, energy and countdown reset happen at 0.2 s, when the 0.2 s fade-in
                 // has covered the screen; new opponents spawn at 0.4 s, after the scene change.
                 AutoFade.FadeInOut(0.2f, 0.2f, Color.black);
-                Engine.Instance.DoAfter(0.2f, _ChangeScene);
-                Engine.Instance.DoAfter(0.2f, _dotaUI.TurnOverEnergyAndEnergyChange);
-                Engine.Instance.DoAfter(0.4f, _NextOpp);
-                Engine.Instance.DoAfter(0.2f, _dotaUI.ResetCountdown);
+                JZWLEngine.JZWLBaseEngine.instance.DoAfter(0.2f, _ChangeScene);
+                JZWLEngine.JZWLBaseEngine.instance.DoAfter(0.2f, _dotaUI.TurnOverEnergyAndEnergyChange);
+                JZWLEngine.JZWLBaseEngine.instance.DoAfter(0.4f, _NextOpp);
+                JZWLEngine.JZWLBaseEngine.instance.DoAfter(0.2f, _dotaUI.ResetCountdown);
                 break;
             case DotaNotes.DOTA_REPLAY_OVER:
                 // Normal replays show the summary page; tutorial replays leave the battle
                 // directly.
                 if (proxy.data.replayData.type != 99)
                 {
-                    SendNotification(Notes.SHOW_REPLAY_END, proxy.data);	// 显示战斗总结页面
+                    SendNotification(ChatNotes.SHOW_REPLAY_END, proxy.data);	// 显示战斗总结页面
                 }
                 else
                 {

@@ -541,10 +541,10 @@ public class DotaProxy : Proxy
         // finish at 4, both passed to DoAfter.
         if (type != DotaType.Toturial)
         {
-            Engine.Instance.DoAfter(2,
+            JZWLEngine.JZWLBaseEngine.instance.DoAfter(2,
                 () => { SendNotification("DOTA_PICK_ALL"); }
                 );
-            Engine.Instance.DoAfter(4, _ProcessGameOver);
+            JZWLEngine.JZWLBaseEngine.instance.DoAfter(4, _ProcessGameOver);
         }
     }
 

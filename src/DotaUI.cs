@@ -413,7 +413,7 @@ public class DotaUI : Panel
 				// the next tip appears.
 				float time = 0.2f * ItemRewardDroper.GetPickUpNum () + 0.5f;
 				ItemRewardDroper.PickUpAll ();
-				Engine.Instance.DoAfter (time, () => {
+				JZWLEngine.JZWLBaseEngine.instance.DoAfter (time, () => {
 						// Null check because the panel may be gone when the delayed call runs.
 						if (goNextTip != null)
 								goNextTip.gameObject.SetActive (true);

@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Config;
-using ZALMERIOEngine.Managers;
-using ZALMERIOEngine.Net.Protocol;
+using JZWLEngine.Managers;
+using JZWLEngine.Net.Protocol;
 using NetProtocol;
 
 /// <summary>

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using PureMVC.Patterns;
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 
 /**
  *	锻造界面

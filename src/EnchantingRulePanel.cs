@@ -41,7 +41,7 @@ public class EnchantingRulePanel : Panel
 	
 	private void _OnClickClose(GameObject go)
 	{
-		facade.SendNotification(EnchantingNotes.HIDE_ENCHANTING_RULE_PANEL);
+		facade.SendNotification(EnchantingNote.HIDE_ENCHANTING_RULE_PANEL);
 	}
 	#endregion
 }

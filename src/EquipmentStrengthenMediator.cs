@@ -35,7 +35,7 @@ public class EquipmentStrengthenMediator : Mediator
 		notificationInterests.Add(EquipmentStrengthenNotes.STRENGTHEN_SHOW_FORGING_PANEL_REAL);
 		notificationInterests.Add(EquipmentStrengthenNotes.STRENGTHEN_HIDE_FORGING_PANEL_REAL);
 		notificationInterests.Add(EquipmentStrengthenNotes.STRENGTHEN_HERO_UPDATED);
-		notificationInterests.Add(BagNotes.BACKPACK_UPDATE);
+		notificationInterests.Add(BackPackNotes.BACKPACK_UPDATE);
 		notificationInterests.Add(EquipmentStrengthenNotes.STRENGTHEN_POP_FORGING_ITEM);
 		notificationInterests.Add(EquipmentStrengthenNotes.STRENGTHEN_PUSH_FORGING_ITEM);
 		return notificationInterests;
@@ -63,7 +63,7 @@ public class EquipmentStrengthenMediator : Mediator
 				break;
 			// A backpack change refreshes both panels, because item counts feed the name suffix
 			// and the recipe.
-			case BagNotes.BACKPACK_UPDATE:
+			case BackPackNotes.BACKPACK_UPDATE:
 				_UpdateForgingPanel();
 				_UpdateForgingPanelReal();
 				break;

@@ -19,7 +19,7 @@ using PureMVC.Interfaces;
                 if ((int)notification.Body == (int)taskProxy.startType) //若当前hide调用一级页面任务启动标示
                 {
                     UnityEngine.Debug.Log("Received other panel hided in task module");
-                    SendNotification(NoteConst.SHOW_TASK_PANEL, (int)taskProxy.isStart);
+                    SendNotification(TaskNotes.SHOW_TASK_PANEL, (int)taskProxy.isStart);
                     //设置为未启动态
                     taskProxy.SetIsStart();
                 }

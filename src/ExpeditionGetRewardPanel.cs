@@ -1,5 +1,5 @@
 using UnityEngine;
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 using NetProtocol;
 using PureMVC.Patterns;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 using NetProtocol;
 /// <summary>
 /// Mediator that owns the expedition screens; each panel field is non-null only while that panel is

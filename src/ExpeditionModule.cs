@@ -1,4 +1,4 @@
-using ZALMERIOEngine.Managers.Helper;
+using JZWLEngine.Managers.Helper;
 
 /// <summary>
 /// Registers the expedition mediator, proxy and commands when the module starts and removes them on

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using ZALMERIOEngine;
-using ZALMERIOEngine.Managers;
+using JZWLEngine;
+using JZWLEngine.Managers;
 
 /// <summary>
 /// Card in the hero choose list; a tap feeds one unit of the selected experience item, holding past

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using ZALMERIOEngine;
-using ZALMERIOEngine.Managers;
+using JZWLEngine;
+using JZWLEngine.Managers;
 
 public class GoodsDetailsDescriptionItem : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 
 public class GoodsDetailsDescriptionPanel : Panel
 {

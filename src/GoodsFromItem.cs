@@ -1,6 +1,6 @@
 using UnityEngine;
-using ZALMERIOEngine;
-using ZALMERIOEngine.Managers;
+using JZWLEngine;
+using JZWLEngine.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Tab;

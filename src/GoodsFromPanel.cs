@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Tab;

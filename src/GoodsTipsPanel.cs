@@ -1,5 +1,5 @@
 using System;
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 using PureMVC.Patterns;
 using UnityEngine;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Mitavio.Tools;
 using LitJson;
 using Mitavio.Platform;
-using ZALMERIOEngine;
+using JZWLEngine;
 
 /// <summary>
 /// Component with no members.

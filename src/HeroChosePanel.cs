@@ -1,6 +1,6 @@
 using System.Linq;
 using UnityEngine;
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 using PureMVC.Patterns;
 using System.Collections.Generic;
 

@@ -91,7 +91,7 @@ public class HeroMediator:Mediator
         list.Add(HeroNotes.UPDATE_SKILL_CONTENT);
         list.Add(HeroNotes.MOVE_SKILL_CONTENT);
         list.Add(HeroNotes.UPDATE_COIN_EXCHANGE);
-        list.Add(HeroNotes.EXTERNAL_EXIT_DOTA);
+        list.Add(DotaNotes.EXTERNAL_EXIT_DOTA);
         list.Add(HeroNotes.UPDATE_HERO_ALTAS_PANEL);
         return list;
     }
@@ -328,7 +328,7 @@ public class HeroMediator:Mediator
                     _skillItemPanel.UpdatePoint();
                 }
                 break;
-            case HeroNotes.EXTERNAL_EXIT_DOTA:
+            case DotaNotes.EXTERNAL_EXIT_DOTA:
                 // Only the camera is reset here, and no panel state changes.
                 CameraControl.instance.Change(CameraData.Type.Town);
                 break;

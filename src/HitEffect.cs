@@ -15,7 +15,7 @@ public abstract partial class HitEffect : MonoBehaviour
 	/// Delay in hundredths of a second; 150 means 1.5 s. Zero or less applies the hit at once.
 	/// </summary>
 	public int delay;
-    public HitEffect.EffectPos hitFxPos = HitEffect.EffectPos.Bottom;
+    public EffectPos hitFxPos = EffectPos.Bottom;
 
     private HeroAction _mHeroAction;
     private Hero _mHero;

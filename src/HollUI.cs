@@ -377,7 +377,7 @@ public class HollUI : MonoBehaviour {
                 btnHideShop.goBtn.SetActive(true);
                 // The notification is sent only on the visible path. When the gates fail, the
                 // button is hidden with no notification.
-                Facade.Instance.SendNotification(NotificationName.HIDE_MYSTERY_SHOP);
+                Facade.Instance.SendNotification(ShopNotes.HIDE_MYSTERY_SHOP);
             }
             else
             {
@@ -517,45 +517,45 @@ public class HollUI : MonoBehaviour {
     void _OnClickEnchant()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(NotificationName.SHOW_ENCHANTING_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(EnchantingNote.SHOW_ENCHANTING_PANEL);
     }
 
     void _OnClickActivityBattle()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(NotificationName.SHOW_ACTIVITY_BATTLE_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(ActivityNotes.SHOW_ACTIVITY_BATTLE_PANEL);
     }
 
     void _OnClickHideShop()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(NotificationName.SHOW_SHOP, ShopCommodity.ShopType.Mystery);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(ShopNotes.SHOW_SHOP, ShopCommodity.ShopType.Mystery);
     }
 
     void _OnClickPVP(){
 		Audio.PlayClickOk();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(NotificationName.SHOW_PVP_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(PVPNote.SHOW_PVP_PANEL);
 	}
 
 	void _OnClickNoticeWar(){
 		Audio.PlayClickOk();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(NotificationName.SHOW_ANNOUNCEMENT_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(AnnouncementNotes.SHOW_ANNOUNCEMENT_PANEL);
 	}
 
 	void _OnClickShop(){
 		Audio.PlayClickOk();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(NotificationName.SHOW_SHOP, ShopCommodity.ShopType.None);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(ShopNotes.SHOW_SHOP, ShopCommodity.ShopType.None);
 	}
 
 	void _OnClickGuild(){
 		Audio.PlayClickOk();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
         ModuleManager.instance.AddAdditionalModule(typeof(GuildModule), null);
     }
 
@@ -564,22 +564,22 @@ public class HollUI : MonoBehaviour {
 	/// it enters the book module before asking for the battle panel.
 	/// </summary>
 	void _OnClickBattleMap(){
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
 		Audio.PlayClickOk();
 		BookModule.EnterIn (false);
-        Facade.Instance.SendNotification(NotificationName.SHOW_BATTLE_PANEL, DotaType.Normal);
+        Facade.Instance.SendNotification(BookNotes.SHOW_BATTLE_PANEL, DotaType.Normal);
 	}
 
 	void _OnClickLottery(){
 		Audio.PlayClickOk ();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(NotificationName.SHOW_LOTTERY);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(LotteryNotes.SHOW_LOTTERY);
     }
 
     void _OnClickExpedition(){
 		Audio.PlayClickOk ();
-        Facade.Instance.SendNotification(NotificationName.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(NotificationName.SHOW_EXPEDITION_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(ExpeditionNote.SHOW_EXPEDITION_PANEL);
     }
 
 	[Serializable]

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Mitavio.Tools;
-using ZALMERIOEngine;
+using JZWLEngine;
 
 /// <summary>
 /// Component with no members.

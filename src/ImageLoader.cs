@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ZALMERIOEngine;
+using JZWLEngine;
 using UnityEngine;
 
 public class ImageLoader : MonoBehaviour

@@ -5,7 +5,7 @@ public class Lock : HitEffect
 	public GameObject fx;
 	public int baseLifeTime;
 	public int deltaByLv;
-	public HitEffect.EffectPos fxPos = HitEffect.EffectPos.Center;
+	public EffectPos fxPos = EffectPos.Center;
 
     /// <summary>
     /// Misses are rolled before anything else, and a miss leaves the target untouched.

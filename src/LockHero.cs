@@ -5,7 +5,7 @@ public class LockHero : HitEffect
     public GameObject fx;
     public int baseLifeTime;
     public int deltaByLv;
-    public HitEffect.EffectPos fxPos = HitEffect.EffectPos.Center;
+    public EffectPos fxPos = EffectPos.Center;
 
     protected override void _Apply(Hero attacker, Hero target, int discount)
     {

@@ -155,7 +155,7 @@ public class MailDetails : Panel
             {
                 MailManager.lastMailAttachments.Add(new KeyValuePair<int, int>(attach.tplId, attach.count));
             }
-            Facade.Instance.SendNotification(MailNotice.READ_MAIL, _mail.mail_id);
+            Facade.Instance.SendNotification(MailNotes.READ_MAIL, _mail.mail_id);
         }
         ToClosePanel();
     }

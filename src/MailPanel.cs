@@ -73,7 +73,7 @@ public class MailPanel : Panel
                 GameObject confirmPanel = Pool.Get("GUI_Alert", Scene.Instance.uiLayer2D);
                 confirmPanel.GetComponent<Alert>().SetAlertInfo(_sureToReceviceAllMail, () => 
 				{
-					Facade.Instance.SendNotification(MailNotice.READ_ALL_MAIL);
+					Facade.Instance.SendNotification(MailNotes.READ_ALL_MAIL);
 				}, 
 				() => 
 				{
@@ -82,7 +82,7 @@ public class MailPanel : Panel
 					Pool.Recycle(confirmPanel);
 				});
             }else{
- 				Facade.Instance.SendNotification(MailNotice.READ_ALL_MAIL);
+ 				Facade.Instance.SendNotification(MailNotes.READ_ALL_MAIL);
            }
         }
         else
@@ -95,7 +95,7 @@ public class MailPanel : Panel
     private void _OnClickBtnCancel(GameObject go)
     {
         Audio.PlayClickClose();
-        Facade.Instance.SendNotification(MailNotice.HIDE_MAIL_PANEL);
+        Facade.Instance.SendNotification(MailNotes.HIDE_MAIL_PANEL);
     }
     
     protected override void _Dispose()

@@ -35,14 +35,14 @@ public class MailProxy : Proxy
 
     private void _OnMailUpdates()
     {
-        SendNotification(MailNotice.UPDATE_MAILS);
+        SendNotification(MailNotes.UPDATE_MAILS);
     }
 
     private void _OnReadMailComplete(int errCode)
     {
         if (errCode == NetPolocol.RC_OK)
         {
-            SendNotification(MailNotice.READ_MAIL_COMPLETE);
+            SendNotification(MailNotes.READ_MAIL_COMPLETE);
         }
         else
         {
@@ -58,7 +58,7 @@ public class MailProxy : Proxy
     {
         if (MailManager.instance.showingMailId != 0)
         {
-            SendNotification(MailNotice.SHOW_MAIL_DETAILS_PANEL);
+            SendNotification(MailNotes.SHOW_MAIL_DETAILS_PANEL);
         }
     }
     #endregion

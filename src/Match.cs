@@ -127,7 +127,7 @@ public class Match : MonoBehaviour
                     // pickups can finish.
                     float delay = ItemRewardDroper.GetPickUpNum() * 0.2f + 0.8f;
 				    ItemRewardDroper.PickUpAll();
-                    Engine.Instance.DoAfter(delay, () => 
+                    JZWLEngine.JZWLBaseEngine.instance.DoAfter(delay, () => 
 				    {
                         Facade.Instance.SendNotification("DOTA_HIDE_NO_NEED_COMPONENT");
 					    Facade.Instance.SendNotification("DOTA_GOON");

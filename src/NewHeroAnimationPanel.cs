@@ -1,5 +1,4 @@
 using UnityEngine;
-using GUI.Hero;
 
 public class NewHeroAnimationPanel : Panel
 {

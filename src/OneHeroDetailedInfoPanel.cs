@@ -1,6 +1,5 @@
 using UnityEngine;
 using JZWLEngine.Managers;
-using Hero;
 
 public class OneHeroDetailedInfoPanel : Panel 
 {

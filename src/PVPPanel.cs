@@ -113,7 +113,7 @@ public class PVPPanel : Panel
             //First Check Level
             if (PlayerManager.me.playerLevel >= PlayerManager.instance.showPvPLevel && HeroManager.instance.GetTeamHeroIDs((int)FormationPanelType.TYPE_PVP).Count== 0)
             {
-                Facade.Instance.SendNotification(MsgDefines.SHOW_TOTURIAL, new object[] { ToturialType.Set_PVP_Team, (int)FormationPanelType.TYPE_PVP });
+                Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, new object[] { ToturialType.Set_PVP_Team, (int)FormationPanelType.TYPE_PVP });
             }
         }
 
@@ -125,7 +125,7 @@ public class PVPPanel : Panel
         }
         // Pushed here and popped in _Dispose; the two must stay paired so the town UI state stack
         // stays balanced.
-        Facade.Instance.SendNotification(MsgDefines.PUSH_TOWNUI_STATE, TownBaseUI.State.Bar_Menu_DisableTask);
+        Facade.Instance.SendNotification(TownNotes.PUSH_TOWNUI_STATE, TownBaseUI.State.Bar_Menu_DisableTask);
     }
 
     protected override void _Dispose()
@@ -145,7 +145,7 @@ public class PVPPanel : Panel
         // Stopped by name because it was started by name; a stop by name only matches a start by
         // name.
         StopCoroutine("TimeCount");
-        Facade.Instance.SendNotification(MsgDefines.POP_TOWNUI_STATE, TownBaseUI.State.Bar_Menu_DisableTask);
+        Facade.Instance.SendNotification(TownNotes.POP_TOWNUI_STATE, TownBaseUI.State.Bar_Menu_DisableTask);
     }
 
     private void _OnHeroClick(GameObject go)
@@ -165,27 +165,27 @@ public class PVPPanel : Panel
     {
         JZLog.Log("------------------------------------------PVP Opengd ---");
         base._Opened();
-        Facade.Instance.SendNotification(MsgDefines.UPDATE_PVP_PANEL);
+        Facade.Instance.SendNotification(PVPNote.UPDATE_PVP_PANEL);
     }
 
     private void _OnClickBtnClose(GameObject go)
     {
         Audio.PlayClickClose();
-        Facade.Instance.SendNotification(MsgDefines.HIDE_PVP_PANEL);
-        Facade.Instance.SendNotification(MsgDefines.TASK_HIDE_TARGET_PANEL,GotoCmd.Type.Sports);          
+        Facade.Instance.SendNotification(PVPNote.HIDE_PVP_PANEL);
+        Facade.Instance.SendNotification(TaskNotes.TASK_HIDE_TARGET_PANEL,GotoCmd.Type.Sports);          
     }
 
     private void _OnClickBtnRank(GameObject go)
     {
         Audio.PlayClickOk();
         proxy.GetPVPRankInfo();
-        Facade.Instance.SendNotification(MsgDefines.SHOW_PVP_RANK_PANEL);
+        Facade.Instance.SendNotification(PVPNote.SHOW_PVP_RANK_PANEL);
     }
 
     private void _OnClickBtnReward(GameObject go)
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(MsgDefines.SHOW_PVP_REWARD_PANEL);  
+        Facade.Instance.SendNotification(PVPNote.SHOW_PVP_REWARD_PANEL);  
     }
 
     private void _OnClickBtnChange(GameObject go)
@@ -198,7 +198,7 @@ public class PVPPanel : Panel
             Hint.Show(OTManager.Get("PVP_NO_REFRESH", PlayerManager.instance.pvp_No_Refresh_Rank.ToString()));
             return;
         }
-        Facade.Instance.SendNotification(MsgDefines.UPDATE_PVP_PANEL);
+        Facade.Instance.SendNotification(PVPNote.UPDATE_PVP_PANEL);
     }
 
     private void _OnClickBtnFightRecord(GameObject go)
@@ -208,13 +208,13 @@ public class PVPPanel : Panel
         // flag.
         PVPManager.instance.isOperate = false;
         btnShow.gameObject.SetActive(false);
-        Facade.Instance.SendNotification(MsgDefines.SHOW_PVP_FIGHT_RECORD_PANEL);
+        Facade.Instance.SendNotification(PVPNote.SHOW_PVP_FIGHT_RECORD_PANEL);
     }
 
     private void _OnClickBtnRecharge(GameObject go)
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(MsgDefines.SHOW_SHOP,ShopCommodity.ShopType.PVP);        
+        Facade.Instance.SendNotification(ShopNotes.SHOW_SHOP,ShopCommodity.ShopType.PVP);        
     }
 
     private void _OnPVPFightClick(GameObject go)
@@ -231,24 +231,24 @@ public class PVPPanel : Panel
 
     public void _OnClickFormationPanelClose()
     {
-        Facade.Instance.SendNotification(MsgDefines.UPADAE_PVP_PANEL);
+        Facade.Instance.SendNotification(PVPNote.UPADAE_PVP_PANEL_INFO);
     }
 
     public void _OnClickFormationPanelFight()
     {
-        Facade.Instance.SendNotification(MsgDefines.UPADAE_PVP_PANEL);
+        Facade.Instance.SendNotification(PVPNote.UPADAE_PVP_PANEL_INFO);
     }
 
     private void _OnPVPReset(GameObject go)
     {    
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(MsgDefines.RESET_PVP_DATA);        
+        Facade.Instance.SendNotification(PVPNote.RESET_PVP_DATA);        
     }
 
     private void _OnClickBuyPVPCount(GameObject go)
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(MsgDefines.PVP_TIME_RECHARGE);
+        Facade.Instance.SendNotification(PVPNote.PVP_RECHARGE);
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ public class PVPPlayerInfoItem : MonoBehaviour
         // The hero list is requested here, while the profile panel opens at once with the summary
         // fields copied into a Player_list.
         proxy.GetPlayerInfo(_playerListInfo.player_id);
-        Facade.Instance.SendNotification(MsgDefines.SHOW_PVP_PLAYERINFO_PANEL, new Player_list
+        Facade.Instance.SendNotification(PVPNote.SHOW_PVP_PLAYERINFO_PANEL, new Player_list
         {
             nickname = _playerListInfo.nickname,
             player_id = _playerListInfo.player_id,
@@ -84,7 +84,7 @@ public class PVPPlayerInfoItem : MonoBehaviour
         // The proxy stores the chosen opponent, and CHECK_CHALLENGE_TIME reads it after checking
         // cooldown and attempts.
         proxy.currentChallengePlayerId = _player_Id;
-        Facade.Instance.SendNotification(MsgDefines.CHECK_CHALLENGE_TIME);
+        Facade.Instance.SendNotification(PVPNote.CHECK_CHALLENGE_TIME);
     }
 
     /// <summary>

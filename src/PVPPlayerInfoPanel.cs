@@ -61,12 +61,12 @@ public class PVPPlayerInfoPanel : Panel
 
     private void _OnMaskClick(GameObject go)
     {
-        Facade.Instance.SendNotification(MsgDefines.HIDE_PVP_PLAYERINFO_PANEL);
+        Facade.Instance.SendNotification(PVPNote.HIDE_PVP_PLAYERINFO_PANEL);
     }
 
     private void _OnClickBtnClose(GameObject go)
     {
-        Facade.Instance.SendNotification(MsgDefines.HIDE_PVP_PLAYERINFO_PANEL);
+        Facade.Instance.SendNotification(PVPNote.HIDE_PVP_PLAYERINFO_PANEL);
     }
 
     /// <summary>

@@ -74,7 +74,7 @@ public class PVPPlayerRankInfoItem : MonoBehaviour
         // As with opponent rows, the hero list is fetched while the panel opens with the summary
         // data.
         proxy.GetPlayerInfo(_playerRankInfo.player_id);
-        Facade.Instance.SendNotification(MsgDefines.SHOW_PVP_PLAYERINFO_PANEL, _playerRankInfo);        
+        Facade.Instance.SendNotification(PVPNote.SHOW_PVP_PLAYERINFO_PANEL, _playerRankInfo);        
     }
 
     public void UpdatePlayerRankInfo(Player_list playerRankInfo)

@@ -41,7 +41,7 @@ public class PVPRankPanel : Panel
     private void OnClickBtnClose(GameObject go)
     {
         Audio.PlayClickClose();
-        Facade.Instance.SendNotification(MsgDefines.HIDE_PVP_RANK_PANEL);
+        Facade.Instance.SendNotification(PVPNote.HIDE_PVP_RANK_PANEL);
     }
 
     public void UpdateRankPanel()

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 using PureMVC.Patterns;
 
 /// <summary>

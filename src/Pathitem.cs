@@ -1,4 +1,4 @@
-using ZALMERIOEngine.Managers;
+using JZWLEngine.Managers;
 using UnityEngine;
 
 /// <summary>

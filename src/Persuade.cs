@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Persuade : HitEffect
 {
-	public HitEffect.EffectPos fxPos;
+	public EffectPos fxPos;
     public GameObject fx;
     public int baseLifeTime = 100;
     public int lifeTimeByLv = 1;

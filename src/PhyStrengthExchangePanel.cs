@@ -64,7 +64,7 @@ public class PhyStrengthExchangePanel : Panel
         
         else
         {
-            Facade.Instance.SendNotification(NotifyConst.PHY_STRENGTH_EXCHANGE);
+            Facade.Instance.SendNotification(ShopNotes.PHY_STRENGTH_EXCHANGE);
         }
     }
 

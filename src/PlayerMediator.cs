@@ -28,7 +28,7 @@ public class PlayerMediator : Mediator
     public override void OnRegister()
     {
         // Guild info updates refresh the open player panel, but only while the player has a guild.
-        EventManager.instance.AddEventListener(GuildManager.instance, GuildNote.GUILD_UPDATE_ONESELF_INFO, OnUpdatePlayerPanel, false);
+        EventManager.instance.AddEventListener(GuildManager.instance, GuildManager.GUILD_UPDATE_ONESELF_INFO, OnUpdatePlayerPanel, false);
     }
 
     private void OnUpdatePlayerPanel(params object[] args)

@@ -6,7 +6,7 @@ public class Polymorph : HitEffect
 	public int baseLiftTime;
 	public int deltaByLv;
 	public GameObject fx;
-	public HitEffect.EffectPos fxPos;
+	public EffectPos fxPos;
 
     /// <summary>
     /// There is no immunity check here, unlike stun, silence and persuade.

@@ -31,8 +31,8 @@ public class SelectHeroItem : MonoBehaviour
 	{
 		// The enchanting panel is updated before the select panel is hidden. The body is a pair:
 		// the state first, then the template id.
-		Facade.Instance.SendNotification(EnchantingNotes.UPDATE_ENCHANTING_PANEL,new object[]{EnchantingPanel.EnchantState.Select_Hero,_heroTplId});
-		Facade.Instance.SendNotification(EnchantingNotes.HIDE_ENCHATING_SELECT_HERO_PANEL);
+		Facade.Instance.SendNotification(EnchantingNote.UPDATE_ENCHANTING_PANEL,new object[]{EnchantingPanel.EnchantState.Select_Hero,_heroTplId});
+		Facade.Instance.SendNotification(EnchantingNote.HIDE_ENCHATING_SELECT_HERO_PANEL);
 	}
 	
 	public void UpdateSelectHeroItem(HeroData heroData)

@@ -29,7 +29,7 @@ public class SelectHeroPanel : Panel
 	
 	private void _OnMaskClick(GameObject go)
 	{
-		facade.SendNotification(EnchantingNotes.HIDE_ENCHATING_SELECT_HERO_PANEL);
+		facade.SendNotification(EnchantingNote.HIDE_ENCHATING_SELECT_HERO_PANEL);
 	}
 	
 	public void UpdateSelectHeroPanel()

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Senescent : HitEffect
 {
-	public HitEffect.EffectPos fxPos;
+	public EffectPos fxPos;
 	public GameObject fx;
 	public Color color = Color.white;
 	public int baseLifeTime = 100;

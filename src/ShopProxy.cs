@@ -37,11 +37,11 @@ public class ShopProxy : Proxy {
         // 刷新商品列表
         ProtocolManager.AddListener((ushort)ProtocolId.REFRESH_SHOP_COMMODITY_RES, _OnRefreshCommodity);
 
-        EventManager.AddListener<System.Action>(ShopGoodsManager.instance, GameEvent.UPDATE_SHOP, _OnUpdateShopCommodity);
+        EventManager.AddListener<System.Action>(ShopGoodsManager.instance, ShopNotes.UPDATE_SHOP, _OnUpdateShopCommodity);
         EventManager.AddListener<System.Action>(ShopGoodsManager.instance, "UPDATE_DIAMONDSHOP", _OnUpdateDiamondShop);
-        EventManager.AddListener<System.Action>(PlayerManager.instance, GameEvent.UPDATE_PLAYER, _OnUpdatePlayerDate);
+        EventManager.AddListener<System.Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _OnUpdatePlayerDate);
 
-        EventManager.AddListener<System.Action>(ShopGoodsManager.instance, GameEvent.CLOSE_COIN_EXCHANGE_PANEL, _CloseCoinExchangePanel);
+        EventManager.AddListener<System.Action>(ShopGoodsManager.instance, ShopGoodsManager.CLOSE_COIN_EXCHANGE_PANEL, _CloseCoinExchangePanel);
     }
 
     private void _CloseCoinExchangePanel() {
@@ -55,7 +55,7 @@ public class ShopProxy : Proxy {
     /// </summary>
     private void _OnUpdatePlayerDate()
     {
-        SendNotification(NotifyConst.UPDATE_SHOP);
+        SendNotification(ShopNotes.UPDATE_SHOP);
         SendNotification("UPDATE_EXCHANGE");
     }
 
@@ -79,7 +79,7 @@ public class ShopProxy : Proxy {
     }
 
     private void _OnUpdateShopCommodity() {
-        SendNotification(NotifyConst.UPDATE_SHOP);
+        SendNotification(ShopNotes.UPDATE_SHOP);
     }
 
     public override void OnRemove() {
@@ -88,10 +88,10 @@ public class ShopProxy : Proxy {
         ProtocolManager.RemoveListener((ushort)ProtocolId.PS_EXCHANGE_RES, _OnPhyStrengthExchangeComplete);
         ProtocolManager.RemoveListener((ushort)ProtocolId.REFRESH_SHOP_COMMODITY_RES, _OnRefreshCommodity);
 
-        EventManager.RemoveListener<System.Action>(ShopGoodsManager.instance, GameEvent.UPDATE_SHOP, _OnUpdateShopCommodity);
+        EventManager.RemoveListener<System.Action>(ShopGoodsManager.instance, ShopNotes.UPDATE_SHOP, _OnUpdateShopCommodity);
         EventManager.RemoveListener<System.Action>(ShopGoodsManager.instance, "UPDATE_DIAMONDSHOP", _OnUpdateDiamondShop);
-        EventManager.RemoveListener<System.Action>(PlayerManager.instance, GameEvent.UPDATE_PLAYER, _OnUpdatePlayerDate);
-        EventManager.RemoveListener<System.Action>(ShopGoodsManager.instance, GameEvent.CLOSE_COIN_EXCHANGE_PANEL, _CloseCoinExchangePanel);
+        EventManager.RemoveListener<System.Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _OnUpdatePlayerDate);
+        EventManager.RemoveListener<System.Action>(ShopGoodsManager.instance, ShopGoodsManager.CLOSE_COIN_EXCHANGE_PANEL, _CloseCoinExchangePanel);
     }
 
     #endregion  // PureMVC Methods
@@ -134,7 +134,7 @@ public class ShopProxy : Proxy {
         switch (errCode) {
             case 0: // 成功              
                 Audio.PlayClip("SaleGood");
-                SendNotification(NotifyConst.BUY_COMMODITY_COMPLETE);
+                SendNotification(ShopNotes.BUY_COMMODITY_COMPLETE);
                 break;
             case -1: // 货币不足
                 break;

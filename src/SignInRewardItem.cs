@@ -161,7 +161,7 @@ public class SignInRewardItem : MonoBehaviour
 
     private void _OnShowChargeDiamond()
     {
-        Facade.Instance.SendNotification(NoteConst.SHOW_DIAMONDSHOP);
+        Facade.Instance.SendNotification(ShopNotes.SHOW_DIAMONDSHOP);
     }
     
 }

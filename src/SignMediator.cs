@@ -83,7 +83,7 @@ public class SignMediator : Mediator
                     _signInPanel.UpdateSignInPanel();
                     // Sent only when the panel is first created; a repeated SHOW while it is open
                     // neither rebuilds it nor resends this note.
-                    SendNotification(SignInNotes.UPDATE_SIGNINMONTH);
+                    SendNotification(TownNotes.UPDATE_SIGNINMONTH);
                 }
                 break;
             case SignInNotes.HIDE_SIGNIN_PANEL:

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Silence : HitEffect
 {
-	public HitEffect.EffectPos fxPos;
+	public EffectPos fxPos;
 	public GameObject fx;
 	public int baseLifeTime;
 	public int deltaByLv;

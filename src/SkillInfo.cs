@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Hero;
 using JZWLEngine.Managers;
 
 public class SkillInfo : MonoBehaviour 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Hero;
 using System;
 using JZWLEngine.Managers;
 
@@ -32,7 +31,7 @@ public class SkillItemPanel : Panel
 		GetComponent<TweenPosition>().PlayForward ();
 		GetComponent<TweenAlpha>().PlayForward();
 		this.StartCoroutine(Surpuls());
-        EventManager.AddListener<System.Action>(PlayerManager.instance, PlayerNotes.UPDATE_PLAYER, _OnPlayerInfoUpdate);
+        EventManager.AddListener<System.Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _OnPlayerInfoUpdate);
 	}
 
 	internal void UpdatePoint()
@@ -114,7 +113,7 @@ public class SkillItemPanel : Panel
 	protected override void _Dispose()
 	{
 		heroid = 0;
-        EventManager.RemoveListener<System.Action>(PlayerManager.instance, PlayerNotes.UPDATE_PLAYER, _OnPlayerInfoUpdate);
+        EventManager.RemoveListener<System.Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _OnPlayerInfoUpdate);
 	}
 
 	void _OnPlayerInfoUpdate()

@@ -6,9 +6,9 @@ public class StealHeroProperty : HitEffect
 	public bool canOverlap;
 	public HeroProperty property;
 	public GameObject stealerFX;
-	public HitEffect.EffectPos stealerFXPos;
+	public EffectPos stealerFXPos;
 	public GameObject stealederFX;
-	public HitEffect.EffectPos stealederFXPos;
+	public EffectPos stealederFXPos;
 	public bool isOneTurn = true;
 	public int baseLifeTime = 100;
 	public int lifeTimeByLv = 1;

@@ -6,7 +6,7 @@ public class Stun : HitEffect
 	public GameObject fx;
 	public int baseLifeTime;
 	public int deltaByLv;
-	public HitEffect.EffectPos fxPos = HitEffect.EffectPos.Center;
+	public EffectPos fxPos = EffectPos.Center;
 
 	/// <summary>
 	/// Checks run in order: miss roll first, then immunity and death.

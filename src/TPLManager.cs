@@ -1,5 +1,5 @@
-using ZALMERIOEngine.Managers;
-using ZALMERIOEngine.Net.Protocol;
+using JZWLEngine.Managers;
+using JZWLEngine.Net.Protocol;
 using NetProtocol;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class ToPetrifaction : HitEffect
 {
     public GameObject fx;
-    public HitEffect.EffectPos fxPos = HitEffect.EffectPos.Center;
+    public EffectPos fxPos = EffectPos.Center;
     public Vector3 HSV = Vector3.down * 100f;
     public int baseLifeTime = 200;
     public int deltaByLv = 1;

@@ -1,14 +1,3 @@
-public enum AppearTime
-{
-    HeroPhoto,
-    FirstTurn,
-    FirstTurnEnd,
-    EverySkillPreStart,
-    EverySkillPreEnd,
-    SecondTurnEnd,
-    BattleIsOver
-}
-
 [System.Serializable]
 public class ToturialData
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Hero;
 using JZWLEngine.Managers;
 
 public class UnHeroItem : MonoBehaviour 
