@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 
 public class ForgingChainSlot : MonoBehaviour {
 	#region Inspector Properties

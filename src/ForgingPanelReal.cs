@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 using System.Collections;
 using System.Collections.Generic;
 

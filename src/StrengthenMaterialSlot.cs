@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 using System;
 
 public class StrengthenMaterialSlot : ItemSlot {
