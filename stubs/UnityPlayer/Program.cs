@@ -1,0 +1,89 @@
+// Stand-in for the Unity player: the start program. It does Unity's part and no more: it makes
+// the boot object (GameConfig and JZWLBaseEngine, as the boot scene holds them) and runs frames
+// in real time. Standard input carries one command a line, each run once the game has had
+// --settle seconds (default 0.5) since the last one:
+//   tap <object path>          a click as NGUI's UICamera delivers it
+//   type <object path> <text>  fills a UIInput
+//   screen                     prints the active UI objects, their label texts and sprite names
+// An object path is the end of an active object's path from its root, e.g. GUI_Entry/btnEnter.
+// End of input quits. --root <dir> sets the folder for the player's data and PlayerPrefs.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		float settle = 0.5f;
+		for (int i = 0; i + 1 < args.Length; i++)
+		{
+			if (args[i] == "--root") Application.root = args[i + 1];
+			if (args[i] == "--settle") settle = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
+		}
+		if (!args.Contains("--root")) Application.root = Application.root;
+
+		var lines = new BlockingCollection<string>();
+		new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+
+		new GameObject("Boot", typeof(GameConfig), typeof(JZWLEngine.JZWLBaseEngine));
+		Stopwatch clock = Stopwatch.StartNew();
+		double last = 0, quietSince = 0;
+		while (!Application.quitting)
+		{
+			double now = clock.Elapsed.TotalSeconds;
+			EngineLoop.RunFrame((float)Math.Min(now - last, 0.1));
+			last = now;
+			if (now - quietSince >= settle)
+			{
+				string line;
+				if (lines.TryTake(out line)) { Run(line.Trim()); quietSince = clock.Elapsed.TotalSeconds; }
+				else if (lines.IsCompleted) break;
+			}
+			Thread.Sleep(1000 / 60);
+		}
+		EngineLoop.Quit();
+		return 0;
+	}
+
+	static void Run(string line)
+	{
+		if (line.Length == 0 || line.StartsWith("#")) return;
+		string[] parts = line.Split(new[] { ' ' }, 3);
+		Console.Out.WriteLine("> " + line);
+		switch (parts[0])
+		{
+			case "screen":
+				foreach (GameObject root in EngineLoop.Roots) if (root.activeInHierarchy) Console.Out.Write(NGUIDebugScreen.Describe(root));
+				break;
+			case "tap":
+				GameObject target = parts.Length > 1 ? FindPath(parts[1] + (parts.Length > 2 ? " " + parts[2] : "")) : null;
+				if (target == null) { Console.Out.WriteLine("no active object " + line.Substring(4)); break; }
+				if (UICamera.disableTouch) { Console.Out.WriteLine("touch is disabled"); break; }
+				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				break;
+			case "type":
+				GameObject input = parts.Length > 2 ? FindPath(parts[1]) : null;
+				if (input == null || !NGUIDebugScreen.Type(input, parts[2])) Console.Out.WriteLine("no active input " + (parts.Length > 1 ? parts[1] : ""));
+				break;
+			default:
+				Console.Out.WriteLine("unknown command " + parts[0]);
+				break;
+		}
+	}
+
+	// The active object whose path from its root ends with the given path.
+	static GameObject FindPath(string path)
+	{
+		foreach (GameObject root in EngineLoop.Roots)
+			foreach (Transform t in root.GetComponentsInChildren<Transform>(false))
+				if (("/" + PathOf(t)).EndsWith("/" + path.Trim('/'))) return t.gameObject;
+		return null;
+	}
+	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+}
