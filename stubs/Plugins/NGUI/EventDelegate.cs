@@ -28,22 +28,4 @@ public class EventDelegate
 			if (del != null) del.Execute();
 		}
 	}
-
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-	{
-		EventDelegate del = new EventDelegate(callback);
-		list.Add(del);
-		return del;
-	}
-
-	public static void Set(List<EventDelegate> list, Callback callback)
-	{
-		list.Clear();
-		Add(list, callback);
-	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate del)
-	{
-		return list.Remove(del);
-	}
 }

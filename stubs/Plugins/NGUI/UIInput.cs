@@ -59,7 +59,7 @@ public class UIInput : MonoBehaviour
 	/// <summary>
 	/// As the Enter key does: runs onSubmit and sends OnSubmit to the object.
 	/// </summary>
-	public void Submit()
+	internal void Submit()
 	{
 		EventDelegate.Execute(onSubmit);
 		gameObject.SendMessage("OnSubmit", SendMessageOptions.DontRequireReceiver);

@@ -7,7 +7,6 @@ public class UILabel : UIWidget
 	{
 		None,
 		Shadow,
-		Outline,
 	}
 
 	[SerializeField] private string _text = "";

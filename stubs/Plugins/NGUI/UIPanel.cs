@@ -39,7 +39,7 @@ public class UIPanel : MonoBehaviour
 	/// <summary>
 	/// The clip region's centre in the panel's space.
 	/// </summary>
-	public Vector3 clipCenter
+	internal Vector3 clipCenter
 	{
 		get { return new Vector3(_baseClipRegion.x + _clipOffset.x, _baseClipRegion.y + _clipOffset.y, 0f); }
 	}
@@ -67,7 +67,7 @@ public class UIPanel : MonoBehaviour
 	/// <summary>
 	/// Moves the panel's content by the offset, keeping the clip region where it was on screen.
 	/// </summary>
-	public void MoveRelative(Vector3 offset)
+	internal void MoveRelative(Vector3 offset)
 	{
 		transform.localPosition += offset;
 		_clipOffset -= new Vector2(offset.x, offset.y);

@@ -32,14 +32,6 @@ public abstract class UITweener : MonoBehaviour
 		set { _factor = Mathf.Clamp01(value); }
 	}
 
-	/// <summary>
-	/// Whether it plays towards 'to'.
-	/// </summary>
-	public bool isForward
-	{
-		get { return _sign > 0f; }
-	}
-
 	void Update()
 	{
 		float delta = Time.deltaTime;

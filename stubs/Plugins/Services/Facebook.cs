@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK: no one is signed in, and a login reports that it was cancelled.
+// Stand-in for the Facebook SDK: no one is signed in; a login answers that it was cancelled.
 namespace Facebook
 {
 	public delegate void FacebookDelegate(FBResult result);
@@ -17,11 +17,6 @@ namespace Facebook
 
 	public static class FB
 	{
-		public static bool IsLoggedIn
-		{
-			get { return false; }
-		}
-
 		/// <summary>
 		/// Answers at once that the login was cancelled.
 		/// </summary>

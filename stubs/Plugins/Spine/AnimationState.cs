@@ -44,7 +44,7 @@ namespace Spine
 			set { _timeScale = value; }
 		}
 
-		public TrackEntry GetCurrent(int trackIndex)
+		internal TrackEntry GetCurrent(int trackIndex)
 		{
 			return trackIndex < _tracks.Count ? _tracks[trackIndex] : null;
 		}
