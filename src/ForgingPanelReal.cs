@@ -2,6 +2,7 @@ using UnityEngine;
 using PureMVC.Patterns;
 using System.Collections;
 using System.Collections.Generic;
+using JZWLEngine.Managers;
 
 /// <summary>
 /// Forging screen panel. The forging chain is a stack whose last entry is the equipment being

@@ -227,7 +227,6 @@ public class Panel : MonoBehaviour
 		sprite.width = (int)size.x;
 		sprite.height = (int)size.y;
 		sprite.color = new Color(0f, 0f, 0f, 0.5f);
-		Mask.AddComponent<BoxCollider>();
 	}
 	#endregion
 }
