@@ -14,6 +14,14 @@ namespace UnityEngine
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 		public bool CompareTag(string t) { return _gameObject.CompareTag(t); }
 
+		// Unity 4's shortcuts to the object's first component of a kind.
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
@@ -27,6 +35,9 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return _gameObject.GetComponentsInChildren(type, includeInactive); }
 		public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
 		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return _gameObject.GetComponentsInParent<T>(includeInactive); }
+
+		// Called when the component comes to an active object (added, instantiated or activated).
+		internal virtual void Activated() { }
 
 		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the player loop. It keeps the scene's root objects and runs a
-// frame as Unity would: Start, Update, coroutines and Invoke, LateUpdate, then the destroys of
-// the frame. The start program (stubs/UnityPlayer) calls RunFrame.
+// frame as Unity would: Start, FixedUpdate for each fixed step of game time passed, Update,
+// coroutines and Invoke, LateUpdate, then the destroys of the frame.
+// The start program (stubs/UnityPlayer) calls RunFrame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +18,7 @@ namespace UnityEngine
 		static readonly List<Timer> _timers = new List<Timer>();
 		static readonly List<Object> _toDestroy = new List<Object>();
 		static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+		static float _fixedTime;
 
 		class Timer { public MonoBehaviour owner; public string method; public Action action; public float at, repeat; }
 
@@ -28,6 +30,8 @@ namespace UnityEngine
 		{
 			Time.Advance(dt);
 			foreach (MonoBehaviour m in Live()) if (!m._started) { m._started = true; Call(m, "Start"); }
+			for (; _fixedTime + Time.fixedDeltaTime <= Time.time; _fixedTime += Time.fixedDeltaTime)
+				foreach (MonoBehaviour m in Live()) Call(m, "FixedUpdate");
 			foreach (MonoBehaviour m in Live()) Call(m, "Update");
 			RunTimers();
 			StepCoroutines(false);
@@ -46,7 +50,7 @@ namespace UnityEngine
 		internal static void Added(Component c)
 		{
 			MonoBehaviour m = c as MonoBehaviour;
-			if (m == null) return;
+			if (m == null) { if (c.gameObject.activeInHierarchy) c.Activated(); return; }
 			_scripts.Add(m);
 			if (c.gameObject.activeInHierarchy) Wake(m);
 		}
@@ -69,6 +73,7 @@ namespace UnityEngine
 			foreach (Transform t in go.transform.Walk().ToArray())
 			{
 				if (active && !t.gameObject.activeInHierarchy) continue;
+				if (active) foreach (Component c in t.gameObject._components.ToArray()) if (!(c is MonoBehaviour) && !c._destroyed) c.Activated();
 				foreach (MonoBehaviour m in t.gameObject._components.OfType<MonoBehaviour>().ToArray())
 				{
 					if (m._destroyed) continue;

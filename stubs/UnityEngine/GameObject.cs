@@ -51,6 +51,9 @@ namespace UnityEngine
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool CompareTag(string t) { return tag == t; }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public void SetActive(bool value)
 		{

@@ -26,13 +26,35 @@ namespace UnityEngine
 	}
 
 	// Art: kept as blank placeholders holding only what their callers set and read.
-	public class Texture : Object { public int width { get; set; } public int height { get; set; } }
-	public class Texture2D : Texture
+	public partial class Texture : Object
 	{
+		public int width { get; set; }
+		public int height { get; set; }
+		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+		public int anisoLevel { get; set; } = 1;
+	}
+	public partial class Texture2D : Texture
+	{
+		Color[] _pixels;
 		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; _pixels = new Color[width * height]; }
 		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 		public void Apply() { }
+		// Pixels row by row from the bottom; a blank texture's are all clear.
+		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+		{
+			var block = new Color[blockWidth * blockHeight];
+			if (_pixels == null) return block;
+			for (int row = 0; row < blockHeight; row++)
+				for (int col = 0; col < blockWidth; col++)
+					if (x + col < width && y + row < height && x + col >= 0 && y + row >= 0) block[row * blockWidth + col] = _pixels[(y + row) * width + x + col];
+			return block;
+		}
+		public void SetPixels(Color[] colors)
+		{
+			if (colors.Length != width * height) throw new UnityException("SetPixels: " + colors.Length + " colours for a " + width + "x" + height + " texture");
+			_pixels = (Color[])colors.Clone();
+		}
 	}
 	public class AudioClip : Object { public float length { get; set; } }
 	public class Material : Object

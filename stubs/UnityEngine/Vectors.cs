@@ -50,6 +50,19 @@ namespace UnityEngine
 		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
 		public static Vector3 ClampMagnitude(Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
+		// A critically damped spring reaching target in about smoothTime, stepped by Time.deltaTime.
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+		{
+			smoothTime = Math.Max(0.0001f, smoothTime);
+			float omega = 2f / smoothTime, x = omega * Time.deltaTime;
+			float decay = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+			Vector3 change = current - target;
+			Vector3 temp = (currentVelocity + omega * change) * Time.deltaTime;
+			currentVelocity = (currentVelocity - omega * temp) * decay;
+			Vector3 result = target + (change + temp) * decay;
+			if (Dot(target - current, result - target) > 0f) { result = target; currentVelocity = zero; }
+			return result;
+		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
