@@ -5,13 +5,11 @@ namespace UnityEngine
 	public partial class AudioSource : Behaviour
 	{
 		[SerializeField] AudioClip m_Clip;
-		[SerializeField] float m_Volume = 1f;
 		[SerializeField] bool m_Mute;
 		[SerializeField] bool m_Loop;
 		float _playingUntil = -1f;
 
 		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
-		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 		public bool mute { get { return m_Mute; } set { m_Mute = value; } }
 		public bool loop { get { return m_Loop; } set { m_Loop = value; } }
 		public bool isPlaying { get { return Time.time < _playingUntil; } }

@@ -4,7 +4,7 @@ using System.Collections;
 
 namespace UnityEngine
 {
-	public class Component : Object
+	public partial class Component : Object
 	{
 		internal GameObject _gameObject;
 
@@ -49,7 +49,7 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessageUpwards(methodName, value, options); }
 	}
 
-	public class Behaviour : Component
+	public partial class Behaviour : Component
 	{
 		[SerializeField] bool m_Enabled = true;
 
@@ -66,7 +66,7 @@ namespace UnityEngine
 		public bool isActiveAndEnabled { get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 
-	public class MonoBehaviour : Behaviour
+	public partial class MonoBehaviour : Behaviour
 	{
 		internal bool _awoken, _started, _onEnabled;
 

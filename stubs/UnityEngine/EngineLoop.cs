@@ -10,7 +10,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public static class EngineLoop
+	public static partial class EngineLoop
 	{
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		static readonly List<MonoBehaviour> _scripts = new List<MonoBehaviour>();
@@ -234,8 +234,8 @@ namespace UnityEngine
 		#endregion
 	}
 
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction
+	public partial class YieldInstruction { }
+	public sealed partial class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -243,27 +243,27 @@ namespace UnityEngine
 		internal bool done;
 		internal string methodName;
 	}
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed partial class WaitForSeconds : YieldInstruction
 	{
 		internal float seconds, until;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public abstract class CustomYieldInstruction : IEnumerator
+	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
+	public sealed partial class WaitForFixedUpdate : YieldInstruction { }
+	public abstract partial class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
 		public object Current { get { return null; } }
 		public bool MoveNext() { return keepWaiting; }
 		public void Reset() { }
 	}
-	public class AsyncOperation : YieldInstruction
+	public partial class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; } = true;
 		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
-	public static class Time
+	public static partial class Time
 	{
 		static float _time, _unscaled, _delta, _unscaledDelta;
 		public static float timeScale = 1f;

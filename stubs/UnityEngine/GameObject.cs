@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	public sealed class GameObject : Object
+	public sealed partial class GameObject : Object
 	{
 		internal readonly List<Component> _components = new List<Component>();
 		internal bool _activeSelf = true;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Object
+	public partial class Object
 	{
 		static int _nextId;
 		internal bool _destroyed;

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public static class Debug
+	public static partial class Debug
 	{
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.Out.WriteLine(message); }
@@ -23,7 +23,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
 
-	public static class Application
+	public static partial class Application
 	{
 		static string _root = Path.Combine(Path.GetTempPath(), "unityplayer");
 
@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { loadedLevel = index; }
 	}
 
-	public static class PlayerPrefs
+	public static partial class PlayerPrefs
 	{
 		static Dictionary<string, string> _values = new Dictionary<string, string>();
 		static string File { get { return Path.Combine(Application.root, "PlayerPrefs.txt"); } }
@@ -86,11 +86,11 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue) { string v; float f; return _values.TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : defaultValue; }
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static partial class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
-	public struct Resolution { public int width, height, refreshRate; }
+	public partial struct Resolution { public int width, height, refreshRate; }
 
-	public static class Screen
+	public static partial class Screen
 	{
 		public static int width { get; set; } = 960;
 		public static int height { get; set; } = 640;
@@ -99,7 +99,7 @@ namespace UnityEngine
 		public static float dpi { get { return 160f; } }
 	}
 
-	public static class Input
+	public static partial class Input
 	{
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static Vector3 mousePosition { get; set; }

@@ -44,6 +44,15 @@ namespace UnityEngine
 			float halfWidth = halfHeight * r.width / r.height;
 			return new Vector3(r.x + (v.x / halfWidth + 1f) / 2f * r.width, r.y + (v.y / halfHeight + 1f) / 2f * r.height, v.z);
 		}
+		// The world point at distance z in front of the camera under the screen point x, y.
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			Rect r = pixelRect;
+			float halfHeight = m_Orthographic ? m_OrthographicSize : Mathf.Tan(m_FieldOfView * Mathf.Deg2Rad / 2f) * position.z;
+			float halfWidth = halfHeight * r.width / r.height;
+			Vector3 v = new Vector3(((position.x - r.x) / r.width * 2f - 1f) * halfWidth, ((position.y - r.y) / r.height * 2f - 1f) * halfHeight, position.z);
+			return transform.position + transform.rotation * v;
+		}
 	}
 
 	public partial class Renderer : Component

@@ -9,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public class TextAsset : Object
+	public partial class TextAsset : Object
 	{
 		readonly byte[] _bytes;
 		public TextAsset() : this("") { }
@@ -19,7 +19,7 @@ namespace UnityEngine
 		public byte[] bytes { get { return _bytes; } }
 	}
 
-	public class ScriptableObject : Object
+	public partial class ScriptableObject : Object
 	{
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type); }
@@ -56,8 +56,8 @@ namespace UnityEngine
 			_pixels = (Color[])colors.Clone();
 		}
 	}
-	public class AudioClip : Object { public float length { get; set; } }
-	public class Material : Object
+	public partial class AudioClip : Object { public float length { get; set; } }
+	public partial class Material : Object
 	{
 		public Material() { }
 		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; }
@@ -65,7 +65,7 @@ namespace UnityEngine
 		public Texture mainTexture { get; set; }
 	}
 
-	public static class Resources
+	public static partial class Resources
 	{
 		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum Space { World = 0, Self = 1 }
 
-	public class Transform : Component, IEnumerable
+	public partial class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> _children = new List<Transform>();
 		Transform _parent;

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
 	[Serializable]
-	public struct Vector3
+	public partial struct Vector3
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
@@ -80,7 +80,7 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Vector2
+	public partial struct Vector2
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
@@ -110,7 +110,7 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Vector4
+	public partial struct Vector4
 	{
 		public float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
@@ -119,7 +119,7 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Quaternion
+	public partial struct Quaternion
 	{
 		public float x, y, z, w;
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
@@ -199,7 +199,7 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Color
+	public partial struct Color
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
@@ -230,14 +230,14 @@ namespace UnityEngine
 	}
 
 	[Serializable]
-	public struct Color32
+	public partial struct Color32
 	{
 		public byte r, g, b, a;
 		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	}
 
 	[Serializable]
-	public struct Rect
+	public partial struct Rect
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
@@ -251,7 +251,7 @@ namespace UnityEngine
 		public bool Contains(Vector3 p) { return Contains((Vector2)p); }
 	}
 
-	public static class Mathf
+	public static partial class Mathf
 	{
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
@@ -307,7 +307,7 @@ namespace UnityEngine
 		public static int NextPowerOfTwo(int v) { int p = 1; while (p < v) p <<= 1; return p; }
 	}
 
-	public static class Random
+	public static partial class Random
 	{
 		static System.Random _random = new System.Random();
 		public static float value { get { return (float)_random.NextDouble(); } }
