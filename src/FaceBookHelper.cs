@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using BroadcastCore;
 using System.Collections.Generic;
 using Facebook;
 using LitJson;

@@ -22,7 +22,6 @@ using JZWLEngine.Net.Protocol;
 
 
 
-using FIFI_UIWidget;
 
 
 

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Mitavio.Tools;
 using LitJson;
-using Mitavio.Platform;
 using JZWLEngine;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.IO;
 using LitJson;
-using BroadcastCore;
 
 /// <summary>
 /// Request, response and reader are static fields that each call overwrites.

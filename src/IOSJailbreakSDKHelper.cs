@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mitavio.Tools;
 using JZWLEngine;
 
 /// <summary>

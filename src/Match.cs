@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
-using Weldevia.Protocol.Dota;
 
 /// <summary>
 /// Records the battle as frame-stamped items and replays them one per fixed step, so a live battle

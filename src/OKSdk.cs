@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml.XPath;
-using SimpleJSON;  
 /// <summary>
 /// okplay4.0新包使用的类
 /// </summary>

@@ -3,7 +3,6 @@ using NetProtocol;
 using JZWLEngine.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Calritix.Task;
 using LitJson;
 
 /// <summary>

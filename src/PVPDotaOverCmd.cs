@@ -1,4 +1,3 @@
-using DataTable;
 using JZWLEngine;
 using JZWLEngine.Managers;
 using JZWLEngine.Net;

@@ -1,7 +1,6 @@
 using System;
 using NetProtocol;
 using JZWLEngine.Managers;
-using StarPoints;
 /// <summary>
 /// Singleton that mirrors the server's skill-point timer and derives current points and seconds to
 /// the next point from time elapsed since the last server reply.

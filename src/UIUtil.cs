@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class UIUtil
+public static class UIUtil
 {
     public static Color GrayColor = new Color(1f, 1f, 0);
 
@@ -90,7 +90,7 @@ public class UIUtil
         sprite.spriteName = spriteName;
     }
 
-    public static void SetPlayerIconSprite(UISprite sprite, string spriteName)
+    public static void SetPlayerIconSprite(this UISprite sprite, string spriteName)
     {
         sprite.type = UISprite.Type.Filled;
         sprite.fillDirection = UISprite.FillDirection.Cornor1379;
@@ -132,7 +132,7 @@ public class UIUtil
         }
     }
 
-    public static void SetButtonColor(UIButton btn, Color color)
+    public static void SetButtonColor(this UIButton btn, Color color)
     {
         btn.defaultColor = color;
         btn.pressed = color;

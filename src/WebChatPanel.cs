@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using com.net.u3d.JZWLAS.protobuf;
 using JZWLEngine.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;

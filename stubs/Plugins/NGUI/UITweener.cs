@@ -23,6 +23,8 @@ public abstract class UITweener : MonoBehaviour
 	private float _factor;
 	private float _sign = 1f;
 
+	public AnimationOrTween.Direction direction { get { return _sign < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; } }
+
 	/// <summary>
 	/// How far the tween is, from 0 to 1.
 	/// </summary>
