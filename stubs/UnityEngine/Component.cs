@@ -4,7 +4,7 @@ using System.Collections;
 
 namespace UnityEngine
 {
-	public class Component : Object
+	public partial class Component : Object
 	{
 		internal GameObject _gameObject;
 
@@ -13,6 +13,14 @@ namespace UnityEngine
 		public override string name { get { return _gameObject == null ? base.name : _gameObject.name; } set { if (_gameObject != null) _gameObject.name = value; else base.name = value; } }
 		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
 		public bool CompareTag(string t) { return _gameObject.CompareTag(t); }
+
+		// Unity 4's shortcuts to the object's first component of a kind.
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
@@ -28,6 +36,9 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
 		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return _gameObject.GetComponentsInParent<T>(includeInactive); }
 
+		// Called when the component comes to an active object (added, instantiated or activated).
+		internal virtual void Activated() { }
+
 		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { _gameObject.SendMessage(methodName, options); }
@@ -38,7 +49,7 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _gameObject.SendMessageUpwards(methodName, value, options); }
 	}
 
-	public class Behaviour : Component
+	public partial class Behaviour : Component
 	{
 		[SerializeField] bool m_Enabled = true;
 
@@ -55,7 +66,7 @@ namespace UnityEngine
 		public bool isActiveAndEnabled { get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; } }
 	}
 
-	public class MonoBehaviour : Behaviour
+	public partial class MonoBehaviour : Behaviour
 	{
 		internal bool _awoken, _started, _onEnabled;
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	public sealed class GameObject : Object
+	public sealed partial class GameObject : Object
 	{
 		internal readonly List<Component> _components = new List<Component>();
 		internal bool _activeSelf = true;
@@ -51,6 +51,9 @@ namespace UnityEngine
 		}
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool CompareTag(string t) { return tag == t; }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public void SetActive(bool value)
 		{

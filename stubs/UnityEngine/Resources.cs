@@ -9,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public class TextAsset : Object
+	public partial class TextAsset : Object
 	{
 		readonly byte[] _bytes;
 		public TextAsset() : this("") { }
@@ -19,23 +19,45 @@ namespace UnityEngine
 		public byte[] bytes { get { return _bytes; } }
 	}
 
-	public class ScriptableObject : Object
+	public partial class ScriptableObject : Object
 	{
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type); }
 	}
 
 	// Art: kept as blank placeholders holding only what their callers set and read.
-	public class Texture : Object { public int width { get; set; } public int height { get; set; } }
-	public class Texture2D : Texture
+	public partial class Texture : Object
 	{
+		public int width { get; set; }
+		public int height { get; set; }
+		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+		public int anisoLevel { get; set; } = 1;
+	}
+	public partial class Texture2D : Texture
+	{
+		Color[] _pixels;
 		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; _pixels = new Color[width * height]; }
 		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 		public void Apply() { }
+		// Pixels row by row from the bottom; a blank texture's are all clear.
+		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+		{
+			var block = new Color[blockWidth * blockHeight];
+			if (_pixels == null) return block;
+			for (int row = 0; row < blockHeight; row++)
+				for (int col = 0; col < blockWidth; col++)
+					if (x + col < width && y + row < height && x + col >= 0 && y + row >= 0) block[row * blockWidth + col] = _pixels[(y + row) * width + x + col];
+			return block;
+		}
+		public void SetPixels(Color[] colors)
+		{
+			if (colors.Length != width * height) throw new UnityException("SetPixels: " + colors.Length + " colours for a " + width + "x" + height + " texture");
+			_pixels = (Color[])colors.Clone();
+		}
 	}
-	public class AudioClip : Object { public float length { get; set; } }
-	public class Material : Object
+	public partial class AudioClip : Object { public float length { get; set; } }
+	public partial class Material : Object
 	{
 		public Material() { }
 		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; }
@@ -43,7 +65,7 @@ namespace UnityEngine
 		public Texture mainTexture { get; set; }
 	}
 
-	public static class Resources
+	public static partial class Resources
 	{
 		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 
