@@ -3,7 +3,6 @@ using PureMVC.Patterns;
 using NetProtocol;
 using JZWLEngine.Managers;
 using JZWLEngine.Net.Protocol;
-using JZWLEngine.Net.Protocol.Listener;
 using JZWLEngine.Events;
 using JZWLEngine.Managers.Loader;
 

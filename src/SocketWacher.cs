@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using XNet;
 using JZWLEngine.Managers;
 using JZWLEngine.Net.Protocol;
 

@@ -5,6 +5,7 @@ using JZWLEngine.Interfaces;
 using JZWLEngine.Net.Protocol;
 using JZWLEngine.Net.Sockets;
 using JZWLEngine.Managers;
+using ServerConsts;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using NetProtocol;

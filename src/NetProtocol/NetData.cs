@@ -2,7 +2,6 @@
 	purpose:	网络数据类
 *********************************************************************/
 using JZWLEngine.Net.Protocol;
-using JZWLEngine.Net.NetCore;
 
 namespace NetProtocol
 {
