@@ -19,7 +19,7 @@ namespace NetProtocol
         public int curTime;
         public string md5Tick;
         public string token;
-        public int versionType;
+        public VersionType versionType;
         public string clientVersion;
         public string channelId;
         public byte loginWay;

@@ -9,7 +9,7 @@ namespace JZWLEngine.Net.Sockets
 	/// <summary>
 	/// The one wire format of the message classes. A class is its public instance fields in
 	/// declaration order (base class first); bool, byte, sbyte, short, ushort, int, uint, long,
-	/// float, double as in ByteBuffer; string length-prefixed UTF-8; arrays and List&lt;T&gt; an int
+	/// float, double as in ByteBuffer; an enum as its underlying number; string length-prefixed UTF-8; arrays and List&lt;T&gt; an int
 	/// count then the items (null is written as empty); a class inside another a byte null flag
 	/// (1 = present) then its fields. The object passed in is written without a flag.
 	/// </summary>
@@ -66,6 +66,7 @@ namespace JZWLEngine.Net.Sockets
 			else if (type == typeof(uint)) buffer.WriteUInt((uint)value);
 			else if (type == typeof(float)) buffer.WriteFloat((float)value);
 			else if (type == typeof(double)) buffer.WriteDouble((double)value);
+			else if (type.IsEnum) _Write(Convert.ChangeType(value, Enum.GetUnderlyingType(type)), Enum.GetUnderlyingType(type), buffer);
 			else if (type.IsArray || _IsList(type))
 			{
 				IList list = (IList)value;
@@ -113,6 +114,7 @@ namespace JZWLEngine.Net.Sockets
 			if (type == typeof(uint)) return buffer.ReadUInt();
 			if (type == typeof(float)) return buffer.ReadFloat();
 			if (type == typeof(double)) return buffer.ReadDouble();
+			if (type.IsEnum) return Enum.ToObject(type, _Read(Enum.GetUnderlyingType(type), buffer));
 			if (type.IsArray)
 			{
 				int count = buffer.ReadInt();
