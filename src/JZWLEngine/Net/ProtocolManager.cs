@@ -11,7 +11,7 @@ namespace JZWLEngine.Managers
 	/// <summary>
 	/// Sends requests by message id and hands each reply, decoded into the type its CmdAttribute
 	/// names, to the listeners of that id. Replies and socket events reach listeners in Update,
-	/// which the frame loop calls on the main thread.
+	/// which JZWLBaseEngine.onUpdate calls each frame on the main thread.
 	/// </summary>
 	public class ProtocolManager
 	{
@@ -55,6 +55,8 @@ namespace JZWLEngine.Managers
 				}
 			}
 			NetManager.sendFunction = _SendPackage;
+			JZWLBaseEngine.onUpdate -= Update;
+			JZWLBaseEngine.onUpdate += Update;
 		}
 
 		/// <summary>

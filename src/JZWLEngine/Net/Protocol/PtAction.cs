@@ -9,9 +9,4 @@ namespace JZWLEngine.Net.Protocol
 	/// Reply listener that takes the error code and the reply decoded into T (null when the reply has no body).
 	/// </summary>
 	public delegate void PtAction<T>(int errCode, T down);
-
-	/// <summary>
-	/// Untyped listener: args[0] is the error code, args[1] the decoded reply.
-	/// </summary>
-	public delegate void EventListener(params object[] args);
 }
