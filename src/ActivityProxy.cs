@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using JZWLEngine.Managers;
 using JZWLEngine.Managers.Helper;
-using JZWLEngine.Managers.Loader;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using NetProtocol;
-using JZWLEngine.Online;
 using JZWLEngine.Net.Protocol;
 
 public class ActivityProxy : Proxy

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using JZWLEngine.Common;
-using JZWLEngine.Data;
 using JZWLEngine.Managers;
 using JZWLEngine.Managers.Helper;
 using PureMVC.Patterns;
@@ -9,7 +7,6 @@ using PureMVC.Interfaces;
 using JZWLEngine.Net;
 using NetProtocol;
 using protocol;
-using JZWLEngine.Res.Helper;
 using System;
 using JZWLEngine.Net.Protocol;
 

@@ -1,5 +1,4 @@
 using System.Timers;
-using JZWLEngine.Utils;
 using UnityEngine;
 
 public class BattleAniamtionCamera : HeroAnimationCamera

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JZWLEngine.Audio;
 
 public class CameraDrag : MonoBehaviour
 {

@@ -1,9 +1,7 @@
 using System;
-using JZWLEngine.Data;
 using JZWLEngine.Managers;
 using JZWLEngine.Managers.Helper;
 using JZWLEngine.Net.Protocol;
-using JZWLEngine.Res.Helper;
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using JZWLEngine.Managers;
-using JZWLEngine.Utils;
 
 /// <summary>
 /// Lazily creates a GameObject holding the single component on first access.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ModuleEvent;
 using PureMVC.Patterns;
 using JZWLEngine.Managers;
-using JZWLEngine.Modules;
 
 /// <summary>
 /// Scene holder for the battle background, mask and the spawn points of both sides.

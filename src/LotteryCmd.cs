@@ -3,8 +3,6 @@ using PureMVC.Patterns;
 using NetProtocol;
 using JZWLEngine.Managers;
 using JZWLEngine.Net.Protocol;
-using JZWLEngine.Events;
-using JZWLEngine.Managers.Loader;
 
 /// <summary>
 /// Routes the two network-bound lottery notes to LotteryProxy; the module registers only these two.

@@ -5,8 +5,6 @@ using NetProtocol;
 using Spine.Unity;
 using System.Collections.Generic;
 using JZWLEngine.Managers;
-using JZWLEngine.Managers.Bundle;
-using JZWLEngine.Managers.Loader;
 
 /// <summary>
 /// Shows draw results in a grid with a flying box animation, pausing on each hero for the reveal

@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System.Collections.Generic;
-using JZWLEngine.Managers.Bundle;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using JZWLEngine.Managers.Helper;
 using PureMVC.Patterns;
-using JZWLEngine.Component;
 
 public class LotteryModule : BaseModule
 {

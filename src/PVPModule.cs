@@ -1,5 +1,4 @@
 using JZWLEngine.Managers.Helper;
-using JZWLEngine.Managers.Net;
 
 /// <summary>
 /// Module that wires the arena proxy, mediator and commands into the facade; _Dispose must undo

@@ -7,7 +7,6 @@ using PureMVC.Patterns;
 using NetProtocol; 
 using JZWLEngine;
 using JZWLEngine.Managers;
-using JZWLEngine.Data;
 using JZWLEngine.Util;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using JZWLEngine.Data;
 using JZWLEngine.Managers;
 using JZWLEngine;
 using JZWLEngine.Util;

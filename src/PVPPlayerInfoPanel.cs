@@ -4,7 +4,6 @@ using PureMVC.Patterns;
 using JZWLEngine.Managers;
 using JZWLEngine;
 using JZWLEngine.Util;
-using JZWLEngine.Data;
 using UnityEngine;
 
 /// <summary>

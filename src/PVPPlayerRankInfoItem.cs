@@ -3,7 +3,6 @@ using PureMVC.Patterns;
 using NetProtocol;
 using JZWLEngine;
 using JZWLEngine.Managers;
-using JZWLEngine.Data;
 using UnityEngine;
 
 /// <summary>

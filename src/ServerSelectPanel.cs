@@ -1,4 +1,3 @@
-using JZWLEngine.Audio;
 using JZWLEngine.Managers;
 using NetProtocol;
 using PureMVC.Interfaces;

@@ -4,7 +4,6 @@ using PureMVC.Interfaces;
 using JZWLEngine.Managers;
 using Net;
 using NetProtocol;
-using JZWLEngine.Core;
 using NetRequest;
 using NetResponse;
 

@@ -9,7 +9,6 @@ using NetProtocol;
 
 using JZWLEngine.Managers;
 
-using JZWLEngine.Core;
 
     public class SuperLotteryMediator : Mediator
     {

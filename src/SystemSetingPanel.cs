@@ -1,7 +1,6 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using JZWLEngine.Managers;
-using JZWLEngine.Sound;
 
 /// <summary>
 /// Settings panel: sound is kept locally, while three reminder switches round-trip through the
