@@ -84,7 +84,7 @@ public class LotteryGoodsDownManager
 	/// </summary>
 	public bool IsGuideHero(int heroId)
 	{
-		GuideHeroIdTpl[] guideHeroIdTplItems = TPLManager.instance.guideHeroIdTplItems;
+		GuideHeroIdTPlItem[] guideHeroIdTplItems = TPLManager.instance.guideHeroIdTplItems;
 		for (int i = 0; i < guideHeroIdTplItems.Length; i++)
 		{
 			if (heroId == ItemManager.instance.GetGoodsEntity(guideHeroIdTplItems[i].id).subtype)
