@@ -40,6 +40,9 @@ public class Alert : Panel
 
 	protected override void _Dispose()
 	{
+		// The children are gone already when the panel is destroyed rather than closed.
+		if (btnOK == null)
+			return;
 		Pool.GetComponent<UIEventListener>(btnOK).onClick -= _OnClickOK;
 		Pool.GetComponent<UIEventListener>(btnCancel).onClick -= _OnClickCancel;
 		Pool.GetComponent<UIEventListener>(Mask).onClick -= _OnClickMask;

@@ -22,6 +22,9 @@ public class Notify : Panel
 
 	protected override void _Dispose()
 	{
+		// The children are gone already when the panel is destroyed rather than closed.
+		if (btnOK == null)
+			return;
 		Pool.GetComponent<UIEventListener>(btnOK).onClick -= _OnClickOK;
 	}
 
