@@ -9,9 +9,20 @@ namespace NetProtocol
 		public Update_heroCmd() { }
 	}
 
+	/// <summary>
+	/// One hero's state; skills holds the four skill levels, equip_grades and equip_exps the six
+	/// equipment slots in order.
+	/// </summary>
 	public class Update_heroDown
 	{
+		public int id;
 		public short level;
+		public int exp;
+		public int star;
+		public int grade;
+		public int[] skills;
+		public int[] equip_grades;
+		public int[] equip_exps;
 	}
 	#endregion
 
