@@ -10,7 +10,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
-using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -19,12 +18,14 @@ static class Program
 	static int Main(string[] args)
 	{
 		float settle = 0.5f;
+		string root = Application.root;
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
-			if (args[i] == "--root") Application.root = args[i + 1];
+			if (args[i] == "--root") root = args[i + 1];
 			if (args[i] == "--settle") settle = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
 		}
-		if (!args.Contains("--root")) Application.root = Application.root;
+		// Setting the root makes the folder and reads the PlayerPrefs kept there.
+		Application.root = root;
 
 		var lines = new BlockingCollection<string>();
 		new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
