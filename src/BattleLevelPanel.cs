@@ -90,7 +90,7 @@ public class BattleLevelPanel : BaseBattleLevelPanel
 		              () => 
 		              {
 			if(PlayerManager.me.playerDiamond >= BookManager.instance.GetEliteBreakDiamond(turnData.break_times_today + 1)){
-				ProtocolManager.Send((int)ProtocolUp.reset_elite_wipe_timeup, new NetProtocol.Reset_Elite_Wipe_TimeUp(){turn_id = turn.id, type = (byte)turn.type});
+				ProtocolManager.Send((int)NetProtocol.PackageType.RESET_ELITE_WIPE_TIMES, new NetProtocol.Reset_Elite_Wipe_TimeUp(){turn_id = turn.id, type = (byte)turn.type});
 			}
 			else
 			{

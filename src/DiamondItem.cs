@@ -43,7 +43,7 @@ public class DiamondItem : MonoBehaviour {
             Hint.Show(OTManager.Get("shop_repeated_month_card"));
             return;
         }
-        ProtocolManager.instance.SendMessage((ushort)ProtocolId.RECHARGE_ORDER_REQ, new Recharge_Order_Up { commodityId = _shopCommodityTpl.commodity_id });
+        ProtocolManager.instance.SendMessage((ushort)PackageType.GET_RECHARGE_ORDER_ID, new Recharge_Order_Up { commodityId = _shopCommodityTpl.commodity_id });
     }
 
     /// <summary>

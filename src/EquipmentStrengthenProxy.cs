@@ -30,7 +30,7 @@ public class EquipmentStrengthenProxy : Proxy
 		EventManager.instance.AddEventListener<System.Action>(HeroManager.instance,"UPDATE_HERO",_OnHeroUpdated);
 		EventManager.instance.AddEventListener<System.Action>(ItemManager.instance,"STRENGTHEN_EQUIPMENT_FORGING_SUCCESS",_OnForgingComplete);
 		// The equip result comes back on the same protocol id used to send the request.
-		ProtocolManager.AddListener(ProtocolFunc.C2S_WEAR_EQUIPMENT_UP, _OnEquipComplete);
+		ProtocolManager.AddListener(PackageType.WEAR_EQUIP, _OnEquipComplete);
     }
 	
 	void _OnHeroUpdated ()
@@ -42,7 +42,7 @@ public class EquipmentStrengthenProxy : Proxy
 	{
 		EventManager.instance.RemoveEventListener<System.Action>(HeroManager.instance,"UPDATE_HERO",_OnHeroUpdated);
 		EventManager.instance.RemoveEventListener<System.Action>(ItemManager.instance,"STRENGTHEN_EQUIPMENT_FORGING_SUCCESS",_OnForgingComplete);
-		ProtocolManager.RemoveListener(ProtocolFunc.C2S_WEAR_EQUIPMENT_UP, _OnEquipComplete);
+		ProtocolManager.RemoveListener(PackageType.WEAR_EQUIP, _OnEquipComplete);
     }
     # endregion
 	
@@ -54,7 +54,7 @@ public class EquipmentStrengthenProxy : Proxy
 			id = goodsId
 		};
 		
-		ProtocolManager.instance.SendMessage(ProtocolFunc.C2S_EQUIPMENT_FORGING_COMPLETE,proto);
+		ProtocolManager.instance.SendMessage(PackageType.FORGING_EQUIPMENT,proto);
 	}
 	
 	public void RequestToEquip(object[] args)
@@ -68,7 +68,7 @@ public class EquipmentStrengthenProxy : Proxy
 			pos = pos  
 		};
 		
-		ProtocolManager.instance.SendMessage(ProtocolFunc.C2S_WEAR_EQUIPMENT_UP,proto);
+		ProtocolManager.instance.SendMessage(PackageType.WEAR_EQUIP,proto);
 	}
 	
 	#endregion

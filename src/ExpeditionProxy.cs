@@ -39,11 +39,11 @@ public class ExpeditionProxy : Proxy
     public override void OnRegister()
     {
         expeditionPanelPos = Vector3.zero;
-        ProtocolManager.AddListener<PtAction<GetExpeditionDateDown>>((int)PTCode.GetExpeditionDateDown, _OnExpeditionDataDown);//获取远征
-        ProtocolManager.AddListener<PtAction<UpdateExpeditionDateDown>>((int)PTCode.GetExpeditionHeroData, _OnExpeditionHeroDataDown);//获取远征
-        ProtocolManager.AddListener<PtAction<CheckExpeditionHeroDateDown>>((int)PTCode.CheckExpeditionhHeroData, _OnCheckExpeditionDataDown);//获取远征
-        ProtocolManager.AddListener<PtAction<GetExpeditionRewardDown[]>>((int)PTCode.GetExpeditionReward, _OnExpeditionRewardDown);//获取远征
-        ProtocolManager.AddListener((int)PTCode.ResetExpedition, _OnResetExpeditionDown);//重置远征
+        ProtocolManager.AddListener<PtAction<GetExpeditionDateDown>>((int)PackageType.GET_EXPEDITION_DATE, _OnExpeditionDataDown);//获取远征
+        ProtocolManager.AddListener<PtAction<UpdateExpeditionDateDown>>((int)PackageType.UPDATE_EXPEDITION_DATE, _OnExpeditionHeroDataDown);//获取远征
+        ProtocolManager.AddListener<PtAction<CheckExpeditionHeroDateDown>>((int)PackageType.CHECK_EXPEDITION_HERO_DATE, _OnCheckExpeditionDataDown);//获取远征
+        ProtocolManager.AddListener<PtAction<GetExpeditionRewardDown[]>>((int)PackageType.GET_EXPEDITION_REWARD, _OnExpeditionRewardDown);//获取远征
+        ProtocolManager.AddListener((int)PackageType.RESET_EXPEDITION_DATA, _OnResetExpeditionDown);//重置远征
         currentSelectReward = 0;
         currentSelectLevel = 0;
     }
@@ -60,11 +60,11 @@ public class ExpeditionProxy : Proxy
     }
     public override void OnRemove()
     {
-        ProtocolManager.RemoveListener<PtAction<GetExpeditionDateDown>>((int)PTCode.GetExpeditionDateDown, _OnExpeditionDataDown);//获取远征
-        ProtocolManager.RemoveListener<PtAction<UpdateExpeditionDateDown>>((int)PTCode.GetExpeditionHeroData, _OnExpeditionHeroDataDown);//获取远征
-        ProtocolManager.RemoveListener<PtAction<CheckExpeditionHeroDateDown>>((int)PTCode.CheckExpeditionhHeroData, _OnCheckExpeditionDataDown);//获取远征
-        ProtocolManager.RemoveListener<PtAction<GetExpeditionRewardDown[]>>((int)PTCode.GetExpeditionReward, _OnExpeditionRewardDown);//获取远征
-        ProtocolManager.RemoveListener((int)PTCode.ResetExpedition, _OnResetExpeditionDown);//重置远征
+        ProtocolManager.RemoveListener<PtAction<GetExpeditionDateDown>>((int)PackageType.GET_EXPEDITION_DATE, _OnExpeditionDataDown);//获取远征
+        ProtocolManager.RemoveListener<PtAction<UpdateExpeditionDateDown>>((int)PackageType.UPDATE_EXPEDITION_DATE, _OnExpeditionHeroDataDown);//获取远征
+        ProtocolManager.RemoveListener<PtAction<CheckExpeditionHeroDateDown>>((int)PackageType.CHECK_EXPEDITION_HERO_DATE, _OnCheckExpeditionDataDown);//获取远征
+        ProtocolManager.RemoveListener<PtAction<GetExpeditionRewardDown[]>>((int)PackageType.GET_EXPEDITION_REWARD, _OnExpeditionRewardDown);//获取远征
+        ProtocolManager.RemoveListener((int)PackageType.RESET_EXPEDITION_DATA, _OnResetExpeditionDown);//重置远征
         currentSelectReward = 0;
         currentSelectLevel = 0;
     }
@@ -73,18 +73,18 @@ public class ExpeditionProxy : Proxy
     //获取远征数据
     public void GetExpeditionData()
     {
-        ProtocolManager.instance.SendMessage((int)PTCode.GetExpeditionDateDown);
+        ProtocolManager.instance.SendMessage((int)PackageType.GET_EXPEDITION_DATE);
     }
     //重置远征数据
     public void SendResetExpedition()
     {
-        ProtocolManager.instance.SendMessage((int)PTCode.ResetExpedition);
+        ProtocolManager.instance.SendMessage((int)PackageType.RESET_EXPEDITION_DATA);
     }
 
     //发送查看英雄的数据
     public void CheckExpeditionHeroData(short _level)
     {
-        ProtocolManager.instance.SendMessage((int)PTCode.CheckExpeditionhHeroData, 
+        ProtocolManager.instance.SendMessage((int)PackageType.CHECK_EXPEDITION_HERO_DATE, 
             new CheckExpeditionHeroDateUp()
         {
             level=_level
@@ -93,12 +93,12 @@ public class ExpeditionProxy : Proxy
     //发送获取奖励
     public void GetExpeditionReward()
     {
-        ProtocolManager.instance.SendMessage((int)PTCode.GetExpeditionReward);
+        ProtocolManager.instance.SendMessage((int)PackageType.GET_EXPEDITION_REWARD);
     }
 
     void _OnExpeditionRewardDown(int errCode, GetExpeditionRewardDown[] down = null)
     {
-        if (errCode == (int)ERROR.NONE)
+        if (errCode == ErrorCode.SUCCESS)
         {
             getExpeditionRewardDown = down;
             // Larger type values sort first. Within equal types an entry with a currency item
@@ -137,7 +137,7 @@ public class ExpeditionProxy : Proxy
     }
     void _OnCheckExpeditionDataDown(int errCode, CheckExpeditionHeroDateDown down = null)
     {
-        if (errCode == (int)ERROR.NONE)
+        if (errCode == ErrorCode.SUCCESS)
         {
             checkExpeditionHeroDateDown = down;
             SendNotification(ExpeditionNote.SHOW_EXPEDITION_OTHER_TEAMDATA_PANEL);
@@ -145,7 +145,7 @@ public class ExpeditionProxy : Proxy
     }
     void _OnExpeditionHeroDataDown(int errCode, UpdateExpeditionDateDown down = null)
     {
-        if (errCode == (int)ERROR.NONE)
+        if (errCode == ErrorCode.SUCCESS)
         {
             // Copies only the stage and claim count onto the stored state instead of replacing it,
             // keeping the hero lists from the full reply.
@@ -157,7 +157,7 @@ public class ExpeditionProxy : Proxy
 
     void _OnExpeditionDataDown(int errCode, GetExpeditionDateDown down = null)
     {
-        if (errCode == (int)ERROR.NONE)
+        if (errCode == ErrorCode.SUCCESS)
         {
             getExpeditionDataDown = down;
             //创建英雄数据，方便战斗。

@@ -267,7 +267,7 @@ public class FormationProxy : PureMVC.Patterns.Proxy
         // 转存
         if (_type == (byte) FormationModule.Type.Arena)
         {
-            ProtocolManager.Send((ushort) NetProtocolType.S_UPDATE_TEAMUP,
+            ProtocolManager.Send((ushort) NetProtocol.PackageType.UPDATE_TEAM,
                                  new NetProtocol.Update_teamUp()
                                  {
                                      hero_id = teamIDs.ToArray(),
@@ -276,7 +276,7 @@ public class FormationProxy : PureMVC.Patterns.Proxy
         }
         else if (_type == (byte) FormationModule.Type.BloodyHunter)
         {
-            ProtocolManager.Send((ushort) NetProtocolType.S_UPDATE_TEAMUP,
+            ProtocolManager.Send((ushort) NetProtocol.PackageType.UPDATE_TEAM,
                                  new NetProtocol.Update_teamUp()
                                  {
                                      hero_id = teamIDs.ToArray(),

@@ -49,12 +49,12 @@ public class GuildHallPanel : Panel
         EventManager.instance.AddEventListener(GuildManager.instance, "GUILD_APPLIED_MEMEBER_DATA", OnUpdateAppliedMember);
         // The member request is sent after the listeners are attached, so the GUILD_UPDATE_MEMBERS
         // reply refreshes this screen.
-        Facade.Instance.SendNotification(ProtocDefine.GUILD_MEMEBERS, GuildManager.instance.oneselfData.guildId);
+        Facade.Instance.SendNotification(GuildNotes.GUILD_MEMEBERS, GuildManager.instance.oneselfData.guildId);
         // Applicants are only requested for office values below 3, which matches the rank that may
         // open the applicant list.
         if (GuildManager.instance.oneselfData.office < 3)
         {
-            Facade.Instance.SendNotification(ProtocDefine.GET_APPLIED_MEMBER);
+            Facade.Instance.SendNotification(GuildNotes.GET_APPLIED_MEMBER);
         }
     }
 
@@ -203,7 +203,7 @@ public class GuildHallPanel : Panel
         obj.GetComponent<Alert>().SetAlertInfo(OTManager.Get("guild_if_save_guild_notice"), () =>
         {
             // editor.text is read when the confirm is pressed, not when the alert opened.
-            Facade.Instance.SendNotification(ProtocDefine.PUBLIC_NOTICE, editor.text);
+            Facade.Instance.SendNotification(GuildNotes.PUBLIC_NOTICE, editor.text);
         });
     }
 
@@ -251,7 +251,7 @@ public class GuildHallPanel : Panel
 	public void OnClickExitGuild()
 	{
 		_PlayClickBtnSound();
-		Facade.Instance.SendNotification(ProtocDefine.QUIT_GUILD);
+		Facade.Instance.SendNotification(GuildNotes.QUIT_GUILD);
 	}
 
 	private void _OnSelectEditor(GameObject go)

@@ -61,12 +61,12 @@ public class GuildListitem : MonoBehaviour
 
 	private void _Join()
 	{
-		Facade.Instance.SendNotification(ProtocDefine.JOIN_GUILD, _guildId);
+		Facade.Instance.SendNotification(GuildNotes.JOIN_GUILD, _guildId);
 	}
 
 	private void _CancelJoin()
 	{
-		Facade.Instance.SendNotification(ProtocDefine.CANEL_JOIN_GUILD, _guildId);
+		Facade.Instance.SendNotification(GuildNotes.CANEL_JOIN_GUILD, _guildId);
 	}
 
 	/// <summary>

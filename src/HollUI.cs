@@ -93,9 +93,9 @@ public class HollUI : MonoBehaviour {
         TouchWatcher.onClickTargetHandler += TouchWatcher_onTouchTargetHandler;
 		TouchWatcher.onMouseDownTargetHandler += TouchWatcher_onMouseDownTargetHandler;
         TouchWatcher.onMouseUp += TouchWatcher_onMouseUpHandler;
-        ProtocolManager.AddListener<PtAction<NetProtocol.UpdatePlayerDate_L>>((int)ProtocolCode.LONGDAILY, _OnUpdatePlayerLongDate);
-        ProtocolManager.AddListener<PtAction<RequestMysteryShopTime>>((int)ProtocolCode.REQUESG_GET_MYSTERYSHOP, _OnGetMysteryShopTime);
-        ProtocolManager.AddListener<PtAction<Guild_fight_infoDown>>((int)ProtocolCode.GUILD_FIGHT_Inforamtion, _OnGuildFightInfo);
+        ProtocolManager.AddListener<PtAction<NetProtocol.UpdatePlayerDate_L>>((int)PackageType.UPDATE_PLAYER_INFO_LONG, _OnUpdatePlayerLongDate);
+        ProtocolManager.AddListener<PtAction<RequestMysteryShopTime>>((int)PackageType.GET_MYSTERY_SHOP_TIME, _OnGetMysteryShopTime);
+        ProtocolManager.AddListener<PtAction<Guild_fight_infoDown>>((int)PackageType.GUILD_FIGHT_INFO, _OnGuildFightInfo);
 		EventManager.instance.AddEventListener<Action> (MailManager.instance, MailManager.EVENT_UPDATEMAILS, _OnMailUpdate,false,false);
         EventManager.instance.AddEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter, false, false);
         EventManager.instance.AddEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated, false, false);
@@ -105,7 +105,7 @@ public class HollUI : MonoBehaviour {
         // wait for the polling loop.
         if (GuildManager.instance.isHaveGuild)
         {
-            ProtocolManager.instance.SendMessage((int)ProtocolCode.GUILD_FIGHT_Inforamtion, null);
+            ProtocolManager.instance.SendMessage((int)PackageType.GUILD_FIGHT_INFO, null);
         }
 
         // The loop is started before the badge refreshes below and will read _activityRemainTime
@@ -134,13 +134,13 @@ public class HollUI : MonoBehaviour {
         TouchWatcher.onClickTargetHandler -= TouchWatcher_onTouchTargetHandler;
         TouchWatcher.onMouseDownTargetHandler -= TouchWatcher_onMouseDownTargetHandler;
         TouchWatcher.onMouseUp -= TouchWatcher_onMouseUpHandler;
-        ProtocolManager.RemoveListener<PtAction<NetProtocol.UpdatePlayerDate_L>>((int)ProtocolCode.LONGDAILY, _OnUpdatePlayerLongDate);
-        ProtocolManager.RemoveListener<PtAction<RequestMysteryShopTime>>((int)ProtocolCode.REQUESG_GET_MYSTERYSHOP, _OnGetMysteryShopTime);
+        ProtocolManager.RemoveListener<PtAction<NetProtocol.UpdatePlayerDate_L>>((int)PackageType.UPDATE_PLAYER_INFO_LONG, _OnUpdatePlayerLongDate);
+        ProtocolManager.RemoveListener<PtAction<RequestMysteryShopTime>>((int)PackageType.GET_MYSTERY_SHOP_TIME, _OnGetMysteryShopTime);
         EventManager.instance.RemoveEventListener<Action>(MailManager.instance, MailManager.EVENT_UPDATEMAILS, _OnMailUpdate);
         EventManager.instance.RemoveEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter);
         EventManager.instance.RemoveEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated);
         EventManager.instance.RemoveEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE, _UpdateCameraPos);
-        ProtocolManager.RemoveListener<PtAction<Guild_fight_infoDown>>((int) ProtocolCode.GUILD_FIGHT_Inforamtion, _OnGuildFightInfo);
+        ProtocolManager.RemoveListener<PtAction<Guild_fight_infoDown>>((int) PackageType.GUILD_FIGHT_INFO, _OnGuildFightInfo);
         if (_allBuilding != null)
         {
             _allBuilding.Clear();
@@ -204,7 +204,7 @@ public class HollUI : MonoBehaviour {
                 if (_guildSeconds <= 0)
                 {
                     _guildSeconds = 30;
-                    ProtocolManager.instance.SendMessage((int)ProtocolCode.GUILD_FIGHT_Inforamtion, null);
+                    ProtocolManager.instance.SendMessage((int)PackageType.GUILD_FIGHT_INFO, null);
                 }
                 if (_isGuildFightStarted && !goGuildFightFlag.activeSelf)
                 {

@@ -156,15 +156,15 @@ public class LoginEnterGameCmd : SimpleCommand
         ProtocolManager.instance.SendMessage(PackageType.GET_ASSIST_RANDOM, null);
         ProtocolManager.instance.SendMessage(PackageType.WISH_INITIAL, null);
         ProtocolManager.instance.SendMessage(PackageType.HELL_COLDTIME, null);
-        ProtocolManager.instance.SendMessage(PackageType.GET_GUIDE_INFO, null);
-        ProtocolManager.instance.SendMessage(PackageType.CHAT_LIST_INFO, null);
-        ProtocolManager.instance.SendMessage(PackageType.GET_FRIEND, null);
+        ProtocolManager.instance.SendMessage(PackageType.GET_TOTURIAL_PROCESS, null);
+        ProtocolManager.instance.SendMessage(PackageType.GET_MSG, null);
+        ProtocolManager.instance.SendMessage(PackageType.GET_SOCIAL_INFO, null);
         ProtocolManager.instance.SendMessage(PackageType.MISSION, null);
-        ProtocolManager.instance.SendMessage(PackageType.GET_TASK, null);
+        ProtocolManager.instance.SendMessage(PackageType.UPDATE_ACHIEVEMENT, null);
         ProtocolManager.instance.SendMessage(PackageType.GET_ACTIVITY_MSG, null);
-        ProtocolManager.instance.SendMessage(PackageType.GET_FRIEND_REQUEST, null);
+        ProtocolManager.instance.SendMessage(PackageType.GET_FRIENDS_LIST, null);
         ProtocolManager.instance.SendMessage(PackageType.GET_HERO_ALTAR, null);
-        ProtocolManager.instance.SendMessage(PackageType.GET_MAIL, null);
+        ProtocolManager.instance.SendMessage(PackageType.UPDATE_MAILS, null);
         ProtocolManager.instance.SendMessage(PackageType.GET_CDKEY_PACK_INFOS, null);
         Debug.Log("send PackageType.GET_COPY_ACTIVE_DAY");
         // The same request is sent twice, with type 1 and type 2.
@@ -176,7 +176,7 @@ public class LoginEnterGameCmd : SimpleCommand
         {
             // One request per activity chapter. The id is cast to byte, so ids above 255 wrap.
             // Find returns null if there is no Activity entry, which makes ForEach throw.
-            ProtocolManager.Send(PackageType.GET_COPY_ACTIVE,
+            ProtocolManager.Send(PackageType.GET_COPY_ACTIVE_DATA,
                 new Get_copy_active_dataUp {type_id = (byte) item.id});
         });
 
@@ -189,7 +189,7 @@ public class LoginEnterGameCmd : SimpleCommand
 
         ProtocolManager.instance.SendMessage(PackageType.GET_VIP_INFO, null);
 
-        ProtocolManager.instance.SendMessage(PackageType.GET_ACTIVITY, null);
+        ProtocolManager.instance.SendMessage(PackageType.GET_ACTIVITY_LIST, null);
     }
 
     #endregion

@@ -38,7 +38,7 @@ public class MailItem : MonoBehaviour
         { 
             //发送请求邮件内容协议
             MailManager.instance.showingMailId = _mail.mail_id;
-            ProtocolManager.instance.SendMessage((int)NetPolocol.C_UPDATE_MAIL_CONTENT,
+            ProtocolManager.instance.SendMessage((int)NetProtocol.PackageType.GET_MAIL_CONTENT,
                                    new NetProtocol.Update_mail_content_up()
                                    {mail_id = _mail.mail_id});
             

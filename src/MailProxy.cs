@@ -24,7 +24,7 @@ public class MailProxy : Proxy
     /// </summary>
     public override void OnRegister()
     {
-        ProtocolManager.AddListener<PtAction>((int)NetPolocol.C_READ_MAIL, _OnReadMailComplete);
+        ProtocolManager.AddListener<PtAction>((int)NetProtocol.PackageType.READ_MAIL, _OnReadMailComplete);
         EventManager.AddListener<System.Action>(MailManager.instance, MailEvent.UPDATE_MAILS, _OnMailUpdates);
         EventManager.AddListener<System.Action>(MailManager.instance, MailEvent.UPDATE_MAIL_CONTENTS, _OnMailContentsUpdates);
     }
@@ -40,7 +40,7 @@ public class MailProxy : Proxy
 
     private void _OnReadMailComplete(int errCode)
     {
-        if (errCode == NetPolocol.RC_OK)
+        if (errCode == ErrorCode.SUCCESS)
         {
             SendNotification(MailNotes.READ_MAIL_COMPLETE);
         }
@@ -72,7 +72,7 @@ public class MailProxy : Proxy
     {
         NetProtocol.Read_mailUp mailUp = new NetProtocol.Read_mailUp();
         mailUp.mails = mails;
-        ProtocolManager.Send((int)NetPolocol.C_READ_MAIL, mailUp);
+        ProtocolManager.Send((int)NetProtocol.PackageType.READ_MAIL, mailUp);
     }
     #endregion
 
@@ -83,7 +83,7 @@ public class MailProxy : Proxy
     /// </summary>
     public override void OnRemove()
     {
-        ProtocolManager.RemoveListener<PtAction>((int)NetPolocol.C_READ_MAIL, _OnReadMailComplete);
+        ProtocolManager.RemoveListener<PtAction>((int)NetProtocol.PackageType.READ_MAIL, _OnReadMailComplete);
         EventManager.RemoveListener<System.Action>(MailManager.instance, MailEvent.UPDATE_MAILS, _OnMailUpdates);
         EventManager.RemoveListener<System.Action>(MailManager.instance, MailEvent.UPDATE_MAIL_CONTENTS, _OnMailContentsUpdates);
     }

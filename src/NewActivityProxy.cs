@@ -16,23 +16,23 @@ public class NewActivityProxy : Proxy
     /// </summary>
     public override void OnRegister()
     {
-        ProtocolManager.instance.AddProtocolListent<PtAction<NetProtocol.ClaimActivityRewardsDown>>((int)NetPolocol.C_CLAIM_ACTIVITY_REWARDS, _OnClaimRewardsDown);
+        ProtocolManager.instance.AddProtocolListent<PtAction<NetProtocol.ClaimActivityRewardsDown>>((int)NetProtocol.PackageType.CLAIM_ACTIVITY_REWARDS, _OnClaimRewardsDown);
     }
 
     public override void OnRemove()
     {
-        ProtocolManager.instance.RemoveProtocolListent<PtAction<NetProtocol.ClaimActivityRewardsDown>>((int)NetPolocol.C_CLAIM_ACTIVITY_REWARDS, _OnClaimRewardsDown);
+        ProtocolManager.instance.RemoveProtocolListent<PtAction<NetProtocol.ClaimActivityRewardsDown>>((int)NetProtocol.PackageType.CLAIM_ACTIVITY_REWARDS, _OnClaimRewardsDown);
     }
 
     public void RequestNewActivityList()
     {
         // The list request has no body.
-        ProtocolManager.instance.SendMessage((int)NetPolocol.C_FETCH_NEW_ACTIVITY, null);
+        ProtocolManager.instance.SendMessage((int)NetProtocol.PackageType.GET_ACTIVITY_LIST, null);
     }
 
     public void RequestClaimRewards(int id, int progress)
     {
-        ProtocolManager.instance.SendMessage((int)NetPolocol.C_CLAIM_ACTIVITY_REWARDS, 
+        ProtocolManager.instance.SendMessage((int)NetProtocol.PackageType.CLAIM_ACTIVITY_REWARDS, 
             new NetProtocol.ClaimActivityRewardsUp()
         {
             id = id, 
@@ -42,7 +42,7 @@ public class NewActivityProxy : Proxy
 
     private void _OnClaimRewardsDown(int errCode, NetProtocol.ClaimActivityRewardsDown down)
     {
-        if (errCode == NetPolocol.RC_OK)
+        if (errCode == ErrorCode.SUCCESS)
         {
             JZLog.Log("success to claimed rewards!");
 

@@ -30,12 +30,12 @@ public class ShopProxy : Proxy {
     /// handlers outlive the proxy and fire twice after it is registered again.
     /// </summary>
     public override void OnRegister() {
-        ProtocolManager.AddListener<PtAction<BuyShopCommodityResult>>((ushort)ProtocolId.BUY_SHOP_COMMODITY_RES, _OnBuyComplete);
-        ProtocolManager.AddListener<PtAction<Coin_exchangeDown>>((ushort)ProtocolId.COIN_EXCHANGE_RES, _OnCoinExchangeComplete);
-        ProtocolManager.AddListener((ushort)ProtocolId.PS_EXCHANGE_RES, _OnPhyStrengthExchangeComplete);
+        ProtocolManager.AddListener<PtAction<BuyShopCommodityResult>>((ushort)PackageType.BUY_SHOP_COMMODITY, _OnBuyComplete);
+        ProtocolManager.AddListener<PtAction<Coin_exchangeDown>>((ushort)PackageType.COIN_EXCHANGE, _OnCoinExchangeComplete);
+        ProtocolManager.AddListener((ushort)PackageType.PHY_STRENGTH_EXCHANGE, _OnPhyStrengthExchangeComplete);
 
         // 刷新商品列表
-        ProtocolManager.AddListener((ushort)ProtocolId.REFRESH_SHOP_COMMODITY_RES, _OnRefreshCommodity);
+        ProtocolManager.AddListener((ushort)PackageType.REFRESH_SHOP_COMMODITY, _OnRefreshCommodity);
 
         EventManager.AddListener<System.Action>(ShopGoodsManager.instance, ShopNotes.UPDATE_SHOP, _OnUpdateShopCommodity);
         EventManager.AddListener<System.Action>(ShopGoodsManager.instance, "UPDATE_DIAMONDSHOP", _OnUpdateDiamondShop);
@@ -83,10 +83,10 @@ public class ShopProxy : Proxy {
     }
 
     public override void OnRemove() {
-        ProtocolManager.RemoveListener<PtAction<BuyShopCommodityResult>>((ushort)ProtocolId.BUY_SHOP_COMMODITY_RES, _OnBuyComplete);
-        ProtocolManager.RemoveListener<PtAction<Coin_exchangeDown>>((ushort)ProtocolId.COIN_EXCHANGE_RES, _OnCoinExchangeComplete);
-        ProtocolManager.RemoveListener((ushort)ProtocolId.PS_EXCHANGE_RES, _OnPhyStrengthExchangeComplete);
-        ProtocolManager.RemoveListener((ushort)ProtocolId.REFRESH_SHOP_COMMODITY_RES, _OnRefreshCommodity);
+        ProtocolManager.RemoveListener<PtAction<BuyShopCommodityResult>>((ushort)PackageType.BUY_SHOP_COMMODITY, _OnBuyComplete);
+        ProtocolManager.RemoveListener<PtAction<Coin_exchangeDown>>((ushort)PackageType.COIN_EXCHANGE, _OnCoinExchangeComplete);
+        ProtocolManager.RemoveListener((ushort)PackageType.PHY_STRENGTH_EXCHANGE, _OnPhyStrengthExchangeComplete);
+        ProtocolManager.RemoveListener((ushort)PackageType.REFRESH_SHOP_COMMODITY, _OnRefreshCommodity);
 
         EventManager.RemoveListener<System.Action>(ShopGoodsManager.instance, ShopNotes.UPDATE_SHOP, _OnUpdateShopCommodity);
         EventManager.RemoveListener<System.Action>(ShopGoodsManager.instance, "UPDATE_DIAMONDSHOP", _OnUpdateDiamondShop);
@@ -101,14 +101,14 @@ public class ShopProxy : Proxy {
         BuyShopCommodity request = new BuyShopCommodity();
         request.commodityId = commodityId;
         request.commodityNum = commodityNum;
-        ProtocolManager.instance.SendMessage((ushort)ProtocolId.BUY_SHOP_COMMODITY_REQ, request);
+        ProtocolManager.instance.SendMessage((ushort)PackageType.BUY_SHOP_COMMODITY, request);
     }
 
     #endregion  // 商城购买商品
 
     #region 重新获得商品列表
     public void RegetShopCommodityData(byte shoptype) {
-        ProtocolManager.instance.SendMessage((ushort)ProtocolId.REQUEST_SHOP_COMMODITY_LIST_REQ, new RequestShopCommodityList
+        ProtocolManager.instance.SendMessage((ushort)PackageType.GET_SHOP_COMMODITY, new RequestShopCommodityList
         {
             shopType = shoptype,
         });
@@ -119,7 +119,7 @@ public class ShopProxy : Proxy {
     #region 刷新商品列表
     public void RefreshShopCommodityData(byte shoptype) {
         JZLog.Log("Refresh Shop Commoidty Data");
-        ProtocolManager.instance.SendMessage((ushort)ProtocolId.REFRESH_SHOP_COMMODITY_REQ, new RequestShopCommodityList
+        ProtocolManager.instance.SendMessage((ushort)PackageType.REFRESH_SHOP_COMMODITY, new RequestShopCommodityList
         {
             shopType = shoptype,
         });
@@ -150,7 +150,7 @@ public class ShopProxy : Proxy {
     #region 金币兑换
 
     public void CoinExchange() {
-        ProtocolManager.Send((ushort)ProtocolId.COIN_EXCHANGE_REQ);
+        ProtocolManager.Send((ushort)PackageType.COIN_EXCHANGE);
     }
     #endregion
 
@@ -182,7 +182,7 @@ public class ShopProxy : Proxy {
     #region 体力兑换
 
     public void PhyStrengthExchange() {
-        ProtocolManager.Send((ushort)ProtocolId.PS_EXCHANGE_REQ);
+        ProtocolManager.Send((ushort)PackageType.PHY_STRENGTH_EXCHANGE);
     }
 
     #endregion

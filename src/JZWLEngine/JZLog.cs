@@ -24,3 +24,9 @@ public class JZLog
 		Debug.Log("push log: " + action);
 	}
 }
+
+/// <summary>The player actions a pushed log starts with.</summary>
+public enum PLAYER_ACTION
+{
+	PLY_RECONNECT = 1,
+}

@@ -298,6 +298,20 @@ namespace NetProtocol
         public const int REQUEST_FROM_FRIENDS_BE = 29006; //请求取得被
         public const int ABANDON_FRIEND_GIFT_CLAIM = 29007; //放弃体力请求
         public const int GET_FRIENDS_LIST = 29010; //申请好友列表
+
+        /************************进入游戏时的其余请求**************************/
+        // Sent once by LoginEnterGameCmd.SendInitPts; no reply class here binds them.
+        public const int AUTO = 14001;
+        public const int GET_ASSIST_RANDOM = 14002;
+        public const int WISH_INITIAL = 14003;
+        public const int HELL_COLDTIME = 14004;
+        public const int MISSION = 14005;
+        public const int GET_ACTIVITY_MSG = 14006;
+        public const int GET_HERO_ALTAR = 14007;
+        public const int GET_CDKEY_PACK_INFOS = 14008;
+        public const int GIOVE_EXP = 14009;
+        public const int GET_CAMP_PARAMS = 14010;
+        public const int GET_VIP_INFO = 14011;
     }
 
     #region 断线重连
