@@ -19,6 +19,9 @@ namespace Game.Tests
 			string root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			using (Process server = Start("GameServer.dll", ""))
 			{
+				// The player connects at once, so it starts when the server says it listens.
+				server.StandardOutput.ReadLine();
+				server.StandardOutput.ReadToEndAsync();
 				try
 				{
 					using (Process player = Start("UnityPlayer.dll", "--root " + root))
