@@ -1,6 +1,5 @@
 using UnityEngine;
 using PureMVC.Patterns;
-using ConfigProto;
 using Config;
 using JZWLEngine.Managers;
 using JZWLEngine.Managers.Helper;

@@ -3,7 +3,7 @@ using System.Collections;
 using PureMVC.Patterns;
 using Config;
 using System.Collections.Generic;
-using ConfigProto;
+using NetProtocol;
 using JZWLEngine.Managers;
 
 /// <summary>

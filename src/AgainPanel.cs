@@ -6,7 +6,6 @@ using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using JZWLEngine.Net;
 using NetProtocol;
-using protocol;
 using System;
 using JZWLEngine.Net.Protocol;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using ConfigProto;
 using Config;
 using NetProtocol;
 using JZWLEngine.Managers;

@@ -1,6 +1,5 @@
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using ConfigProto;
 using Config;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using PureMVC.Patterns;
 using NetProtocol;
-using ConfigProto;
 using Config;
 using PureMVC.Interfaces;
 using JZWLEngine.Managers;

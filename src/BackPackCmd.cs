@@ -1,9 +1,7 @@
 using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Common.FightEngine;
 using JZWLEngine.Managers;
-using Common.Helpers;
 
 /// <summary>
 /// Converts backpack notes into proxy requests. The body must be an int array: goods id and count

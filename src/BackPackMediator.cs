@@ -1,6 +1,5 @@
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using Common.FightEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

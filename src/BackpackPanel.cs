@@ -1,7 +1,6 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using System.Collections.Generic;
-using Common.FightEngine;
 
 /// <summary>
 /// Shows owned goods four per row, filtered by the selected category tab.

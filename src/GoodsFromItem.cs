@@ -3,7 +3,6 @@ using JZWLEngine;
 using JZWLEngine.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Tab;
 using Config;
 
 public class GoodsFromItem : MonoBehaviour

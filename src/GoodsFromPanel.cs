@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using JZWLEngine.Managers;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Tab;
 using UnityEngine;
 
 public class GoodsFromPanel : Panel

@@ -4,7 +4,6 @@ using PureMVC.Interfaces;
 using System.Collections.Generic;
 using PureMVC.Patterns;
 using NetProtocol;
-using Net;
 using JZWLEngine.Managers;
 
 

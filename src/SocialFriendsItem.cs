@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetResponse;
 using NetProtocol;
 
 /// <summary>

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Net;
-using NetRequest;
-using NetResponse;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 
-using Net;
-using NetRequest;
-using NetResponse;
 using NetProtocol;
 
 using JZWLEngine.Managers;
