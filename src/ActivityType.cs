@@ -9,4 +9,7 @@ public enum ActivityType
     Curse       	 	= 3,    //诅咒再临
     Galaxyroad     		= 4, 	//星辰之路
     Valkyrie        	= 5,    //瓦肯神庙
+    // Task panel categories, sent with SHOW_TASK_PANEL.
+    activity            = 1,
+    mission             = 2,
 }

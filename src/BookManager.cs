@@ -15,6 +15,7 @@ using PureMVC.Interfaces;
 public class BookManager
 {
     public const string UPDATE_CHAPTER = "UPDATE_CHAPTER";
+    public const string EVNET_UPDATE_ACTIVITY_TIME_DATA = "UPDATE_ACTIVITY_TIME_DATA";
     private List<BookChapters> _chapters;
     private List<BookChapter> _chapter;
     private List<BookTurn> _turns;

@@ -14,8 +14,8 @@ public class EnterView : Panel {
 
     protected override void _Init() {
         switch (GameConfig.PLATFORM) {
-            case Platform.jzwl_test:
-            case Platform.jzwl:
+            case Platform.zalmerio_test:
+            case Platform.zalmerio:
             case Platform.lj:
             case Platform.lj_appstore:
             case Platform.lj_xy:

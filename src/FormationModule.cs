@@ -1,7 +1,7 @@
 using UnityEngine;
 using JZWLEngine.Managers.Helper;
 
-public class FormationModule : BaseModule
+public partial class FormationModule : BaseModule
 {
 	public FormationModule() : base(null){}
 

@@ -99,7 +99,7 @@ public class HollUI : MonoBehaviour {
 		EventManager.instance.AddEventListener<Action> (MailManager.instance, MailManager.EVENT_UPDATEMAILS, _OnMailUpdate,false,false);
         EventManager.instance.AddEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter, false, false);
         EventManager.instance.AddEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated, false, false);
-        EventManager.instance.AddEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE, _UpdateCameraPos, false, false);
+        EventManager.instance.AddEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _UpdateCameraPos, false, false);
 
         // Guild fight state is requested once right away so the flag and countdown do not have to
         // wait for the polling loop.
@@ -139,7 +139,7 @@ public class HollUI : MonoBehaviour {
         EventManager.instance.RemoveEventListener<Action>(MailManager.instance, MailManager.EVENT_UPDATEMAILS, _OnMailUpdate);
         EventManager.instance.RemoveEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter);
         EventManager.instance.RemoveEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated);
-        EventManager.instance.RemoveEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE, _UpdateCameraPos);
+        EventManager.instance.RemoveEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _UpdateCameraPos);
         ProtocolManager.RemoveListener<PtAction<Guild_fight_infoDown>>((int) ProtocolCode.GUILD_FIGHT_Inforamtion, _OnGuildFightInfo);
         if (_allBuilding != null)
         {

@@ -62,7 +62,7 @@ public class NewActivityMediator : Mediator
     {
         if (null == _newActivityPanel)
         {
-            _newActivityPanel = Pool.Get(R.GUI_SpecialActivity, Scene.Instance.uiLayer2D).GetComponent<NewActivityPanel>();
+            _newActivityPanel = Pool.Get(ResConfig.NEW_ACTIVITY_PANEL, Scene.Instance.uiLayer2D).GetComponent<NewActivityPanel>();
         }
     }
 

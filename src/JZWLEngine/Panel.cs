@@ -39,6 +39,8 @@ public class Panel : MonoBehaviour
 	private UIPanel _uiPanel;
 	private bool _started = false;
 	private bool _isOpen = false;
+	/// <summary>The children HideBody hid, until ShowBody shows them again.</summary>
+	private List<GameObject> _hiddenBody;
 
 	protected IFacade facade { get { return Facade.Instance; } }
 
@@ -162,6 +164,43 @@ public class Panel : MonoBehaviour
 		{
 			Mask.SetActive(false);
 		}
+	}
+
+	/// <summary>
+	/// Hides the panel's body, its children other than the Mask, as while it waits for its data.
+	/// Only the children it hides are shown again by ShowBody.
+	/// </summary>
+	public void HideBody()
+	{
+		if (_hiddenBody != null)
+		{
+			return;
+		}
+		_hiddenBody = new List<GameObject>();
+		foreach (Transform child in transform)
+		{
+			if (child.gameObject != Mask && child.gameObject.activeSelf)
+			{
+				_hiddenBody.Add(child.gameObject);
+				child.gameObject.SetActive(false);
+			}
+		}
+	}
+
+	public void ShowBody()
+	{
+		if (_hiddenBody == null)
+		{
+			return;
+		}
+		foreach (GameObject go in _hiddenBody)
+		{
+			if (go != null)
+			{
+				go.SetActive(true);
+			}
+		}
+		_hiddenBody = null;
 	}
 	#endregion
 
