@@ -31,7 +31,7 @@ public class ChatProxy : Proxy
 
     override public void OnRegister()
     {
-        EventManager.AddListener<System.Action>(ChatManager.instance, GlobalEventName.GET_MSG, _OnNewsUpdates);
+        EventManager.AddListener<System.Action>(ChatManager.instance, ChatManager.GET_MSG, _OnNewsUpdates);
         ProtocolManager.AddListener<PtAction<Send_msg_down>>(28001, _OnSendMsgUpdate);
         ProtocolManager.AddListener<PtAction<Request_fight_dataDown>>(28003, _OnRequestFightDataCompelent);
     }
@@ -90,7 +90,7 @@ public class ChatProxy : Proxy
 
     override public void OnRemove()
     {
-        EventManager.RemoveListener<System.Action>(ChatManager.instance, GlobalEventName.GET_MSG, _OnNewsUpdates);
+        EventManager.RemoveListener<System.Action>(ChatManager.instance, ChatManager.GET_MSG, _OnNewsUpdates);
         ProtocolManager.RemoveListener<PtAction<Send_msg_down>>(28001, _OnSendMsgUpdate);
         ProtocolManager.RemoveListener<PtAction<Request_fight_dataDown>>(28003, _OnRequestFightDataCompelent);
     }	

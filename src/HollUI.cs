@@ -96,7 +96,7 @@ public class HollUI : MonoBehaviour {
         ProtocolManager.AddListener<PtAction<NetProtocol.UpdatePlayerDate_L>>((int)ProtocolCode.LONGDAILY, _OnUpdatePlayerLongDate);
         ProtocolManager.AddListener<PtAction<RequestMysteryShopTime>>((int)ProtocolCode.REQUESG_GET_MYSTERYSHOP, _OnGetMysteryShopTime);
         ProtocolManager.AddListener<PtAction<Guild_fight_infoDown>>((int)ProtocolCode.GUILD_FIGHT_Inforamtion, _OnGuildFightInfo);
-		EventManager.instance.AddEventListener<Action> (MailManager.instance, MailManager.EVENT_UPDATEMAILS, _OnMailUpdate,false,false);
+		EventManager.instance.AddEventListener<Action> (MailManager.instance, MailManager.UPDATE_MAILS, _OnMailUpdate,false,false);
         EventManager.instance.AddEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter, false, false);
         EventManager.instance.AddEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated, false, false);
         EventManager.instance.AddEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE, _UpdateCameraPos, false, false);
@@ -136,7 +136,7 @@ public class HollUI : MonoBehaviour {
         TouchWatcher.onMouseUp -= TouchWatcher_onMouseUpHandler;
         ProtocolManager.RemoveListener<PtAction<NetProtocol.UpdatePlayerDate_L>>((int)ProtocolCode.LONGDAILY, _OnUpdatePlayerLongDate);
         ProtocolManager.RemoveListener<PtAction<RequestMysteryShopTime>>((int)ProtocolCode.REQUESG_GET_MYSTERYSHOP, _OnGetMysteryShopTime);
-        EventManager.instance.RemoveEventListener<Action>(MailManager.instance, MailManager.EVENT_UPDATEMAILS, _OnMailUpdate);
+        EventManager.instance.RemoveEventListener<Action>(MailManager.instance, MailManager.UPDATE_MAILS, _OnMailUpdate);
         EventManager.instance.RemoveEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter);
         EventManager.instance.RemoveEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated);
         EventManager.instance.RemoveEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE, _UpdateCameraPos);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using UnityEngine;
-using GUI.HeroAltas;
 using JZWLEngine.Managers;
 using JZWLEngine;
 

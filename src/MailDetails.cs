@@ -147,7 +147,7 @@ public class MailDetails : Panel
         Audio.PlayClickOk();
 
         // 邮件是未读邮件
-        if (_mail.status == NetProtocol.MAIL_STATUS.S_UNTREATED)
+        if (_mail.status == MailManager.MAIL_STATUS_UNREAD)
         {
             //读邮件并领取附件
             MailManager.lastMailAttachments = new List<KeyValuePair<int, int>>();
@@ -166,7 +166,7 @@ public class MailDetails : Panel
     /// </summary>
     private bool _CanRead()
     {
-        return (_mail.status == NetProtocol.MAIL_STATUS.S_UNTREATED) && (_mail.mail_attach_items.Length > 0);
+        return (_mail.status == MailManager.MAIL_STATUS_UNREAD) && (_mail.mail_attach_items.Length > 0);
     }
 
     private void _UpdateReadBtn()

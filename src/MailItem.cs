@@ -110,7 +110,7 @@ public class MailItem : MonoBehaviour
         }
         //没有附件的情况
         spriteIcon.type = UISprite.Type.Sliced;
-        if(_mail.status == NetProtocol.MAIL_STATUS.S_UNTREATED)
+        if(_mail.status == MailManager.MAIL_STATUS_UNREAD)
             spriteIcon.spriteName = "mailbox_maillist_letter_icon";
         else
             spriteIcon.spriteName = "mailbox_maillist_letter_open_icon";

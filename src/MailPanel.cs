@@ -48,7 +48,7 @@ public class MailPanel : Panel
         _ifHaveAttachments = false;
         // Only as many rows as there are mails are filled; mails[i] assumes the phalanx has no
         // more items than mails.
-        phalanx.Reset(MailManager.MAX_MAIL_AMOUNT, 1, MailManager.instance.mails.Count);
+        phalanx.Reset(MailManager.MAX_MAIL_COUNT, 1, MailManager.instance.mails.Count);
 
         for (int i = 0; i < phalanx.items.Count; ++i)
         {

@@ -25,8 +25,8 @@ public class MailProxy : Proxy
     public override void OnRegister()
     {
         ProtocolManager.AddListener<PtAction>((int)NetPolocol.C_READ_MAIL, _OnReadMailComplete);
-        EventManager.AddListener<System.Action>(MailManager.instance, MailEvent.UPDATE_MAILS, _OnMailUpdates);
-        EventManager.AddListener<System.Action>(MailManager.instance, MailEvent.UPDATE_MAIL_CONTENTS, _OnMailContentsUpdates);
+        EventManager.AddListener<System.Action>(MailManager.instance, MailManager.UPDATE_MAILS, _OnMailUpdates);
+        EventManager.AddListener<System.Action>(MailManager.instance, MailManager.UPDATE_MAIL_CONTENTS, _OnMailContentsUpdates);
     }
 
     #endregion
@@ -84,8 +84,8 @@ public class MailProxy : Proxy
     public override void OnRemove()
     {
         ProtocolManager.RemoveListener<PtAction>((int)NetPolocol.C_READ_MAIL, _OnReadMailComplete);
-        EventManager.RemoveListener<System.Action>(MailManager.instance, MailEvent.UPDATE_MAILS, _OnMailUpdates);
-        EventManager.RemoveListener<System.Action>(MailManager.instance, MailEvent.UPDATE_MAIL_CONTENTS, _OnMailContentsUpdates);
+        EventManager.RemoveListener<System.Action>(MailManager.instance, MailManager.UPDATE_MAILS, _OnMailUpdates);
+        EventManager.RemoveListener<System.Action>(MailManager.instance, MailManager.UPDATE_MAIL_CONTENTS, _OnMailContentsUpdates);
     }
 
     #endregion

@@ -47,7 +47,7 @@ public class WebChatPanel : MonoBehaviour {
 	public Vector3 vec3MoveOffset;
 	public BoxCollider inputBoxCollider;
 	
-	private int type = (int)ChatType.type_world;
+	private int type = (int)ChatManager.WORLD_CHAT;
 	private Vector3 vec3InitPosition;
 	private bool bResetPosition = false;
 	private int _iInputlableWidth;
@@ -97,7 +97,7 @@ public class WebChatPanel : MonoBehaviour {
 			_bOpenFinish = false;
 			ph.Reset(0,1,0);
 
-			if ( proxy.type == (int)ChatType.type_world ) {
+			if ( proxy.type == (int)ChatManager.WORLD_CHAT ) {
 
 				show.SetActive(true);
 				inputlable.width = _iInputlableWidth;
@@ -174,7 +174,7 @@ public class WebChatPanel : MonoBehaviour {
 			}
 
 			// if chat type is world check the player is limit speak
-			if ( proxy.type == (int)ChatType.type_world ) {
+			if ( proxy.type == (int)ChatManager.WORLD_CHAT ) {
 
 				// if the player chat word level is less than chat level show some tips
 				if (PlayerManager.me.playerLevel < PlayerManager.instance.worldChatLevel) {
@@ -295,7 +295,7 @@ public class WebChatPanel : MonoBehaviour {
 		List<Get_msgDown> news;
 
 		// GuildNews
-		if (proxy.type == (int)ChatType.type_guild) {
+		if (proxy.type == (int)ChatManager.GUILD_CHAT) {
 			news = ChatManager.instance.newsGuild;
 		} else {
 			// WorldNews
