@@ -98,7 +98,7 @@ public class HollUI : MonoBehaviour {
         ProtocolManager.AddListener<PtAction<Guild_fight_infoDown>>((int)ProtocolCode.GUILD_FIGHT_Inforamtion, _OnGuildFightInfo);
 		EventManager.instance.AddEventListener<Action> (MailManager.instance, MailManager.EVENT_UPDATEMAILS, _OnMailUpdate,false,false);
         EventManager.instance.AddEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter, false, false);
-        EventManager.instance.AddEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated, false, false);
+        EventManager.instance.AddEventListener<Action>(GuildManager.instance, GuildManager.GUILD_APPLIER_NUM_UPDATED, _OnGuildAppliersNumUpdated, false, false);
         EventManager.instance.AddEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE, _UpdateCameraPos, false, false);
 
         // Guild fight state is requested once right away so the flag and countdown do not have to
@@ -138,7 +138,7 @@ public class HollUI : MonoBehaviour {
         ProtocolManager.RemoveListener<PtAction<RequestMysteryShopTime>>((int)ProtocolCode.REQUESG_GET_MYSTERYSHOP, _OnGetMysteryShopTime);
         EventManager.instance.RemoveEventListener<Action>(MailManager.instance, MailManager.EVENT_UPDATEMAILS, _OnMailUpdate);
         EventManager.instance.RemoveEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter);
-        EventManager.instance.RemoveEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated);
+        EventManager.instance.RemoveEventListener<Action>(GuildManager.instance, GuildManager.GUILD_APPLIER_NUM_UPDATED, _OnGuildAppliersNumUpdated);
         EventManager.instance.RemoveEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE, _UpdateCameraPos);
         ProtocolManager.RemoveListener<PtAction<Guild_fight_infoDown>>((int) ProtocolCode.GUILD_FIGHT_Inforamtion, _OnGuildFightInfo);
         if (_allBuilding != null)
