@@ -121,8 +121,20 @@ namespace NetProtocol
 		public byte type;
 	}
 
+	/// <summary>
+	/// type echoes the GuildMemberInfoType asked for; office is 0 for an applier.
+	/// </summary>
 	public class Guild_player_infoDown
 	{
+		public long player_id;
+		public byte type;
+		public string player_name;
+		public int player_icon;
+		public int player_lv;
+		public int player_power;
+		public int player_vip;
+		public byte office;
+		public PlayerHero[] heroes;
 	}
 	#endregion
 
