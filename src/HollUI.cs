@@ -98,7 +98,7 @@ public class HollUI : MonoBehaviour {
         ProtocolManager.AddListener<PtAction<Guild_fight_infoDown>>((int)PackageType.GUILD_FIGHT_INFO, _OnGuildFightInfo);
 		EventManager.instance.AddEventListener<Action> (MailManager.instance, MailManager.UPDATE_MAILS, _OnMailUpdate,false,false);
         EventManager.instance.AddEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter, false, false);
-        EventManager.instance.AddEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated, false, false);
+        EventManager.instance.AddEventListener<Action>(GuildManager.instance, GuildManager.GUILD_APPLIER_NUM_UPDATED, _OnGuildAppliersNumUpdated, false, false);
         EventManager.instance.AddEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _UpdateCameraPos, false, false);
 
         // Guild fight state is requested once right away so the flag and countdown do not have to
@@ -138,7 +138,7 @@ public class HollUI : MonoBehaviour {
         ProtocolManager.RemoveListener<PtAction<RequestMysteryShopTime>>((int)PackageType.GET_MYSTERY_SHOP_TIME, _OnGetMysteryShopTime);
         EventManager.instance.RemoveEventListener<Action>(MailManager.instance, MailManager.UPDATE_MAILS, _OnMailUpdate);
         EventManager.instance.RemoveEventListener<Action>(BookManager.instance, BookManager.EVNET_UPDATE_ACTIVITY_TIME_DATA, _OnUpdateActivityChapter);
-        EventManager.instance.RemoveEventListener<Action>(GuildManager.instance, GuildManager.EVENT_APPLIERS_UpDATE, _OnGuildAppliersNumUpdated);
+        EventManager.instance.RemoveEventListener<Action>(GuildManager.instance, GuildManager.GUILD_APPLIER_NUM_UPDATED, _OnGuildAppliersNumUpdated);
         EventManager.instance.RemoveEventListener<Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _UpdateCameraPos);
         ProtocolManager.RemoveListener<PtAction<Guild_fight_infoDown>>((int) PackageType.GUILD_FIGHT_INFO, _OnGuildFightInfo);
         if (_allBuilding != null)
