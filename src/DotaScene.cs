@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ModuleEvent;
 using PureMVC.Patterns;
 using JZWLEngine.Managers;
 

@@ -99,7 +99,7 @@ public class EnterPVPFightCmd : SimpleCommand {
 			data.rewards = new List<MutualDotaData.DotaReward> ();
 			data.rewards.Add (new MutualDotaData.DotaReward {
 				count = request_pvp_battleDown.addExp,
-				type = (int)EnumProtoRewardType.REWARD_TYPE_ITEM,
+				type = (int)RewardTypeEnum.Exp,
 				item_id = ExpId,
 			});
 

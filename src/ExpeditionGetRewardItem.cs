@@ -21,11 +21,11 @@ public class ExpeditionGetRewardItem : MonoBehaviour
         // Other bag types leave the row's sprites and text unchanged.
         switch (getExpeditionRewardDown.type)
         {
-            case (int)BagType.EXP:
+            case (int)RewardTypeEnum.Exp:
                 pngReward.spriteName = "goldicon";
                 txtRewardCount.text = getExpeditionRewardDown.itemNum.ToString();
                 break;
-            case (int)BagType.GOODS:
+            case (int)RewardTypeEnum.Ext_item:
                 bgIocn.gameObject.SetActive(true);
                 var goodsEntity = ItemManager.instance.GetGoodsEntity(getExpeditionRewardDown.itemTplId);
                 // A non-empty part marks a fragment: the chip sprite is used and the part badge is

@@ -80,7 +80,7 @@ public class FloatText : MonoBehaviour
 						if (single != null) {
 								tds.Add (new TimeData (){ id = single.id });
 								_queueData.Remove (single);
-								GameObject go = Pool.Get ("GUI_FloatingText", single.pos);
+								GameObject go = Pool.Get ("GUI_FloatingText", single.pos, Quaternion.identity);
 								FloatTextFX mFloatText = go.GetComponent<FloatTextFX> ();
 								mFloatText.Do (single.type, single.text);
 						}

@@ -7,7 +7,6 @@ using PureMVC.Patterns;
 using UnityEngine;
 
 
-using Fight;
 using NetProtocol;
 
 /// <summary>

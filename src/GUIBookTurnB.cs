@@ -1,6 +1,5 @@
 using System;
 using Config;
-using Fight;
 using JZWLEngine.Managers;
 using NetProtocol;
 using PureMVC.Interfaces;

@@ -1250,7 +1250,7 @@ public abstract class Hero : MonoBehaviour {
 	/// <summary>
 	/// This returns the clip duration, or 0 when the skeleton lacks that animation.
 	/// </summary>
-	public float SetAnimation (HeroAnimation heroAnimaton, bool loop) {
+	public float SetAnimation (HeroAnimation heroAnimaton, bool loop = false) {
 		var ani = mAnimation.skeleton.Data.FindAnimation (heroAnimaton.ToString ());
 		if (ani != null) {
 			mAnimation.state.SetAnimation (0, ani, loop);

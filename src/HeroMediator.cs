@@ -16,6 +16,7 @@ public class HeroMediator:Mediator
     private SkillItemPanel _skillItemPanel;
     private GetSoulStonePanel _getSoulStonePanel;
     private ExperiencePanel _expriencePanel;
+    private GameObject panelObj;
 
     /// <summary>
     /// Static, shared by every panel handler. It is set by the detail and soul-stone show cases and

@@ -12,7 +12,7 @@ public class ImageIcon : MonoBehaviour
 	public UISprite imgGrade;
 	public UISprite imgPart; //装备类型图标;
 
-	public void UpdateContent(int itemId, int count)
+	public void UpdateContent(int itemId, int count = 0)
 	{
 		// itemInfo is kept for the click handler, so a tap shows whatever item was set last.
 		itemInfo = ItemManager.instance.GetGoodsEntity(itemId);

@@ -42,7 +42,7 @@ public class TeamerItem : MonoBehaviour
         }
     }
 
-    public void MoveTo(Vector3 to, bool fadeOut, System.Action callback, bool isWorldPosMove = false)
+    public void MoveTo(Vector3 to, bool fadeOut = false, System.Action callback = null, bool isWorldPosMove = false)
     {
         StartCoroutine(_Move(to, fadeOut, callback, isWorldPosMove));
     }
