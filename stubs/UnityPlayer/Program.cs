@@ -1,7 +1,7 @@
 // Stand-in for the Unity player: the start program. It does Unity's part and no more: it makes
-// the boot object (GameConfig and JZWLBaseEngine, as the boot scene holds them) and runs frames
-// in real time. Standard input carries one command a line, each run once the game has had
-// --settle seconds (default 0.5) since the last one:
+// the boot object (GameConfig, JZWLBaseEngine, Pool, SDKHelper and FaceBookHelper, as the boot
+// scene holds them) and runs frames in real time. Standard input carries one command a line, each
+// run once the game has had --settle seconds (default 0.5) since the last one:
 //   tap <object path>          a click as NGUI's UICamera delivers it
 //   type <object path> <text>  fills a UIInput
 //   screen                     prints the active UI objects, their label texts and sprite names
@@ -30,7 +30,8 @@ static class Program
 		var lines = new BlockingCollection<string>();
 		new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
 
-		new GameObject("Boot", typeof(GameConfig), typeof(JZWLEngine.JZWLBaseEngine));
+		// The boot scene's object: the settings, the engine and the persistent helpers it holds.
+		new GameObject("Boot", typeof(GameConfig), typeof(JZWLEngine.JZWLBaseEngine), typeof(Pool), typeof(SDKHelper), typeof(FaceBookHelper));
 		Stopwatch clock = Stopwatch.StartNew();
 		double last = 0, quietSince = 0;
 		while (!Application.quitting)
