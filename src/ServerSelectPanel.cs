@@ -28,7 +28,7 @@ public class ServerSelectPanel : Panel {
             server.text = OTManager.Get("server_number_name", AccountManager.instance.gameServer.serverNo.ToString(), AccountManager.instance.gameServer.serverName);
             state.text = OTManager.Get("server_state_" + AccountManager.instance.gameServer.status);
         }
-        if (LoginEnterGameCmd.firstEnterGame)
+        if (!LoginEnterGameCmd.firstEnterGame)
         {
             Facade.Instance.SendNotification("HIDE_SELECT_PANEL");
 		}

@@ -167,7 +167,10 @@ namespace UnityEngine
 				MethodInfo m = EngineLoop.FindMethod(c.GetType(), methodName, value);
 				if (m == null) continue;
 				received = true;
-				object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
+				object result;
+				// As in Unity, a receiver's exception is logged and the message goes on.
+				try { result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value }); }
+				catch (TargetInvocationException e) { Debug.LogException(e.InnerException); continue; }
 				if (result is System.Collections.IEnumerator) ((MonoBehaviour)c).StartCoroutine((System.Collections.IEnumerator)result);
 			}
 			return received;
