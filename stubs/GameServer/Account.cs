@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
+using NetProtocol;
 
 namespace GameServer
 {
@@ -17,6 +18,28 @@ namespace GameServer
 		public long currentPlayerId;			// set by 10004
 		public List<ServerRow> servers = new List<ServerRow>();
 		public List<RoleRow> roles = new List<RoleRow>();
+
+		// The player's state, in the messages' own types.
+		public PlayerData player = new PlayerData();
+		public UpdatePhysicalStrength strength = new UpdatePhysicalStrength();
+		public List<Update_heroDown> heroes = new List<Update_heroDown>();
+		public int[] team = new int[0];
+		public List<GoodsArray> goods = new List<GoodsArray>();
+		public List<Get_copy_dataDown> copies = new List<Get_copy_dataDown>();
+		public List<Get_copy_active_dataDown> activeCopies = new List<Get_copy_active_dataDown>();
+		public byte activeCopyDay;
+		public int[] tutorial = new int[0];
+		public Daily_sign_tplDown signIn = new Daily_sign_tplDown();
+		public List<AnouncementDown> announcements = new List<AnouncementDown>();
+		public List<Pvp_reward> pvpRewards = new List<Pvp_reward>();
+		public List<Player_list> pvpRanks = new List<Player_list>();
+		public byte chatTimes;
+		public List<Get_msgDown> chats = new List<Get_msgDown>();
+		public GetSocialInfoDown social = new GetSocialInfoDown();
+		public List<SocialInfoDown> friends = new List<SocialInfoDown>();
+		public List<Update_achievementDown> achievements = new List<Update_achievementDown>();
+		public List<Update_mailsDown> mails = new List<Update_mailsDown>();
+		public List<UpdateActivityDown> activities = new List<UpdateActivityDown>();
 
 		public static Account Load(string path)
 		{

@@ -17,6 +17,7 @@ namespace GameServer
 		readonly Account _account;
 		readonly Dictionary<int, Type> _replyTypes = new Dictionary<int, Type>();
 		readonly Dictionary<int, Func<PackageIn, object>> _handlers = new Dictionary<int, Func<PackageIn, object>>();
+		readonly List<PackageOut> _pushes = new List<PackageOut>();
 		TcpListener _listener;
 		int _port;
 
@@ -29,6 +30,7 @@ namespace GameServer
 				if (cmd != null) _replyTypes[cmd.id] = cmd.type;
 			}
 			_RegistLogin();
+			_RegistStart();
 		}
 
 		public int port { get { return _port; } }
@@ -59,7 +61,7 @@ namespace GameServer
 		void _On<TUp, TDown>(int id, Func<TUp, TDown> handler)
 		{
 			_CheckReply(id, typeof(TDown));
-			_handlers[id] = p => handler(PackageConverter.PackageToObject<TUp>(p));
+			_handlers[id] = p => handler(_Body<TUp>(p));
 		}
 
 		/// <summary>
@@ -69,6 +71,31 @@ namespace GameServer
 		{
 			_CheckReply(id, typeof(TDown));
 			_handlers[id] = p => handler();
+		}
+
+		/// <summary>
+		/// Adds the handler of a request whose reply has no body.
+		/// </summary>
+		void _On<TUp>(int id, Action<TUp> handler)
+		{
+			_CheckReply(id, null);
+			_handlers[id] = p => { handler(_Body<TUp>(p)); return null; };
+		}
+
+		// A request sent without a body reads as one with every field at its default.
+		static TUp _Body<TUp>(PackageIn p)
+		{
+			return p.length > 0 ? PackageConverter.PackageToObject<TUp>(p) : System.Activator.CreateInstance<TUp>();
+		}
+
+		/// <summary>
+		/// Queues a message the server sends on its own after the reply being built.
+		/// </summary>
+		void _Push(int id, object down)
+		{
+			PackageOut po = new PackageOut(id);
+			if (down != null) PackageConverter.ObjectToPackage(down, po);
+			_pushes.Add(po);
 		}
 
 		void _CheckReply(int id, Type type)
@@ -121,8 +148,10 @@ namespace GameServer
 						{
 							object down = handler(p);
 							if (down != null) PackageConverter.ObjectToPackage(down, po);
+							po.WriteTo(stream);
+							foreach (PackageOut push in _pushes) push.WriteTo(stream);
+							_pushes.Clear();
 						}
-						po.WriteTo(stream);
 						Console.WriteLine("GameServer: answered " + p.code);
 					}
 				}

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: the start program. It does Unity's part and no more: it makes
 // the boot object (GameConfig, JZWLBaseEngine, Pool, SDKHelper and FaceBookHelper, as the boot
-// scene holds them) and runs frames in real time. Standard input carries one command a line, each
+// scene holds them, and its main camera) and runs frames in real time. Standard input carries one command a line, each
 // run once the game has had --settle seconds (default 0.5) since the last one:
 //   tap <object path>          a click as NGUI's UICamera delivers it
 //   type <object path> <text>  fills a UIInput
@@ -9,6 +9,7 @@
 // End of input quits. --root <dir> sets the folder for the player's data and PlayerPrefs.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
@@ -32,6 +33,17 @@ static class Program
 
 		// The boot scene's object: the settings, the engine and the persistent helpers it holds.
 		new GameObject("Boot", typeof(GameConfig), typeof(JZWLEngine.JZWLBaseEngine), typeof(Pool), typeof(SDKHelper), typeof(FaceBookHelper));
+		// Its main camera, with a blank setting for each place CameraControl moves it to, and the
+		// drag's anchors at the origin.
+		GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraDrag), typeof(CameraControl));
+		cam.tag = "MainCamera";
+		CameraDrag drag = cam.GetComponent<CameraDrag>();
+		drag.anchorL = drag.anchorR = drag.anchorFront = new GameObject("anchor").transform;
+		CameraControl control = cam.GetComponent<CameraControl>();
+		control.dragger = drag;
+		control.cameraData = new List<CameraData>();
+		foreach (CameraData.Type type in Enum.GetValues(typeof(CameraData.Type)))
+			control.cameraData.Add(new CameraData { type = type, activeObjects = new List<GameObject>(), inactiveObjects = new List<GameObject>() });
 		Stopwatch clock = Stopwatch.StartNew();
 		double last = 0, quietSince = 0;
 		while (!Application.quitting)

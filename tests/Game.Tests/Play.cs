@@ -13,6 +13,14 @@ namespace Game.Tests
 	/// </summary>
 	static class Play
 	{
+		/// <summary>
+		/// A player's way from the start into the town: enter, the default platform's login panel with
+		/// the account, the notice, enter again.
+		/// </summary>
+		public static readonly string[] IntoTown = {
+			"tap GUI_Entry/btnEnter", "type GUI_LoginPanel/txtAccount player1", "tap GUI_LoginPanel/btnOK",
+			"tap GUI_NoticePanel/btnClose", "tap GUI_Entry/btnEnter", "", "", "" };
+
 		public static string Run(params string[] commands)
 		{
 			string dir = AppContext.BaseDirectory;

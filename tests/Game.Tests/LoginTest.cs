@@ -1,0 +1,31 @@
+using System.Linq;
+using Xunit;
+
+public class LoginTest
+{
+	/// <summary>
+	/// Platform login, a new role and entering the game bring up the town with the player's data
+	/// from the server.
+	/// </summary>
+	[Fact]
+	public void LoginReachesTheTown()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Append("screen").ToArray());
+		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"12000\"", output);
+		Assert.Contains("GUI_TownUIBar/txtPlayerPhysicalStrength label=\"80/100\"", output);
+		Assert.DoesNotContain("GUI_Entry", output.Substring(output.LastIndexOf("> screen")));
+	}
+
+	/// <summary>
+	/// The server list shows each server with its state; choosing one makes it the entry's server.
+	/// </summary>
+	[Fact]
+	public void ChoosingAServerFromTheList()
+	{
+		string output = Game.Tests.Play.Run("tap GUI_Entry/btnEnter", "type GUI_LoginPanel/txtAccount player1",
+			"tap GUI_LoginPanel/btnOK", "tap GUI_NoticePanel/btnClose", "tap GUI_Entry/select", "screen",
+			"tap GUI_SelectServer/ph/server1", "screen");
+		Assert.Contains("ph/server0/state label=\"Maintaining\"", output);
+		Assert.Contains("GUI_Entry/server label=\"Server 2: Stand-in 2\"", output);
+	}
+}
