@@ -6,7 +6,7 @@ using NetProtocol;
 
 namespace GameServer
 {
-	public class Account
+	public partial class Account
 	{
 		public string userId = string.Empty;	// platform account, set by 65000
 		public long platformId;					// set by 65000

@@ -29,8 +29,11 @@ namespace GameServer
 				CmdAttribute cmd = t.GetCustomAttribute<CmdAttribute>(false);
 				if (cmd != null) _replyTypes[cmd.id] = cmd.type;
 			}
-			_RegistLogin();
-			_RegistStart();
+			// Each part's handlers are added by its own _Regist... method, in a *Handlers.cs file.
+			foreach (MethodInfo regist in typeof(Server).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
+			{
+				if (regist.Name.StartsWith("_Regist") && regist.GetParameters().Length == 0) regist.Invoke(this, null);
+			}
 		}
 
 		public int port { get { return _port; } }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: the start program. It does Unity's part and no more: it makes
 // the boot object (GameConfig, JZWLBaseEngine, Pool, SDKHelper and FaceBookHelper, as the boot
-// scene holds them, and its main camera) and runs frames in real time. Standard input carries one command a line, each
+// scene holds them, its main camera and the town's buildings) and runs frames in real time. Standard input carries one command a line, each
 // run once the game has had --settle seconds (default 0.5) since the last one:
 //   tap <object path>          a click as NGUI's UICamera delivers it
 //   type <object path> <text>  fills a UIInput
@@ -11,6 +11,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -42,8 +43,24 @@ static class Program
 		CameraControl control = cam.GetComponent<CameraControl>();
 		control.dragger = drag;
 		control.cameraData = new List<CameraData>();
+		// The town's buildings: a touchable object for each of HollUI's buttons, shown while the
+		// camera looks at the town.
+		GameObject town = new GameObject("Town");
+		town.SetActive(false);
+		HollUI holl = town.AddComponent<HollUI>();
+		foreach (FieldInfo field in typeof(HollUI).GetFields())
+		{
+			if (field.FieldType == typeof(HollUI.BtnSet))
+				field.SetValue(holl, new HollUI.BtnSet { goBtn = Child(town, field.Name, typeof(TouchWatcher)), goImg = Child(town, field.Name + "Img") });
+			else if (field.FieldType == typeof(GameObject))
+				field.SetValue(holl, Child(town, field.Name));
+		}
 		foreach (CameraData.Type type in Enum.GetValues(typeof(CameraData.Type)))
-			control.cameraData.Add(new CameraData { type = type, activeObjects = new List<GameObject>(), inactiveObjects = new List<GameObject>() });
+		{
+			List<GameObject> shown = new List<GameObject>(), hidden = new List<GameObject> { town };
+			if (type == CameraData.Type.Town) { shown = hidden; hidden = new List<GameObject>(); }
+			control.cameraData.Add(new CameraData { type = type, activeObjects = shown, inactiveObjects = hidden });
+		}
 		Stopwatch clock = Stopwatch.StartNew();
 		double last = 0, quietSince = 0;
 		while (!Application.quitting)
@@ -89,6 +106,13 @@ static class Program
 				Console.Out.WriteLine("unknown command " + parts[0]);
 				break;
 		}
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name, components);
+		go.transform.parent = parent.transform;
+		return go;
 	}
 
 	// The active object whose path from its root ends with the given path.
