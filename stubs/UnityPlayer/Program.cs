@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: the start program. It does Unity's part and no more: it makes
 // the boot object (GameConfig, JZWLBaseEngine, Pool, SDKHelper and FaceBookHelper, as the boot
-// scene holds them, its main camera and the town's buildings) and runs frames in real time. Standard input carries one command a line, each
-// run once the game has had --settle seconds (default 0.5) since the last one:
+// scene holds them, its main camera and the town's buildings) and runs frames in real time.
+// Standard input carries one command a line, each run once the game has had --settle seconds
+// (default 0.5) and ten frames since the last one:
 //   tap <object path>          a click as NGUI's UICamera delivers it
 //   type <object path> <text>  fills a UIInput
 //   screen                     prints the active UI objects, their label texts and sprite names
@@ -62,16 +63,26 @@ static class Program
 			control.cameraData.Add(new CameraData { type = type, activeObjects = shown, inactiveObjects = hidden });
 		}
 		Stopwatch clock = Stopwatch.StartNew();
-		double last = 0, quietSince = 0;
+		double last = 0, quietSince = 0, waitingSince = 0;
+		int frames = 0;
+		string waiting = null;
 		while (!Application.quitting)
 		{
 			double now = clock.Elapsed.TotalSeconds;
 			EngineLoop.RunFrame((float)Math.Min(now - last, 0.1));
 			last = now;
-			if (now - quietSince >= settle)
+			frames++;
+			// A command runs after the settle time and at least ten frames; a tap or type whose
+			// object isn't there or isn't touchable yet waits for it up to ten seconds.
+			if (now - quietSince >= settle && frames >= 10)
 			{
-				string line;
-				if (lines.TryTake(out line)) { Run(line.Trim()); quietSince = clock.Elapsed.TotalSeconds; }
+				string line = waiting;
+				if (line != null || lines.TryTake(out line))
+				{
+					if (waiting == null) waitingSince = now;
+					waiting = Run(line.Trim(), now - waitingSince > 10) ? null : line;
+					if (waiting == null) { quietSince = clock.Elapsed.TotalSeconds; frames = 0; }
+				}
 				else if (lines.IsCompleted) break;
 			}
 			Thread.Sleep(1000 / 60);
@@ -80,10 +91,14 @@ static class Program
 		return 0;
 	}
 
-	static void Run(string line)
+	// False while the command's object isn't ready, unless this is its last try.
+	static bool Run(string line, bool lastTry)
 	{
-		if (line.Length == 0 || line.StartsWith("#")) return;
+		if (line.Length == 0 || line.StartsWith("#")) return true;
 		string[] parts = line.Split(new[] { ' ' }, 3);
+		GameObject target = parts[0] == "tap" && parts.Length > 1 ? FindPath(parts[1] + (parts.Length > 2 ? " " + parts[2] : ""))
+			: parts[0] == "type" && parts.Length > 2 ? FindPath(parts[1]) : null;
+		if ((parts[0] == "tap" || parts[0] == "type") && (target == null || UICamera.disableTouch) && !lastTry) return false;
 		Console.Out.WriteLine("> " + line);
 		switch (parts[0])
 		{
@@ -91,7 +106,6 @@ static class Program
 				foreach (GameObject root in EngineLoop.Roots) if (root.activeInHierarchy) Console.Out.Write(NGUIDebugScreen.Describe(root));
 				break;
 			case "tap":
-				GameObject target = parts.Length > 1 ? FindPath(parts[1] + (parts.Length > 2 ? " " + parts[2] : "")) : null;
 				if (target == null) { Console.Out.WriteLine("no active object " + line.Substring(4)); break; }
 				if (UICamera.disableTouch) { Console.Out.WriteLine("touch is disabled"); break; }
 				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
@@ -99,13 +113,13 @@ static class Program
 				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				break;
 			case "type":
-				GameObject input = parts.Length > 2 ? FindPath(parts[1]) : null;
-				if (input == null || !NGUIDebugScreen.Type(input, parts[2])) Console.Out.WriteLine("no active input " + (parts.Length > 1 ? parts[1] : ""));
+				if (target == null || !NGUIDebugScreen.Type(target, parts[2])) Console.Out.WriteLine("no active input " + (parts.Length > 1 ? parts[1] : ""));
 				break;
 			default:
 				Console.Out.WriteLine("unknown command " + parts[0]);
 				break;
 		}
+		return true;
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)
