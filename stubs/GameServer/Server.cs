@@ -20,6 +20,7 @@ namespace GameServer
 		readonly List<PackageOut> _pushes = new List<PackageOut>();
 		TcpListener _listener;
 		int _port;
+		int _errCode;
 
 		public Server(Account account)
 		{
@@ -101,6 +102,14 @@ namespace GameServer
 			_pushes.Add(po);
 		}
 
+		/// <summary>
+		/// Makes the reply being built carry this error code (the client's errCode) instead of 0.
+		/// </summary>
+		void _Fail(int errCode)
+		{
+			_errCode = errCode;
+		}
+
 		void _CheckReply(int id, Type type)
 		{
 			Type named;
@@ -151,6 +160,8 @@ namespace GameServer
 						{
 							object down = handler(p);
 							if (down != null) PackageConverter.ObjectToPackage(down, po);
+							po.errCode = _errCode;
+							_errCode = 0;
 							po.WriteTo(stream);
 							foreach (PackageOut push in _pushes) push.WriteTo(stream);
 							_pushes.Clear();
