@@ -30,5 +30,5 @@ public class LotteryGoods
 public enum LotteryCostType
 {
     LCT_COIN = 1,
-    LCT_DIAMOND = 2
+    LCT_DIAMOND = 5
 }
