@@ -41,6 +41,7 @@ public class LoginEnterGameCmd : SimpleCommand
         InitializeModule._InitManagers();
         if (firstEnterGame)
         {
+            ModuleManager.instance.AddAdditionalModule(typeof(UIModule));
             ModuleManager.instance.AddAdditionalModule(typeof(DeviceExtModule));
             ModuleManager.instance.AddAdditionalModule(typeof(SetupModule));
             ModuleManager.instance.AddAdditionalModule(typeof(MailModule));

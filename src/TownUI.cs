@@ -33,6 +33,7 @@ public class TownUI : TownBaseUI
 
 	public void UpdateOtherInfo()
 	{
+        _updateDownloadGifStatus();
     }
 
 	protected void _OnClickDownGift(GameObject go)

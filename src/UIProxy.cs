@@ -1,3 +1,4 @@
+using JZWLEngine.Managers;
 using PureMVC.Patterns;
 
 public class UIProxy : Proxy
@@ -12,11 +13,10 @@ public class UIProxy : Proxy
         
     }
 
-    /// <summary>
-    /// OnRegister adds no listeners, so the two socket handlers below are not wired up here.
-    /// </summary>
     public override void OnRegister ()
     {
+        EventManager.AddListener<System.Action>(SocketManager.instance, SocketManager.SOCKET_ERROR, _OnSocketError);
+        EventManager.AddListener<System.Action>(SocketManager.instance, SocketManager.SOCKET_CLOSE, _OnSocketClosed);
     }
 
 	/// <summary>
@@ -33,5 +33,7 @@ public class UIProxy : Proxy
    
     public override void OnRemove ()
 	{
+        EventManager.RemoveListener<System.Action>(SocketManager.instance, SocketManager.SOCKET_ERROR, _OnSocketError);
+        EventManager.RemoveListener<System.Action>(SocketManager.instance, SocketManager.SOCKET_CLOSE, _OnSocketClosed);
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the login path (server list, platform login, create role,
-// enter game, ping).
+// enter game, ping, and the re-login after a dropped connection).
 using System.Collections.Generic;
 using NetProtocol;
 
@@ -14,6 +14,10 @@ namespace GameServer
 			_On<CreatRole, CreatRoleResult>(10003, _CreateRole);
 			_On<EnterGameEntity, EnterGameDown>(10004, _EnterGame);
 			_On<PingResult>(10006, () => new PingResult { unixtime = _Now() });
+			_On<ReconnectUp>(10001, up => _account.currentPlayerId = up.playerId);
+			_On<PlayerData>(13001, () => _account.player);
+			// Every table is the client's own version, so none is sent again.
+			_On<UpdateTplDown>(16000, () => new UpdateTplDown { suffix = string.Empty, tplName = new string[0], tplVersion = new int[0] });
 		}
 
 		/// <summary>
