@@ -28,7 +28,6 @@ namespace GameServer
 		public List<Get_copy_dataDown> copies = new List<Get_copy_dataDown>();
 		public List<Get_copy_active_dataDown> activeCopies = new List<Get_copy_active_dataDown>();
 		public byte activeCopyDay;
-		public int[] tutorial = new int[0];
 		public Daily_sign_tplDown signIn = new Daily_sign_tplDown();
 		public List<AnouncementDown> announcements = new List<AnouncementDown>();
 		public List<Pvp_reward> pvpRewards = new List<Pvp_reward>();
@@ -62,5 +61,6 @@ namespace GameServer
 		public byte level = 1;
 		public short sn;
 		public string name = string.Empty;
+		public List<int> tutorial = new List<int>();	// the steps passed; a new role has none
 	}
 }

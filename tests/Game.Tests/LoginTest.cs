@@ -4,13 +4,14 @@ using Xunit;
 public class LoginTest
 {
 	/// <summary>
-	/// Platform login, a new role and entering the game bring up the town with the player's data
-	/// from the server.
+	/// Platform login and entering the game with the account's role bring up the town with the
+	/// player's data from the server.
 	/// </summary>
 	[Fact]
 	public void LoginReachesTheTown()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Append("screen").ToArray());
+		Assert.Contains("GUI_TownUIBar/txtPlayerName label=\"Hero\"", output);
 		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"12000\"", output);
 		Assert.Contains("GUI_TownUIBar/txtPlayerPhysicalStrength label=\"80/100\"", output);
 		Assert.DoesNotContain("GUI_Entry", output.Substring(output.LastIndexOf("> screen")));
