@@ -1,8 +1,8 @@
 // Stand-in for the Unity player: the start program. It does Unity's part and no more: it makes
 // the boot object (GameConfig, JZWLBaseEngine, Pool, SDKHelper and FaceBookHelper, as the boot
-// scene holds them, its main camera and the town's buildings) and runs frames in real time.
-// Standard input carries one command a line, each run once the game has had --settle seconds
-// (default 0.5) and ten frames since the last one:
+// scene holds them, its main camera, the town's buildings and the battlefield) and runs frames in
+// real time. Standard input carries one command a line, each run once the game has had --settle
+// seconds (default 0.5) and ten frames since the last one:
 //   tap <object path>          a click as NGUI's UICamera delivers it
 //   type <object path> <text>  fills a UIInput
 //   screen                     prints the active UI objects, their label texts and sprite names
@@ -37,8 +37,14 @@ static class Program
 		new GameObject("Boot", typeof(GameConfig), typeof(JZWLEngine.JZWLBaseEngine), typeof(Pool), typeof(SDKHelper), typeof(FaceBookHelper));
 		// Its main camera, with a blank setting for each place CameraControl moves it to, and the
 		// drag's anchors at the origin.
-		GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraDrag), typeof(CameraControl));
+		GameObject cam = new GameObject("Main Camera");
+		cam.SetActive(false);
+		cam.AddComponent<Camera>();
 		cam.tag = "MainCamera";
+		// Its screen effects, fading over a curtain sprite.
+		cam.AddComponent<CameraFX>().curtain = Child(cam, "curtain", typeof(UISprite));
+		cam.AddComponent<CameraDrag>();
+		cam.AddComponent<CameraControl>();
 		CameraDrag drag = cam.GetComponent<CameraDrag>();
 		drag.anchorL = drag.anchorR = drag.anchorFront = new GameObject("anchor").transform;
 		CameraControl control = cam.GetComponent<CameraControl>();
@@ -62,6 +68,29 @@ static class Program
 			if (type == CameraData.Type.Town) { shown = hidden; hidden = new List<GameObject>(); }
 			control.cameraData.Add(new CameraData { type = type, activeObjects = shown, inactiveObjects = hidden });
 		}
+		cam.SetActive(true);
+		// The battlefield: five places a side, facing each other across the middle.
+		GameObject battle = new GameObject("GameScene");
+		battle.SetActive(false);
+		DotaScene dota = Child(battle, "dotaScene", typeof(DotaScene)).GetComponent<DotaScene>();
+		battle.AddComponent<GameScene>().dotaScene = dota.gameObject;
+		dota.bg = Child(dota.gameObject, "bg");
+		dota.bgContainer = Child(dota.gameObject, "bgContainer").transform;
+		dota.mask = Child(dota.gameObject, "mask", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		dota.anchorL = Child(dota.gameObject, "anchorL").transform;
+		dota.anchorR = Child(dota.gameObject, "anchorR").transform;
+		dota.anchorL.position = new Vector3(-10, 0, 0);
+		dota.anchorR.position = new Vector3(10, 0, 0);
+		dota.myPositions = new List<Transform>();
+		dota.oppPositions = new List<Transform>();
+		for (int i = 0; i < 5; i++)
+		{
+			dota.myPositions.Add(Child(dota.gameObject, "my" + i).transform);
+			dota.myPositions[i].position = new Vector3(-2 - i, 0, i % 2);
+			dota.oppPositions.Add(Child(dota.gameObject, "opp" + i).transform);
+			dota.oppPositions[i].position = new Vector3(2 + i, 0, i % 2);
+		}
+		battle.SetActive(true);
 		Stopwatch clock = Stopwatch.StartNew();
 		double last = 0, quietSince = 0, waitingSince = 0;
 		int frames = 0;
