@@ -1,4 +1,4 @@
-// Stand-in for the game's missing Alert: the confirm dialog on the GUI_Alert, GUI_Alert_BtnOK and
+// The game's Alert: the confirm dialog on the GUI_Alert, GUI_Alert_BtnOK and
 // GUI_Alert_NoBtn prefabs, written from its callers.
 using System;
 using UnityEngine;

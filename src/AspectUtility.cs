@@ -1,4 +1,4 @@
-// Stand-in for the game's missing AspectUtility: the screen area the game is drawn in, written
+// The game's AspectUtility: the screen area the game is drawn in, written
 // from its callers.
 using UnityEngine;
 

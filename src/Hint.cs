@@ -1,4 +1,4 @@
-// Stand-in for the game's missing Hint: the short notice on the GUI_Hint prefab, written from its
+// The game's Hint: the short notice on the GUI_Hint prefab, written from its
 // callers.
 using UnityEngine;
 

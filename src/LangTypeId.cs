@@ -1,4 +1,4 @@
-// Stand-in for the game's missing LangTypeId: text table keys, written from its callers.
+// The game's LangTypeId: text table keys, written from its callers.
 
 /// <summary>Keys of the OT text table, for OTManager.Get.</summary>
 public class LangTypeId

@@ -1,4 +1,4 @@
-// Stand-in for the game's missing MD5Util, written from its callers.
+// The game's MD5Util, written from its callers.
 using System.Security.Cryptography;
 using System.Text;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's missing Notify: the notice with one OK button on the GUI_Notify prefab,
+// The game's Notify: the notice with one OK button on the GUI_Notify prefab,
 // written from its callers.
 using System;
 using UnityEngine;

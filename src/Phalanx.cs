@@ -1,4 +1,4 @@
-// Stand-in for the game's missing Phalanx: a grid of items made from a template child, written
+// The game's Phalanx: a grid of items made from a template child, written
 // from its callers.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for the game's missing PhalanxBox: a grid of items made from a template child, placed
+// The game's PhalanxBox: a grid of items made from a template child, placed
 // from a start position by a spacing vector, written from its callers.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's missing PhalanxTeam: a grid of items made from a template child, with
+// The game's PhalanxTeam: a grid of items made from a template child, with
 // its own column and row spacing, written from its callers.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's missing TimeManager: the server clock, written from its callers.
+// The game's TimeManager: the server clock, written from its callers.
 using System;
 
 /// <summary>

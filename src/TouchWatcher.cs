@@ -1,4 +1,4 @@
-// Stand-in for the game's missing TouchWatcher: touches on the scene's 3D objects (town buildings,
+// The game's TouchWatcher: touches on the scene's 3D objects (town buildings,
 // the road the camera is dragged along), written from its callers.
 using System;
 using UnityEngine;
