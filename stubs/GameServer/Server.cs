@@ -101,6 +101,16 @@ namespace GameServer
 			_pushes.Add(po);
 		}
 
+		/// <summary>
+		/// Answers the request being handled with an error code (the handler then returns null).
+		/// </summary>
+		int _errCode;
+		T _Fail<T>(int errCode) where T : class
+		{
+			_errCode = errCode;
+			return null;
+		}
+
 		void _CheckReply(int id, Type type)
 		{
 			Type named;
@@ -149,7 +159,9 @@ namespace GameServer
 						PackageOut po = new PackageOut(p.code);
 						lock (_account)
 						{
+							_errCode = 0;
 							object down = handler(p);
+							po.errCode = _errCode;
 							if (down != null) PackageConverter.ObjectToPackage(down, po);
 							po.WriteTo(stream);
 							foreach (PackageOut push in _pushes) push.WriteTo(stream);

@@ -1,0 +1,100 @@
+// Stand-in for the game's server: the player's profile (renaming, free once then for diamonds,
+// and the icon) and the player's experience with its level-ups.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using NetProtocol;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		const int RENAME_DIAMOND = 100;
+
+		void _RegistPlayer()
+		{
+			_On<Motify_Player_Info_Up, Motify_Player_Info_Down>(13102, _MotifyPlayerInfo);
+		}
+
+		/// <summary>
+		/// Type 0 changes the icon; type 1 the name, free the first time, then for diamonds.
+		/// </summary>
+		Motify_Player_Info_Down _MotifyPlayerInfo(Motify_Player_Info_Up up)
+		{
+			PlayerData p = _account.player;
+			if (up.type == 0)
+			{
+				p.playerIcon = up.icon;
+				_PushLong(PlayerManager.PLAYERICON, p.playerIcon);
+				return new Motify_Player_Info_Down { type = 0 };
+			}
+			if (string.IsNullOrEmpty(up.name)) return _Fail<Motify_Player_Info_Down>(1);
+			if (p.hadMotifyName != 0)
+			{
+				if (p.playerDiamond < RENAME_DIAMOND) return _Fail<Motify_Player_Info_Down>(2);
+				p.playerDiamond -= RENAME_DIAMOND;
+				_PushLong(PlayerManager.DIAMOND, p.playerDiamond);
+			}
+			p.hadMotifyName = 1;
+			p.playerName = up.name;
+			_account.roles.Find(r => r.id == _account.currentPlayerId).name = up.name;
+			_PushLong(PlayerManager.HADMOTIFYNAME, 1);
+			_Push(13019, new UpdatePlayerDate_S { singleDate = new[] { new PlayerSingleData_S { key = PlayerManager.NAME, value = up.name } } });
+			return new Motify_Player_Info_Down { type = 1 };
+		}
+
+		/// <summary>
+		/// Pushes the new values of some numeric player fields (key, value, key, value, ...).
+		/// </summary>
+		void _PushLong(params long[] pairs)
+		{
+			List<PlayerSingleData_L> list = new List<PlayerSingleData_L>();
+			for (int i = 0; i < pairs.Length; i += 2) list.Add(new PlayerSingleData_L { key = (byte)pairs[i], value = pairs[i + 1] });
+			_Push(13018, new UpdatePlayerDate_L { singleDate = list.ToArray() });
+		}
+
+		/// <summary>
+		/// Adds experience (cumulative); each level-up threshold of data_player passed raises the level,
+		/// the maximum strength and adds the level's strength.
+		/// </summary>
+		void _AddExp(int exp)
+		{
+			PlayerData p = _account.player;
+			p.playerExp += exp;
+			List<JsonElement> levels = _Tpl("data_player");
+			int level = p.playerLevel;
+			while (level < levels.Count && p.playerExp >= levels[level - 1].GetProperty("exp").GetInt32())
+			{
+				level++;
+				_account.strength.physicalStrength += levels[level - 1].GetProperty("add_ps").GetInt32();
+			}
+			if (level == p.playerLevel)
+			{
+				_PushLong(PlayerManager.EXP, p.playerExp);
+				return;
+			}
+			p.playerLevel = level;
+			p.playerMaxPhysicalStrength = levels[level - 1].GetProperty("physical_strength_max").GetInt32();
+			p.playerPhysicalStrength = _account.strength.physicalStrength;
+			_account.strength.lastUpdateTime = _Now();
+			_account.roles.Find(r => r.id == _account.currentPlayerId).level = (byte)level;
+			_PushLong(PlayerManager.EXP, p.playerExp, PlayerManager.MAXPHYSICALSTRENGTH, p.playerMaxPhysicalStrength,
+				PlayerManager.PHYSICALSTRENGTH, p.playerPhysicalStrength, PlayerManager.LEVEL, level);
+			_Push(64016, _account.strength);
+		}
+
+		/// <summary>
+		/// The rows of a data table (Resources/TPL/name.asset.json), the same data the client reads.
+		/// </summary>
+		static List<JsonElement> _Tpl(string name)
+		{
+			string file = Path.Combine(System.AppContext.BaseDirectory, "Resources", "TPL", name + ".asset.json");
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+			{
+				List<JsonElement> rows = new List<JsonElement>();
+				foreach (JsonElement row in doc.RootElement.GetProperty("tpls").EnumerateArray()) rows.Add(row.Clone());
+				return rows;
+			}
+		}
+	}
+}
