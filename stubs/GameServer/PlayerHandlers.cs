@@ -54,8 +54,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Adds experience (cumulative); each level-up threshold of data_player passed raises the level,
-		/// the maximum strength and adds the level's strength.
+		/// Adds experience (cumulative); each level-up threshold of data_player passed raises the level
+		/// and adds the level's strength; the maximum strength grows as the table's does.
 		/// </summary>
 		void _AddExp(int exp)
 		{
@@ -74,7 +74,8 @@ namespace GameServer
 				return;
 			}
 			p.playerLevel = level;
-			p.playerMaxPhysicalStrength = levels[level - 1].GetProperty("physical_strength_max").GetInt32();
+			p.playerMaxPhysicalStrength += levels[level - 1].GetProperty("physical_strength_max").GetInt32()
+				- levels[p.playerLevel - 1].GetProperty("physical_strength_max").GetInt32();
 			p.playerPhysicalStrength = _account.strength.physicalStrength;
 			_account.strength.lastUpdateTime = _Now();
 			_account.roles.Find(r => r.id == _account.currentPlayerId).level = (byte)level;

@@ -94,6 +94,8 @@ namespace UnityEngine
 			GameObject go = o as GameObject;
 			if (go != null)
 			{
+				// As in Unity, the object's scripts are disabled before its children are destroyed.
+				foreach (Component c in go._components.ToArray()) if (c is MonoBehaviour) Sleep((MonoBehaviour)c);
 				foreach (Transform child in go.transform._children.ToArray()) DestroyNow(child.gameObject);
 				foreach (Component c in go._components.ToArray()) DestroyComponent(c);
 				Transform p = go.transform.parent;
