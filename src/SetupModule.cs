@@ -18,6 +18,7 @@ public class SetupModule : JZWLEngine.Managers.Helper.BaseModule
 		facade.RegisterProxy (new SetupProxy ());
 		// BIND_MAIL notifications run CmdBindMail, which needs SetupProxy registered.
 		facade.RegisterCommand (SetupNotes.BIND_MAIL, typeof(CmdBindMail));
+		facade.RegisterCommand (SetupNotes.BACK_PSD, typeof(CmdBackPsd));
 	}
 	
 	protected override void _Dispose ()

@@ -10,7 +10,7 @@ public class Audio : MonoBehaviour
 	/// <summary>Raised when music or effects are turned on or off.</summary>
 	public event AudioChangeEventHandler audioChange;
 
-	private const string MUSIC_KEY = "Audio_musicActive";
+	private const string MUSIC_KEY = "music_active";
 	private const string SFX_KEY = "Audio_sfxActive";
 
 	/// <summary>Plays the background music.</summary>
