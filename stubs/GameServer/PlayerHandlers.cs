@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the player's profile (renaming, free once then for diamonds,
-// and the icon) and the player's experience with its level-ups.
+// and the icon), the player's experience with its level-ups, and physical strength (one point
+// back every 6 minutes up to the maximum, bought for diamonds).
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -10,10 +11,58 @@ namespace GameServer
 	public partial class Server
 	{
 		const int RENAME_DIAMOND = 100;
+		const int STRENGTH_SECONDS = 360;
 
 		void _RegistPlayer()
 		{
+			// A seed strength without a time is the strength as the server starts.
+			if (_account.strength.lastUpdateTime == 0) _account.strength.lastUpdateTime = _Now();
 			_On<Motify_Player_Info_Up, Motify_Player_Info_Down>(13102, _MotifyPlayerInfo);
+			_On<object>(13100, _BuyStrength);
+		}
+
+		/// <summary>
+		/// The strength now: the points come back since the last update are added, up to the maximum.
+		/// </summary>
+		void _UpdateStrength()
+		{
+			UpdatePhysicalStrength s = _account.strength;
+			int max = _account.player.playerMaxPhysicalStrength;
+			int points = (_Now() - s.lastUpdateTime) / STRENGTH_SECONDS;
+			if (s.physicalStrength >= max) s.lastUpdateTime = _Now();
+			else if (s.physicalStrength + points >= max)
+			{
+				s.physicalStrength = max;
+				s.lastUpdateTime = _Now();
+			}
+			else
+			{
+				s.physicalStrength += points;
+				s.lastUpdateTime += points * STRENGTH_SECONDS;
+			}
+			_account.player.playerPhysicalStrength = s.physicalStrength;
+		}
+
+		/// <summary>
+		/// Buys strength for diamonds: the price row is the number of buys today (data_diamond_exchange_ps);
+		/// the rows open to the player's VIP level are the day's limit. Error 1 past it, 2 without the diamonds.
+		/// </summary>
+		void _BuyStrength(object up)
+		{
+			PlayerData p = _account.player;
+			List<JsonElement> rows = _Tpl("data_diamond_exchange_ps");
+			int limit = rows.FindIndex(r => r.GetProperty("vip").GetInt32() > p.playerVipLevel);
+			if (limit < 0) limit = rows.Count;
+			if (p.playerexchangePs >= limit) { _errCode = 1; return; }
+			JsonElement row = rows[p.playerexchangePs];
+			if (p.playerDiamond < row.GetProperty("diamond").GetInt32()) { _errCode = 2; return; }
+			_UpdateStrength();
+			p.playerDiamond -= row.GetProperty("diamond").GetInt32();
+			p.playerexchangePs++;
+			_account.strength.physicalStrength += row.GetProperty("phyStrength").GetInt32();
+			p.playerPhysicalStrength = _account.strength.physicalStrength;
+			_PushLong(PlayerManager.DIAMOND, p.playerDiamond, PlayerManager.EXCHANGEPS, p.playerexchangePs, PlayerManager.PHYSICALSTRENGTH, p.playerPhysicalStrength);
+			_Push(64016, _account.strength);
 		}
 
 		/// <summary>
@@ -63,6 +112,7 @@ namespace GameServer
 			p.playerExp += exp;
 			List<JsonElement> levels = _Tpl("data_player");
 			int level = p.playerLevel;
+			if (p.playerExp >= levels[level - 1].GetProperty("exp").GetInt32()) _UpdateStrength();
 			while (level < levels.Count && p.playerExp >= levels[level - 1].GetProperty("exp").GetInt32())
 			{
 				level++;
@@ -73,11 +123,10 @@ namespace GameServer
 				_PushLong(PlayerManager.EXP, p.playerExp);
 				return;
 			}
-			p.playerLevel = level;
 			p.playerMaxPhysicalStrength += levels[level - 1].GetProperty("physical_strength_max").GetInt32()
 				- levels[p.playerLevel - 1].GetProperty("physical_strength_max").GetInt32();
+			p.playerLevel = level;
 			p.playerPhysicalStrength = _account.strength.physicalStrength;
-			_account.strength.lastUpdateTime = _Now();
 			_account.roles.Find(r => r.id == _account.currentPlayerId).level = (byte)level;
 			_PushLong(PlayerManager.EXP, p.playerExp, PlayerManager.MAXPHYSICALSTRENGTH, p.playerMaxPhysicalStrength,
 				PlayerManager.PHYSICALSTRENGTH, p.playerPhysicalStrength, PlayerManager.LEVEL, level);
