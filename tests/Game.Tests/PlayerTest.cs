@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using NetProtocol;
 using Xunit;
 
@@ -86,5 +87,20 @@ public class PlayerTest
 		server.Call("_BuyStrength", (object)null);
 		Assert.Equal(1, server.errCode);
 		Assert.Equal(2, p.playerexchangePs);
+	}
+
+	/// <summary>
+	/// Between server updates strength comes back one point per full 6 minutes, up to the maximum.
+	/// </summary>
+	[Theory]
+	[InlineData(1000, 42)]
+	[InlineData(100000, 50)]
+	public void StrengthComesBackEverySixMinutes(int secondsAgo, int strength)
+	{
+		typeof(PlayerManager).GetField("_player", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(PlayerManager.instance, new PlayerData { playerMaxPhysicalStrength = 50 });
+		int now = (int)TimeManager.instance.GetTimeInterval(0);
+		typeof(PlayerPhysicalStrengthManager).GetMethod("_OnGetPhysicalStrength", BindingFlags.Instance | BindingFlags.NonPublic)
+			.Invoke(PlayerPhysicalStrengthManager.Instance, new object[] { 0, new UpdatePhysicalStrength { physicalStrength = 40, lastUpdateTime = now - secondsAgo } });
+		Assert.Equal(strength, PlayerPhysicalStrengthManager.Instance.NowPlayerPhyStrength);
 	}
 }
