@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the player's profile (renaming, free once then for diamonds,
-// and the icon), the player's experience with its level-ups, and physical strength (one point
+// and the icon), rewards, the player's experience with its level-ups, and physical strength (one point
 // back every 6 minutes up to the maximum, bought for diamonds).
 using System.Collections.Generic;
 using System.IO;
@@ -90,6 +90,35 @@ namespace GameServer
 			_PushLong(PlayerManager.HADMOTIFYNAME, 1);
 			_Push(13019, new UpdatePlayerDate_S { singleDate = new[] { new PlayerSingleData_S { key = PlayerManager.NAME, value = up.name } } });
 			return new Motify_Player_Info_Down { type = 1 };
+		}
+
+		/// <summary>
+		/// Gives a reward: gold, diamonds and team experience go to the player, other goods to the backpack.
+		/// </summary>
+		void _Give(int goodId, int count)
+		{
+			PlayerData p = _account.player;
+			if (goodId == 77)
+			{
+				p.playerCoin += count;
+				_PushLong(PlayerManager.COIN, p.playerCoin);
+			}
+			else if (goodId == 78)
+			{
+				p.playerDiamond += count;
+				_PushLong(PlayerManager.DIAMOND, p.playerDiamond);
+			}
+			else if (goodId == 83)
+			{
+				_AddExp(count);
+			}
+			else
+			{
+				GoodsArray g = _account.goods.Find(x => x.goodsId == goodId);
+				if (g == null) _account.goods.Add(g = new GoodsArray { goodsId = goodId });
+				g.goodsNum += (ushort)count;
+				_Push(15510, new ItemData { goodsArray = _account.goods.ToArray() });
+			}
 		}
 
 		/// <summary>

@@ -44,34 +44,5 @@ namespace GameServer
 			_Push(64018, new Daily_sign_Update_Down { month = (byte)s.month, get_times = (byte)s.get_times, today_get_reward_count = s.today_get_reward_count });
 			return new Daily_sign_reward_tplDown { good_id = day.good_id, count = count, get_time = (byte)s.get_times };
 		}
-
-		/// <summary>
-		/// Gives a reward: gold, diamonds and team experience go to the player, other goods to the backpack.
-		/// </summary>
-		void _Give(int goodId, int count)
-		{
-			PlayerData p = _account.player;
-			if (goodId == 77)
-			{
-				p.playerCoin += count;
-				_PushLong(PlayerManager.COIN, p.playerCoin);
-			}
-			else if (goodId == 78)
-			{
-				p.playerDiamond += count;
-				_PushLong(PlayerManager.DIAMOND, p.playerDiamond);
-			}
-			else if (goodId == 83)
-			{
-				_AddExp(count);
-			}
-			else
-			{
-				GoodsArray g = _account.goods.Find(x => x.goodsId == goodId);
-				if (g == null) _account.goods.Add(g = new GoodsArray { goodsId = goodId });
-				g.goodsNum += (ushort)count;
-				_Push(15510, new ItemData { goodsArray = _account.goods.ToArray() });
-			}
-		}
 	}
 }
