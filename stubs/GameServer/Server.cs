@@ -110,6 +110,15 @@ namespace GameServer
 			_errCode = errCode;
 		}
 
+		/// <summary>
+		/// Answers the request being handled with an error code (the handler then returns null).
+		/// </summary>
+		T _Fail<T>(int errCode) where T : class
+		{
+			_Fail(errCode);
+			return null;
+		}
+
 		void _CheckReply(int id, Type type)
 		{
 			Type named;
