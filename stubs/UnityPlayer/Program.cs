@@ -93,7 +93,7 @@ static class Program
 		battle.SetActive(true);
 		Stopwatch clock = Stopwatch.StartNew();
 		double last = 0, quietSince = 0, waitingSince = 0;
-		int frames = 0;
+		int frames = 0, readyFrames = 0;
 		string waiting = null;
 		while (!Application.quitting)
 		{
@@ -101,6 +101,7 @@ static class Program
 			EngineLoop.RunFrame((float)Math.Min(now - last, 0.1));
 			last = now;
 			frames++;
+			readyFrames = waiting != null && Ready(waiting) ? readyFrames + 1 : 0;
 			// A command runs after the settle time and at least ten frames; a tap or type whose
 			// object isn't there or isn't touchable yet waits for it up to ten seconds.
 			if (now - quietSince >= settle && frames >= 10)
@@ -108,8 +109,9 @@ static class Program
 				string line = waiting;
 				if (line != null || lines.TryTake(out line))
 				{
-					if (waiting == null) waitingSince = now;
-					waiting = Run(line.Trim(), now - waitingSince > 10) ? null : line;
+					if (waiting == null) { waitingSince = now; readyFrames = 0; }
+					// A tap or type runs once its object has been there three frames, so it has started.
+					waiting = (readyFrames >= 3 || now - waitingSince > 10) && Run(line.Trim(), now - waitingSince > 10) ? null : line;
 					if (waiting == null) { quietSince = clock.Elapsed.TotalSeconds; frames = 0; }
 				}
 				else if (lines.IsCompleted) break;
@@ -120,14 +122,27 @@ static class Program
 		return 0;
 	}
 
+	// The object a tap or type is for, when it is there.
+	static GameObject Target(string[] parts)
+	{
+		return parts[0] == "tap" && parts.Length > 1 ? FindPath(parts[1] + (parts.Length > 2 ? " " + parts[2] : ""))
+			: parts[0] == "type" && parts.Length > 2 ? FindPath(parts[1]) : null;
+	}
+
+	// Whether a command can run: a tap or type needs its object and touch enabled.
+	static bool Ready(string line)
+	{
+		string[] parts = line.Trim().Split(new[] { ' ' }, 3);
+		return (parts[0] != "tap" && parts[0] != "type") || (Target(parts) != null && !UICamera.disableTouch);
+	}
+
 	// False while the command's object isn't ready, unless this is its last try.
 	static bool Run(string line, bool lastTry)
 	{
 		if (line.Length == 0 || line.StartsWith("#")) return true;
 		string[] parts = line.Split(new[] { ' ' }, 3);
-		GameObject target = parts[0] == "tap" && parts.Length > 1 ? FindPath(parts[1] + (parts.Length > 2 ? " " + parts[2] : ""))
-			: parts[0] == "type" && parts.Length > 2 ? FindPath(parts[1]) : null;
-		if ((parts[0] == "tap" || parts[0] == "type") && (target == null || UICamera.disableTouch) && !lastTry) return false;
+		GameObject target = Target(parts);
+		if (!Ready(line) && !lastTry) return false;
 		Console.Out.WriteLine("> " + line);
 		switch (parts[0])
 		{
