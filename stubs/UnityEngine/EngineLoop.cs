@@ -94,6 +94,8 @@ namespace UnityEngine
 			GameObject go = o as GameObject;
 			if (go != null)
 			{
+				// As in Unity, the whole tree is disabled before any part of it is destroyed.
+				foreach (Transform t in go.transform.Walk().ToArray()) foreach (MonoBehaviour m in t.gameObject._components.OfType<MonoBehaviour>().ToArray()) Sleep(m);
 				foreach (Transform child in go.transform._children.ToArray()) DestroyNow(child.gameObject);
 				foreach (Component c in go._components.ToArray()) DestroyComponent(c);
 				Transform p = go.transform.parent;
