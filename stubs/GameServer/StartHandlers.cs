@@ -36,6 +36,7 @@ namespace GameServer
 			_Push(13001, _account.player);
 			_Push(64016, _account.strength);
 			_Push(64001, _account.heroes.ToArray());
+			_Push(64012, _account.skillTime);
 			_Push(15510, new ItemData { goodsArray = _account.goods.ToArray() });
 			foreach (Get_copy_dataDown copy in _account.copies) _Push(12900, copy);
 		}
