@@ -1,0 +1,143 @@
+// Stand-in for the game's server: the backpack (sell, use goods), forging and wearing equipment,
+// and enchanting a hero's equipment. Each change is pushed after the reply: goods by 15140, the
+// hero by 64001, coin and diamonds by 13018.
+using System;
+using System.Collections.Generic;
+using NetProtocol;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		void _RegistBag()
+		{
+			_On<SellGoods, SellResult>(15522, _SellGoods);
+			_On<RequestUseGoods, UseGoods>(15550, _UseGoods);
+			_On<EquipmentForgingComplete, EquipmentForgingRsult>(15534, _Forge);
+			_On<WearEquipmentUp, WearEquipResult>(15536, _WearEquip);
+			_On<EnchantingEquipUp>(15537, _Enchant);
+		}
+
+		/// <summary>
+		/// Sells up to the count held at the goods' price; zero or a goods not held sells nothing.
+		/// </summary>
+		SellResult _SellGoods(SellGoods up)
+		{
+			int num = Math.Min(Math.Max((int)up.num, 0), _GoodsNum(up.goodsId));
+			GoodsEntity tpl = _account.GoodsTpl(up.goodsId);
+			if (num == 0 || tpl == null) return new SellResult();
+			int money = num * tpl.sell_price;
+			_ChangeGoods(up.goodsId, -num);
+			_ChangeMoney(money, 0);
+			return new SellResult { sellMoney = money };
+		}
+
+		/// <summary>
+		/// A usable goods (event 1: experience) gives its value per piece used to the hero.
+		/// </summary>
+		UseGoods _UseGoods(RequestUseGoods up)
+		{
+			int num = Math.Min(Math.Max((int)up.useNum, 0), _GoodsNum(up.goodsId));
+			GoodsEntity tpl = _account.GoodsTpl(up.goodsId);
+			Update_heroDown hero = _account.heroes.Find(h => h.id == up.heroId);
+			if (num == 0 || tpl == null || tpl.event_id == 0 || hero == null) return new UseGoods { goodsId = up.goodsId };
+			hero.exp += tpl.event_value * num;
+			_ChangeGoods(up.goodsId, -num);
+			_Push(64001, new[] { hero });
+			return new UseGoods { goodsId = up.goodsId, num = (short)num };
+		}
+
+		/// <summary>
+		/// Makes one piece of the goods from its recipe: the coin and every material are spent;
+		/// result 1 when something is short.
+		/// </summary>
+		EquipmentForgingRsult _Forge(EquipmentForgingComplete up)
+		{
+			GoodsEntity tpl = _account.GoodsTpl(up.id);
+			if (tpl == null || tpl.forgingMaterials == null || tpl.forgingMaterials.Length == 0 || _account.player.playerCoin < tpl.forgingCost
+				|| Array.Exists(tpl.forgingMaterials, m => _GoodsNum(m.goodsId) < m.num))
+			{
+				return new EquipmentForgingRsult { result = 1 };
+			}
+			foreach (GoodsSpec m in tpl.forgingMaterials) _ChangeGoods(m.goodsId, -m.num);
+			_ChangeGoods(up.id, 1);
+			_ChangeMoney(-tpl.forgingCost, 0);
+			return new EquipmentForgingRsult { result = 0 };
+		}
+
+		/// <summary>
+		/// Puts the equipment of the hero's grade on the slot, taking it from the bag.
+		/// </summary>
+		WearEquipResult _WearEquip(WearEquipmentUp up)
+		{
+			Update_heroDown hero = _account.heroes.Find(h => h.id == up.id);
+			if (hero == null || up.pos >= hero.equip_grades.Length) return new WearEquipResult { result = 1 };
+			int goodsId = _account.EquipGoodsId(hero.id, up.pos, hero.grade);
+			if (hero.equip_grades[up.pos] == hero.grade || _GoodsNum(goodsId) < 1) return new WearEquipResult { result = 1 };
+			_ChangeGoods(goodsId, -1);
+			hero.equip_grades[up.pos] = hero.grade;
+			_Push(64001, new[] { hero });
+			return new WearEquipResult { result = 0 };
+		}
+
+		/// <summary>
+		/// Type 1 spends the materials (their enchanting experience, up to what the equipment still
+		/// takes) and coin per experience; type 2 fills the equipment for diamonds per experience.
+		/// </summary>
+		void _Enchant(EnchantingEquipUp up)
+		{
+			Update_heroDown hero = _account.heroes.Find(h => h.id == up.heroTplId);
+			if (hero == null || up.equipPos >= hero.equip_exps.Length) return;
+			EquipTplItem equip = _account.EquipTpl(_account.EquipGoodsId(hero.id, up.equipPos, hero.grade));
+			EnchantingTplItem tpl = equip == null ? null : _account.EnchantingTpl(equip.gradeColor);
+			if (tpl == null) return;
+			int room = Math.Max(0, tpl.GetAllExp() - hero.equip_exps[up.equipPos]);
+			int gain = room;
+			if (up.type == 1)
+			{
+				EnchantingMaterial[] materials = up.materials ?? new EnchantingMaterial[0];
+				if (Array.Exists(materials, m => m.itemCount < 0 || _GoodsNum(m.itemId) < m.itemCount)) return;
+				int exp = 0;
+				foreach (EnchantingMaterial m in materials) exp += m.itemCount * (_account.GoodsTpl(m.itemId)?.enchantingExp ?? 0);
+				gain = Math.Min(exp, room);
+				if (gain <= 0 || _account.player.playerCoin < gain * tpl.enchanting_cost) return;
+				foreach (EnchantingMaterial m in materials) _ChangeGoods(m.itemId, -m.itemCount);
+				_ChangeMoney(-gain * tpl.enchanting_cost, 0);
+			}
+			else
+			{
+				if (gain <= 0 || _account.player.playerDiamond < gain * tpl.diamond_cost) return;
+				_ChangeMoney(0, -gain * tpl.diamond_cost);
+			}
+			hero.equip_exps[up.equipPos] += gain;
+			_Push(64001, new[] { hero });
+		}
+
+		int _GoodsNum(int goodsId)
+		{
+			GoodsArray g = _account.goods.Find(x => x.goodsId == goodsId);
+			return g == null ? 0 : g.goodsNum;
+		}
+
+		/// <summary>
+		/// Adds (or takes) goods and pushes the new count; a count of 0 leaves the bag.
+		/// </summary>
+		void _ChangeGoods(int goodsId, int delta)
+		{
+			GoodsArray g = _account.goods.Find(x => x.goodsId == goodsId);
+			if (g == null) _account.goods.Add(g = new GoodsArray { goodsId = goodsId });
+			g.goodsNum = (ushort)Math.Max(0, g.goodsNum + delta);
+			if (g.goodsNum == 0) _account.goods.Remove(g);
+			_Push(15140, new BackPackChange { goodsArray = new[] { new GoodsArray { goodsId = goodsId, goodsNum = g.goodsNum } } });
+		}
+
+		void _ChangeMoney(int coin, int diamond)
+		{
+			_account.player.playerCoin += coin;
+			_account.player.playerDiamond += diamond;
+			_Push(13018, new UpdatePlayerDate_L { singleDate = new[] {
+				new PlayerSingleData_L { key = 1, value = _account.player.playerCoin },
+				new PlayerSingleData_L { key = 2, value = _account.player.playerDiamond } } });
+		}
+	}
+}
