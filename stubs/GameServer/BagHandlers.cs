@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the backpack (sell, use goods), forging and wearing equipment,
 // and enchanting a hero's equipment. Each change is pushed after the reply: goods by 15140, the
-// hero by 64001, coin and diamonds by 13018.
+// hero by 64001 (before the reply to enchanting, whose result panel reads it), coin and
+// diamonds by 13018.
 using System;
 using System.Collections.Generic;
 using NetProtocol;
@@ -110,7 +111,7 @@ namespace GameServer
 				_ChangeMoney(0, -gain * tpl.diamond_cost);
 			}
 			hero.equip_exps[up.equipPos] += gain;
-			_Push(64001, new[] { hero });
+			_PushBefore(64001, new[] { hero });
 		}
 
 		int _GoodsNum(int goodsId)

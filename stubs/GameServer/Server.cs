@@ -18,6 +18,7 @@ namespace GameServer
 		readonly Dictionary<int, Type> _replyTypes = new Dictionary<int, Type>();
 		readonly Dictionary<int, Func<PackageIn, object>> _handlers = new Dictionary<int, Func<PackageIn, object>>();
 		readonly List<PackageOut> _pushes = new List<PackageOut>();
+		readonly List<PackageOut> _pushesBefore = new List<PackageOut>();
 		TcpListener _listener;
 		int _port;
 
@@ -101,6 +102,17 @@ namespace GameServer
 			_pushes.Add(po);
 		}
 
+		/// <summary>
+		/// Queues a message the server sends on its own before the reply being built (a change
+		/// the client reads back when the reply comes).
+		/// </summary>
+		void _PushBefore(int id, object down)
+		{
+			_Push(id, down);
+			_pushesBefore.Add(_pushes[_pushes.Count - 1]);
+			_pushes.RemoveAt(_pushes.Count - 1);
+		}
+
 		void _CheckReply(int id, Type type)
 		{
 			Type named;
@@ -151,6 +163,8 @@ namespace GameServer
 						{
 							object down = handler(p);
 							if (down != null) PackageConverter.ObjectToPackage(down, po);
+							foreach (PackageOut push in _pushesBefore) push.WriteTo(stream);
+							_pushesBefore.Clear();
 							po.WriteTo(stream);
 							foreach (PackageOut push in _pushes) push.WriteTo(stream);
 							_pushes.Clear();
