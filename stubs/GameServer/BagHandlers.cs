@@ -24,12 +24,12 @@ namespace GameServer
 		/// </summary>
 		SellResult _SellGoods(SellGoods up)
 		{
-			int num = Math.Min(Math.Max((int)up.num, 0), _GoodsNum(up.goodsId));
+			int num = Math.Min(Math.Max((int)up.num, 0), _BagNum(up.goodsId));
 			GoodsEntity tpl = _account.GoodsTpl(up.goodsId);
 			if (num == 0 || tpl == null) return new SellResult();
 			int money = num * tpl.sell_price;
-			_ChangeGoods(up.goodsId, -num);
-			_ChangeMoney(money, 0);
+			_BagChange(up.goodsId, -num);
+			_BagMoney(money, 0);
 			return new SellResult { sellMoney = money };
 		}
 
@@ -38,12 +38,12 @@ namespace GameServer
 		/// </summary>
 		UseGoods _UseGoods(RequestUseGoods up)
 		{
-			int num = Math.Min(Math.Max((int)up.useNum, 0), _GoodsNum(up.goodsId));
+			int num = Math.Min(Math.Max((int)up.useNum, 0), _BagNum(up.goodsId));
 			GoodsEntity tpl = _account.GoodsTpl(up.goodsId);
 			Update_heroDown hero = _account.heroes.Find(h => h.id == up.heroId);
 			if (num == 0 || tpl == null || tpl.event_id == 0 || hero == null) return new UseGoods { goodsId = up.goodsId };
 			hero.exp += tpl.event_value * num;
-			_ChangeGoods(up.goodsId, -num);
+			_BagChange(up.goodsId, -num);
 			_Push(64001, new[] { hero });
 			return new UseGoods { goodsId = up.goodsId, num = (short)num };
 		}
@@ -56,13 +56,13 @@ namespace GameServer
 		{
 			GoodsEntity tpl = _account.GoodsTpl(up.id);
 			if (tpl == null || tpl.forgingMaterials == null || tpl.forgingMaterials.Length == 0 || _account.player.playerCoin < tpl.forgingCost
-				|| Array.Exists(tpl.forgingMaterials, m => _GoodsNum(m.goodsId) < m.num))
+				|| Array.Exists(tpl.forgingMaterials, m => _BagNum(m.goodsId) < m.num))
 			{
 				return new EquipmentForgingRsult { result = 1 };
 			}
-			foreach (GoodsSpec m in tpl.forgingMaterials) _ChangeGoods(m.goodsId, -m.num);
-			_ChangeGoods(up.id, 1);
-			_ChangeMoney(-tpl.forgingCost, 0);
+			foreach (GoodsSpec m in tpl.forgingMaterials) _BagChange(m.goodsId, -m.num);
+			_BagChange(up.id, 1);
+			_BagMoney(-tpl.forgingCost, 0);
 			return new EquipmentForgingRsult { result = 0 };
 		}
 
@@ -74,8 +74,8 @@ namespace GameServer
 			Update_heroDown hero = _account.heroes.Find(h => h.id == up.id);
 			if (hero == null || up.pos >= hero.equip_grades.Length) return new WearEquipResult { result = 1 };
 			int goodsId = _account.EquipGoodsId(hero.id, up.pos, hero.grade);
-			if (hero.equip_grades[up.pos] == hero.grade || _GoodsNum(goodsId) < 1) return new WearEquipResult { result = 1 };
-			_ChangeGoods(goodsId, -1);
+			if (hero.equip_grades[up.pos] == hero.grade || _BagNum(goodsId) < 1) return new WearEquipResult { result = 1 };
+			_BagChange(goodsId, -1);
 			hero.equip_grades[up.pos] = hero.grade;
 			_Push(64001, new[] { hero });
 			return new WearEquipResult { result = 0 };
@@ -97,24 +97,24 @@ namespace GameServer
 			if (up.type == 1)
 			{
 				EnchantingMaterial[] materials = up.materials ?? new EnchantingMaterial[0];
-				if (Array.Exists(materials, m => m.itemCount < 0 || _GoodsNum(m.itemId) < m.itemCount)) return;
+				if (Array.Exists(materials, m => m.itemCount < 0 || _BagNum(m.itemId) < m.itemCount)) return;
 				int exp = 0;
 				foreach (EnchantingMaterial m in materials) exp += m.itemCount * (_account.GoodsTpl(m.itemId)?.enchantingExp ?? 0);
 				gain = Math.Min(exp, room);
 				if (gain <= 0 || _account.player.playerCoin < gain * tpl.enchanting_cost) return;
-				foreach (EnchantingMaterial m in materials) _ChangeGoods(m.itemId, -m.itemCount);
-				_ChangeMoney(-gain * tpl.enchanting_cost, 0);
+				foreach (EnchantingMaterial m in materials) _BagChange(m.itemId, -m.itemCount);
+				_BagMoney(-gain * tpl.enchanting_cost, 0);
 			}
 			else
 			{
 				if (gain <= 0 || _account.player.playerDiamond < gain * tpl.diamond_cost) return;
-				_ChangeMoney(0, -gain * tpl.diamond_cost);
+				_BagMoney(0, -gain * tpl.diamond_cost);
 			}
 			hero.equip_exps[up.equipPos] += gain;
 			_PushBefore(64001, new[] { hero });
 		}
 
-		int _GoodsNum(int goodsId)
+		int _BagNum(int goodsId)
 		{
 			GoodsArray g = _account.goods.Find(x => x.goodsId == goodsId);
 			return g == null ? 0 : g.goodsNum;
@@ -123,7 +123,7 @@ namespace GameServer
 		/// <summary>
 		/// Adds (or takes) goods and pushes the new count; a count of 0 leaves the bag.
 		/// </summary>
-		void _ChangeGoods(int goodsId, int delta)
+		void _BagChange(int goodsId, int delta)
 		{
 			GoodsArray g = _account.goods.Find(x => x.goodsId == goodsId);
 			if (g == null) _account.goods.Add(g = new GoodsArray { goodsId = goodsId });
@@ -132,7 +132,7 @@ namespace GameServer
 			_Push(15140, new BackPackChange { goodsArray = new[] { new GoodsArray { goodsId = goodsId, goodsNum = g.goodsNum } } });
 		}
 
-		void _ChangeMoney(int coin, int diamond)
+		void _BagMoney(int coin, int diamond)
 		{
 			_account.player.playerCoin += coin;
 			_account.player.playerDiamond += diamond;
