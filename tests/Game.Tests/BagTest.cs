@@ -1,0 +1,50 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using NetProtocol;
+using Xunit;
+
+public class BagTest
+{
+	/// <summary>
+	/// The right bar opens the bag with the seed goods; a goods' tips sell two pieces of three;
+	/// using an experience potion on a chosen hero takes one from the bag.
+	/// </summary>
+	[Fact]
+	public void SellAndUseGoodsFromTheBag()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+			"tap GUI_TownUIBar/btnShowRightTownBar", "", "tap btnBackPack", "", "screen",
+			"tap phalanx/slot1", "", "tap GUI_GoodsDetailsPanel/btnSell", "", "tap GUI_SellGoodsPanel/addNumBtn", "screen",
+			"tap GUI_SellGoodsPanel/btnConfirm", "", "",
+			"tap phalanx/slot0", "", "tap GUI_GoodsDetailsPanel/useOrDetailsBtn", "", "tap heros/hero0/bg", "",
+			"tap GUI_ChooseHeroPanel/closeBtn", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("phalanx/slot1/txtLabel label=\"3\"", screens[1]);
+		Assert.Contains("GUI_SellGoodsPanel/sellNumLabel label=\"2/3\"", screens[2]);
+		Assert.Contains("GUI_SellGoodsPanel/totalPrice label=\"40\"", screens[2]);
+		Assert.Contains("phalanx/slot1/txtLabel label=\"1\"", screens[3]);
+		Assert.Contains("txtPlayerCoin label=\"12040\"", screens[3]);
+		Assert.Contains("phalanx/slot0/txtLabel label=\"4\"", screens[3]);
+	}
+
+	/// <summary>
+	/// Selling zero sells nothing; asking for more than is held sells what is held.
+	/// </summary>
+	[Fact]
+	public void SellingZeroOrTooManyGoods()
+	{
+		GameServer.Account account = GameServer.Account.Load(Path.Combine(System.AppContext.BaseDirectory, "seed.json"));
+		GameServer.Server server = new GameServer.Server(account);
+		Assert.Equal(0, Call<SellResult>(server, "_SellGoods", new SellGoods { goodsId = 101, num = 0 }).sellMoney);
+		Assert.Equal(3, account.goods.Find(g => g.goodsId == 101).goodsNum);
+		Assert.Equal(60, Call<SellResult>(server, "_SellGoods", new SellGoods { goodsId = 101, num = 10 }).sellMoney);
+		Assert.Null(account.goods.Find(g => g.goodsId == 101));
+		Assert.Equal(12060, account.player.playerCoin);
+	}
+
+	internal static T Call<T>(GameServer.Server server, string handler, object up)
+	{
+		return (T)typeof(GameServer.Server).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(server, new[] { up });
+	}
+}

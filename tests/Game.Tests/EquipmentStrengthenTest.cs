@@ -1,0 +1,45 @@
+using System.IO;
+using System.Linq;
+using NetProtocol;
+using Xunit;
+
+public class EquipmentStrengthenTest
+{
+	/// <summary>
+	/// A hero's empty equipment opens the recipe; forging spends the ore and makes the sword,
+	/// which the item panel then offers to put on; putting it on closes both panels.
+	/// </summary>
+	[Fact]
+	public void ForgeAndWearAHerosEquipment()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+			"tap GUI_TownUIBar/btnShowRightTownBar", "", "tap btnHero", "", "tap getPhalanx/hero1", "", "", "",
+			"tap item/equip0", "", "", "screen", "tap GUI_Forging_1/forgingBtn", "", "", "screen",
+			"tap GUI_Forging_2/forgingBtn", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("GUI_Forging_2/equipmentNameLable label=\"Iron Sword(0)\"", screens[1]);
+		Assert.Contains("materialItemsPhalanx/material0/needNumLabel label=\"[524646]3[-][524646]/2\"", screens[1]);
+		Assert.Contains("GUI_Forging_2/equipmentNameLable label=\"Iron Sword(1)\"", screens[2]);
+		Assert.Contains("GUI_Forging_2/forgingBtnLabel label=\"forging_equip\"", screens[2]);
+		Assert.DoesNotContain("GUI_Forging", screens[3]);
+	}
+
+	/// <summary>
+	/// Forging with too few materials fails and changes nothing; a slot already worn, or whose
+	/// equipment is not in the bag, cannot be put on.
+	/// </summary>
+	[Fact]
+	public void ForgingAndWearingRefuseWhatIsShort()
+	{
+		GameServer.Account account = GameServer.Account.Load(Path.Combine(System.AppContext.BaseDirectory, "seed.json"));
+		GameServer.Server server = new GameServer.Server(account);
+		Assert.Equal(1, BagTest.Call<EquipmentForgingRsult>(server, "_Forge", new EquipmentForgingComplete { id = 30021 }).result);
+		Assert.Equal(12000, account.player.playerCoin);
+		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10001, pos = 0 }).result);
+		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10004, pos = 0 }).result);
+		Assert.Equal(0, BagTest.Call<EquipmentForgingRsult>(server, "_Forge", new EquipmentForgingComplete { id = 30011 }).result);
+		Assert.Equal(0, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10001, pos = 0 }).result);
+		Assert.Equal(1, account.heroes.Find(h => h.id == 10001).equip_grades[0]);
+		Assert.Null(account.goods.Find(g => g.goodsId == 30011));
+	}
+}
