@@ -13,7 +13,7 @@ public class EnchantingTest
 	public void EnchantAHerosEquipment()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
-			"tap Town/btnEnchant", "", "tap GUI_EnchantingPanel/btnSelectHero", "", "tap phalanx/hero0", "",
+			"tap Town/btnEnchant", "", "", "tap GUI_EnchantingPanel/btnSelectHero", "", "", "tap phalanx/hero0", "",
 			"tap GUI_EnchantingPanel/equip0", "", "tap GUI_EnchantingPanel/txtBackPackDes", "",
 			"tap phalanx/material0", "tap phalanx/material0", "", "screen", "tap GUI_EnchantingPanel/btnEnchanting", "", "",
 			"tap GUI_EnchantingPanel/btnHelp", "", "screen" }).ToArray());
