@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the shops (lists, buying, refresh), the mystery shop's time,
-// the diamond shop's orders, selling goods, and the coin and strength exchanges. Prices and
+// the diamond shop's orders and the coin exchange (selling is the backpack's part, buying
+// strength the player's). Prices and
 // limits come from the game's own tables (Resources/TPL).
 using System;
 using System.Collections.Generic;
@@ -21,9 +22,7 @@ namespace GameServer
 			_On<BuyShopCommodity, BuyShopCommodityResult>(15520, _BuyCommodity);
 			_On<RequestShopCommodityList, Refresh_shop_commodity>(15521, _RefreshShop);
 			_On<Recharge_Order_Up, Recharge_Order_Down>(13103, _RechargeOrder);
-			_On<SellGoods, SellResult>(15522, _SellGoods);
 			_On<Coin_exchangeDown>(13101, _CoinExchange);
-			_On<object>(13100, up => _PhyStrengthExchange());
 		}
 
 		/// <summary>
@@ -117,23 +116,6 @@ namespace GameServer
 			return order;
 		}
 
-		SellResult _SellGoods(SellGoods up)
-		{
-			GoodsArray held = _account.goods.Find(g => g.goodsId == up.goodsId);
-			GoodsEntity goods = Array.Find(_Tpl<GoodsEntity>("data_goods"), g => g.id == up.goodsId);
-			if (held == null || goods == null || up.num <= 0 || held.goodsNum < up.num)
-			{
-				_Fail(ShopNoStock);
-				return null;
-			}
-			int money = goods.sell_price * up.num;
-			_ShopAddGoods(up.goodsId, -up.num);
-			_account.player.playerCoin += money;
-			_ShopPushGoods();
-			_ShopPushPlayer(PlayerManager.COIN);
-			return new SellResult { sellMoney = money };
-		}
-
 		// The exchanges of a day: rows of the table up to the first one needing a higher VIP.
 		int _ExchangeLimit(int[] vips)
 		{
@@ -165,27 +147,6 @@ namespace GameServer
 			_account.player.playerexchangeCoin++;
 			_ShopPushPlayer(PlayerManager.COIN, PlayerManager.DIAMOND, PlayerManager.EXCHANGECOIN);
 			return new Coin_exchangeDown { lastTimes = (short)done, is_crit = crit };
-		}
-
-		void _PhyStrengthExchange()
-		{
-			PhyStrengthExchangeItem[] rows = _Tpl<PhyStrengthExchangeItem>("data_diamond_exchange_ps");
-			int done = _account.player.playerexchangePs;
-			if (done >= _ExchangeLimit(Array.ConvertAll(rows, r => r.vip)))
-			{
-				_Fail(ShopOverLimit);
-				return;
-			}
-			PhyStrengthExchangeItem row = rows[done];
-			if (!_ShopPay((byte)ShopCommodity.CurrencyType.Diamond, row.diamond))
-			{
-				_Fail(ShopNoMoney);
-				return;
-			}
-			_account.player.playerPhysicalStrength += row.phyStrength;
-			_account.strength.physicalStrength = _account.player.playerPhysicalStrength;
-			_account.player.playerexchangePs++;
-			_ShopPushPlayer(PlayerManager.DIAMOND, PlayerManager.PHYSICALSTRENGTH, PlayerManager.EXCHANGEPS);
 		}
 
 		#region 货币与物品
