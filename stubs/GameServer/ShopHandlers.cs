@@ -1,7 +1,6 @@
 // Stand-in for the game's server: the shops (lists, buying, refresh), the mystery shop's time,
 // the diamond shop's orders and the coin exchange (selling is the backpack's part, buying
-// strength the player's). Prices and
-// limits come from the game's own tables (Resources/TPL).
+// strength the player's). Prices and limits come from the game's own tables (Resources/TPL).
 using System;
 using System.Collections.Generic;
 using System.IO;
