@@ -19,6 +19,7 @@ namespace GameServer
 		readonly Dictionary<int, Func<PackageIn, object>> _handlers = new Dictionary<int, Func<PackageIn, object>>();
 		readonly List<PackageOut> _pushes = new List<PackageOut>();
 		TcpListener _listener;
+		int _errCode;	// the error code of the reply being built, set by _Fail
 		int _port;
 
 		public Server(Account account)
@@ -101,6 +102,14 @@ namespace GameServer
 			_pushes.Add(po);
 		}
 
+		/// <summary>
+		/// Makes the reply being built carry an error code (0 leaves it a success).
+		/// </summary>
+		void _Fail(int errCode)
+		{
+			_errCode = errCode;
+		}
+
 		void _CheckReply(int id, Type type)
 		{
 			Type named;
@@ -149,7 +158,9 @@ namespace GameServer
 						PackageOut po = new PackageOut(p.code);
 						lock (_account)
 						{
+							_errCode = 0;
 							object down = handler(p);
+							po.errCode = _errCode;
 							if (down != null) PackageConverter.ObjectToPackage(down, po);
 							po.WriteTo(stream);
 							foreach (PackageOut push in _pushes) push.WriteTo(stream);
