@@ -12,6 +12,7 @@ namespace GameServer
 		// members in the guild's row.
 		public Guild_oneself_infoDown guildMine = new Guild_oneself_infoDown();
 		public List<long> guildApplied = new List<long>();
+		public long guildAtkSince;					// when the attacks began to recover (atkTimes: attacks left)
 		public GuildFightRow guildFight = new GuildFightRow();
 	}
 

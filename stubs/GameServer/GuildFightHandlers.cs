@@ -52,7 +52,7 @@ namespace GameServer
 		{
 			EnemyPlayerInfo e = _GuildEnemy(playerId);
 			if (!_GuildInFight() || e == null || _account.guildFight.info.type != GUILD_FIGHT_ON || e.canFight != ENEMY_IDLE
-				|| _account.guildMine.atkTimes >= GUILD_FIGHT_TIMES || _account.guildFight.locked != 0) { _Fail(ERR_GUILD); return; }
+				|| _GuildOneself().atkTimes <= 0 || _account.guildFight.locked != 0) { _Fail(ERR_GUILD); return; }
 			e.canFight = ENEMY_IN_FIGHT;
 			_account.guildFight.locked = playerId;
 		}
@@ -61,8 +61,8 @@ namespace GameServer
 		{
 			EnemyPlayerInfo e = _GuildEnemy(up.playerId);
 			if (e == null || _account.guildFight.locked != up.playerId || up.heroIds == null || up.heroIds.Length == 0) { _Fail(ERR_GUILD); return null; }
-			_account.guildMine.atkTimes++;
-			_account.guildMine.atkTime = _Now();
+			if (_GuildOneself().atkTimes == GUILD_FIGHT_TIMES) _account.guildAtkSince = _Now();
+			_account.guildMine.atkTimes--;
 			List<Opp_heroes> opp = new List<Opp_heroes>();
 			foreach (PlayerHero h in e.heors ?? new PlayerHero[0])
 				opp.Add(new Opp_heroes { hero_player_id = e.playerId, hero_id = h.cfg_id, hero_grade = h.color, hero_star = h.star, hero_lv = (byte)h.level, hero_hp = h.hp, hero_max_hp = h.hp_limit, hero_skills = new Hero_skills[0], hero_equips = new Hero_equips[0] });

@@ -9,12 +9,12 @@ namespace GameServer
 	public partial class Server
 	{
 		const int GUILD_OWNER = 1, GUILD_MANAGER = 2, GUILD_MEMBER = 3, GUILD_MAX_MEMBERS = 25, GUILD_MAX_MANAGERS = 2;
-		const int GUILD_CREATE_DIAMOND = 300, GUILD_FIGHT_TIMES = 2;
+		const int GUILD_CREATE_DIAMOND = 300, GUILD_FIGHT_TIMES = 2, GUILD_ATTACK_CD = 3600;
 		const int ERR_GUILD = 3000001, ERR_GUILD_NAME = 3000002, ERR_GUILD_FULL = 3000003;
 
 		void _RegistGuild()
 		{
-			_On<Guild_oneself_infoDown>(30000, () => _account.guildMine);
+			_On<Guild_oneself_infoDown>(30000, _GuildOneself);
 			_On<Guild_createUp, Guild_createDown>(30001, _GuildCreate);
 			_On<Guild_apply_joinUp>(30002, up => _GuildJoin(up.guild_id));
 			_On<Guild_cancel_joinUp>(30003, up => { if (!_account.guildApplied.Remove(up.guild_id)) _Fail(ERR_GUILD); else _Guild(up.guild_id).appliers.RemoveAll(a => a.player_id == _account.currentPlayerId); });
@@ -37,6 +37,22 @@ namespace GameServer
 			_On<Guild_player_infoUp, Guild_player_infoDown>(30027, _GuildPlayerInfo);
 			_On<SetGuildApplyModeUp>(30043, up => { GuildRow g = _GuildMine(GUILD_OWNER); if (g == null) return; g.info.agreeMode = up.autoAgree; _Push(30044, new GetGuildApplyModeDown { autoAgree = up.autoAgree }); });
 			_RegistGuildFight();
+		}
+
+		/// <summary>
+		/// The account's guild state; spent attacks come back one an hour (atkTime: seconds to the next).
+		/// </summary>
+		Guild_oneself_infoDown _GuildOneself()
+		{
+			Guild_oneself_infoDown me = _account.guildMine;
+			if (me.atkTimes < GUILD_FIGHT_TIMES)
+			{
+				long passed = _Now() - _account.guildAtkSince;
+				me.atkTimes = (int)System.Math.Min(GUILD_FIGHT_TIMES, me.atkTimes + passed / GUILD_ATTACK_CD);
+				_account.guildAtkSince += passed / GUILD_ATTACK_CD * GUILD_ATTACK_CD;
+				me.atkTime = me.atkTimes < GUILD_FIGHT_TIMES ? (int)(GUILD_ATTACK_CD - (_Now() - _account.guildAtkSince)) : 0;
+			}
+			return me;
 		}
 
 		GuildRow _Guild(long id)
@@ -102,7 +118,7 @@ namespace GameServer
 
 		void _GuildEnter(GuildRow g, int office)
 		{
-			_account.guildMine = new Guild_oneself_infoDown { guildId = g.info.guild_id, guildName = g.info.guild_name, office = office };
+			_account.guildMine = new Guild_oneself_infoDown { guildId = g.info.guild_id, guildName = g.info.guild_name, office = office, atkTimes = GUILD_FIGHT_TIMES };
 			foreach (long id in _account.guildApplied) { GuildRow other = _Guild(id); if (other != null) other.appliers.RemoveAll(a => a.player_id == _account.currentPlayerId); }
 			_account.guildApplied.Clear();
 			_Push(30000, _account.guildMine);
@@ -146,7 +162,7 @@ namespace GameServer
 			GuildRow g = _Guild(_account.guildMine.guildId);
 			if (g == null || (_account.guildMine.office == GUILD_OWNER && g.members.Count > 0)) { _Fail(ERR_GUILD); return; }
 			if (_account.guildMine.office == GUILD_OWNER) _account.guilds.Remove(g);
-			_account.guildMine = new Guild_oneself_infoDown { guildName = string.Empty };
+			_account.guildMine = new Guild_oneself_infoDown { guildName = string.Empty, atkTimes = GUILD_FIGHT_TIMES };
 		}
 
 		Trans_guild_ownerDown _GuildTransfer(Trans_guild_ownerUp up)
