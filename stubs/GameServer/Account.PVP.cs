@@ -11,6 +11,7 @@ namespace GameServer
 		// Each other player's heroes, by player id.
 		public Dictionary<string, Player_pet_list[]> pvpPets = new Dictionary<string, Player_pet_list[]>();
 		public List<PvpRecordRow> pvpRecords = new List<PvpRecordRow>();
+		public int pvpBestRank;					// the best rank reached; a better one is rewarded
 		public long pvpOpponent;				// set by 22002
 		public long nextFightRecordId = 1;
 	}

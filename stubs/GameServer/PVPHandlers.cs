@@ -101,6 +101,20 @@ namespace GameServer
 		}
 
 		/// <summary>
+		/// A rank better than the best before earns a diamond for each place gained.
+		/// </summary>
+		void _PvpBestRank()
+		{
+			int rank = _account.pvpArena.pvp_rank;
+			if (_account.pvpBestRank != 0 && rank >= _account.pvpBestRank) return;
+			int diamond = _account.pvpBestRank == 0 ? 0 : _account.pvpBestRank - rank;
+			_account.pvpBestRank = rank;
+			_account.player.playerDiamond += diamond;
+			_Push(13018, new UpdatePlayerDate_L { singleDate = new[] { new PlayerSingleData_L { key = 2, value = _account.player.playerDiamond } } });
+			_Push(21009, new Rank_pvp_MaxDown { pvp_rankTimes = rank, pvp_diamond = diamond });
+		}
+
+		/// <summary>
 		/// A win over a better-ranked player swaps the two ranks; the fight is kept as a record.
 		/// </summary>
 		void _PvpResult(Pvp_fight_resultUp up)
@@ -113,6 +127,7 @@ namespace GameServer
 				change = _account.pvpArena.pvp_rank - opp.rank;
 				opp.rank = _account.pvpArena.pvp_rank;
 				_account.pvpArena.pvp_rank -= change;
+				_PvpBestRank();
 			}
 			_account.pvpRecords.Add(new PvpRecordRow
 			{

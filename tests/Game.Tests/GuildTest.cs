@@ -1,0 +1,84 @@
+using System.Linq;
+using NetProtocol;
+using Xunit;
+
+public class GuildTest
+{
+	/// <summary>
+	/// The town's guild building opens the owner's guild with its members; the applier list takes
+	/// an applier in, and the guild fight panel shows the enemy guild's members.
+	/// </summary>
+	[Fact]
+	public void GuildOpensFromTheTown()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+			"tap Town/btnGuild", "", "tap GUI_GuildMainView/appliersListBtn", "", "tap GUI_GuildMemberListPanel/content/member0/bg", "",
+			"screen", "tap GUI_GuildMemberInfo/agreeBtn", "", "tap GUI_GuildMemberListPanel/closeBtn", "", "tap GUI_GuildMainView/guildFightBtn", "", "screen" }).ToArray());
+		Assert.Contains("GUI_GuildMainView/guildName label=\"Dawn Blades\"", output);
+		Assert.Contains("GUI_GuildMemberInfo/name label=\"Kesh\"", output);
+		Assert.Contains("GUI_GuildMainView/members/member3/playerName label=\"Kesh\"", output);
+		Assert.Contains("GUI_GuildFightPanel/content/enemy0/playerName label=\"Selene\"", output);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	/// <summary>
+	/// Managers are set by the owner up to two; ownership passes to a member; the owner cannot leave
+	/// while members remain, a member can, and then may apply, cancel and join.
+	/// </summary>
+	[Fact]
+	public void OfficesQuittingAndJoining()
+	{
+		using (var s = new SeededServer())
+		{
+			s.Ask(30015, new Add_guild_memberUp { player_id = 600003 });
+			Assert.Equal(0, s.Ask(30016, new Set_guild_managerUp { player_id = 600001 }).err);
+			Assert.Equal(0, s.Ask(30016, new Set_guild_managerUp { player_id = 600002 }).err);
+			Assert.NotEqual(0, s.Ask(30016, new Set_guild_managerUp { player_id = 600003 }).err);
+			Assert.Equal(0, s.Ask(30017, new Cancel_guild_managerUp { player_id = 600002 }).err);
+
+			Assert.NotEqual(0, s.Ask(30007).err);
+			var owner = (Trans_guild_ownerDown)s.Ask(30008, new Trans_guild_ownerUp { player_id = 600001 }).down;
+			Assert.Equal("Mira", owner.name);
+			Assert.NotEqual(0, s.Ask(30016, new Set_guild_managerUp { player_id = 600002 }).err);
+			Assert.Equal(0, s.Ask(30007).err);
+			Assert.Equal(0, ((Guild_oneself_infoDown)s.Ask(30000).down).guildId);
+
+			Assert.Equal(0, s.Ask(30002, new Guild_apply_joinUp { guild_id = 700003 }).err);
+			Assert.Equal(new long[] { 700003 }, ((Get_applied_guildsDown[])s.Ask(30024).down).Select(g => g.guild_id));
+			Assert.Equal(0, s.Ask(30003, new Guild_cancel_joinUp { guild_id = 700003 }).err);
+			Assert.NotEqual(0, s.Ask(30003, new Guild_cancel_joinUp { guild_id = 700003 }).err);
+			Assert.Equal(0, s.Ask(30002, new Guild_apply_joinUp { guild_id = 700002 }).err);
+			Assert.Equal(700002, s.account.guildMine.guildId);
+			Assert.Equal(2, ((Search_guildDown[])s.Ask(30004).down).First(g => g.guild_id == 700002).member_count);
+		}
+	}
+
+	/// <summary>
+	/// A guild is made only under a free name and for diamonds; in the fight an idle enemy is locked,
+	/// fought and plundered, then recovers; the fight goes into the statistics with its video.
+	/// </summary>
+	[Fact]
+	public void CreatingAndTheGuildFight()
+	{
+		using (var s = new SeededServer())
+		{
+			Assert.NotEqual(0, s.Ask(30031, new Guild_fight_offensiveUp { playerId = 600022 }).err);
+			Assert.Equal(0, s.Ask(30031, new Guild_fight_offensiveUp { playerId = 600021 }).err);
+			var fight = (Guild_FightDown)s.Ask(30035, new Guild_FightUp { playerId = 600021, heroIds = new[] { 10001 } }).down;
+			Assert.Equal(2, fight.opp_heroes.Length);
+			var over = (GuildFightOverDown)s.Ask(30032, new GuildFightOverUp { fightResult = 1, video = new byte[] { 5 } }).down;
+			Assert.Equal(120, over.resourcePoints);
+			Assert.Equal(1, ((Guild_oneself_infoDown)s.Ask(30000).down).atkTimes);
+			Assert.NotEqual(0, s.Ask(30031, new Guild_fight_offensiveUp { playerId = 600021 }).err);
+			var stats = (Guild_fight_statistics[])s.Ask(30034).down;
+			Assert.Equal("Selene", stats[0].defendName);
+			Assert.Equal(new byte[] { 5 }, ((GuildFightVideoDown)s.Ask(30036, new GuildFightVideoUp { videoTimeStamp = stats[0].video_time_stamp }).down).video);
+
+			s.account.guildMine = new Guild_oneself_infoDown();
+			Assert.NotEqual(0, s.Ask(30001, new Guild_createUp { guild_name = "Iron Pact" }).err);
+			Assert.Equal(0, s.Ask(30001, new Guild_createUp { guild_name = "Ashen" }).err);
+			Assert.Equal(200, s.account.player.playerDiamond);
+			Assert.Equal(1, s.account.guildMine.office);
+		}
+	}
+}
