@@ -18,7 +18,7 @@ namespace GameServer
 			_On<Guild_createUp, Guild_createDown>(30001, _GuildCreate);
 			_On<Guild_apply_joinUp>(30002, up => _GuildJoin(up.guild_id));
 			_On<Guild_cancel_joinUp>(30003, up => { if (!_account.guildApplied.Remove(up.guild_id)) _Fail(ERR_GUILD); else _Guild(up.guild_id).appliers.RemoveAll(a => a.player_id == _account.currentPlayerId); });
-			_On<Search_guildDown[]>(30004, () => _account.guilds.ConvertAll(g => new Search_guildDown { guild_id = g.info.guild_id, guild_name = g.info.guild_name, member_count = _GuildMembers(g).Count, power = g.info.power }).ToArray());
+			_On<Search_guildDown[]>(30004, () => _account.guilds.ConvertAll(g => _GuildInfo(g.info.guild_id)).ConvertAll(i => new Search_guildDown { guild_id = i.guild_id, guild_name = i.guild_name, member_count = i.member_count, power = i.power }).ToArray());
 			_On<object>(30007, up => _GuildQuit());
 			_On<Trans_guild_ownerUp, Trans_guild_ownerDown>(30008, _GuildTransfer);
 			_On<Get_guildUp, Get_guildDown>(30010, up => _GuildInfo(up.guild_id));

@@ -12,8 +12,8 @@ public class GuildTest
 	public void GuildOpensFromTheTown()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
-			"tap Town/btnGuild", "", "tap GUI_GuildMainView/appliersListBtn", "", "tap GUI_GuildMemberListPanel/content/member0/bg", "",
-			"screen", "tap GUI_GuildMemberInfo/agreeBtn", "", "tap GUI_GuildMemberListPanel/closeBtn", "", "tap GUI_GuildMainView/guildFightBtn", "", "screen" }).ToArray());
+			"tap Town/btnGuild", "", "", "tap GUI_GuildMainView/appliersListBtn", "", "", "tap GUI_GuildMemberListPanel/content/member0/bg", "", "",
+			"screen", "tap GUI_GuildMemberInfo/agreeBtn", "", "", "tap GUI_GuildMemberListPanel/closeBtn", "", "", "tap GUI_GuildMainView/guildFightBtn", "", "", "screen" }).ToArray());
 		Assert.Contains("GUI_GuildMainView/guildName label=\"Dawn Blades\"", output);
 		Assert.Contains("GUI_GuildMemberInfo/name label=\"Kesh\"", output);
 		Assert.Contains("GUI_GuildMainView/members/member3/playerName label=\"Kesh\"", output);
