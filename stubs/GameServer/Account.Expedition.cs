@@ -10,9 +10,9 @@ namespace GameServer
 		// currentLevel: levels won; getRewardCount: chests claimed; remaindCount: resets left;
 		// usedHeroList: the account's heroes hurt on this run.
 		public GetExpeditionDateDown expedition = new GetExpeditionDateDown();
-		// The 15 levels' teams as the seed gives them (heroCurrentHp -1: full).
+		// The teams the levels take in turn (heroCurrentHp -1: full).
 		public List<CheckExpeditionHeroDateDown> expeditionLevels = new List<CheckExpeditionHeroDateDown>();
-		// The teams of this run, copied from expeditionLevels on first use and on reset.
+		// The 15 teams of this run, made from expeditionLevels on first use and on reset.
 		public List<CheckExpeditionHeroDateDown> expeditionRun;
 	}
 }

@@ -22,7 +22,7 @@ namespace GameServer
 
 		CheckExpeditionHeroDateDown _ExpeditionTeam(int level)
 		{
-			if (_account.expeditionRun == null) _account.expeditionRun = _Copy(_account.expeditionLevels);
+			if (_account.expeditionRun == null) _ExpeditionNewRun();
 			CheckExpeditionHeroDateDown team = _account.expeditionRun.Find(t => t.level == level);
 			if (team == null) _Fail(ERR_EXPEDITION);
 			return team;
@@ -102,9 +102,23 @@ namespace GameServer
 			e.currentLevel = 0;
 			e.getRewardCount = 0;
 			e.usedHeroList = new UsedHeroList[0];
-			_account.expeditionRun = _Copy(_account.expeditionLevels);
+			_ExpeditionNewRun();
 			// The client asks for nothing after a reset, so the new state follows it.
 			_Push(26000, e);
+		}
+
+		/// <summary>
+		/// The run's 15 teams at full health: the seed's teams in turn, each at its level.
+		/// </summary>
+		void _ExpeditionNewRun()
+		{
+			_account.expeditionRun = new List<CheckExpeditionHeroDateDown>();
+			for (short level = 0; level < EXPEDITION_LEVELS; level++)
+			{
+				CheckExpeditionHeroDateDown team = _Copy(_account.expeditionLevels[level % _account.expeditionLevels.Count]);
+				team.level = level;
+				_account.expeditionRun.Add(team);
+			}
 		}
 
 		static T _Copy<T>(T o)
