@@ -6,14 +6,14 @@ using Xunit;
 public class EnchantingTest
 {
 	/// <summary>
-	/// The enchanting building: choosing the Priest and his sword, two enchanting stones and
+	/// The enchanting building: choosing the Mage and his sword, two enchanting stones and
 	/// enchanting lift the sword to level 1; the rule panel shows its text.
 	/// </summary>
 	[Fact]
 	public void EnchantAHerosEquipment()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
-			"tap Town/btnEnchant", "", "", "tap GUI_EnchantingPanel/btnSelectHero", "", "", "tap phalanx/hero0", "",
+			"tap Town/btnEnchant", "", "", "tap GUI_EnchantingPanel/btnSelectHero", "", "", "tap phalanx/hero2", "",
 			"tap GUI_EnchantingPanel/equip0", "", "tap GUI_EnchantingPanel/txtBackPackDes", "",
 			"tap phalanx/material0", "tap phalanx/material0", "", "screen", "tap GUI_EnchantingPanel/btnEnchanting", "", "",
 			"tap GUI_EnchantingPanel/btnHelp", "", "screen" }).ToArray());
@@ -39,14 +39,14 @@ public class EnchantingTest
 		GameServer.Account account = GameServer.Account.Load(Path.Combine(System.AppContext.BaseDirectory, "seed.json"));
 		GameServer.Server server = new GameServer.Server(account);
 		EnchantingMaterial[] tooMany = { new EnchantingMaterial { itemId = 111, itemCount = 6 } };
-		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 1, heroTplId = 10004, equipPos = 0, materials = tooMany });
-		Assert.Equal(0, account.heroes.Find(h => h.id == 10004).equip_exps[0]);
+		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 1, heroTplId = 10002, equipPos = 0, materials = tooMany });
+		Assert.Equal(0, account.heroes.Find(h => h.id == 10002).equip_exps[0]);
 		EnchantingMaterial[] all = { new EnchantingMaterial { itemId = 111, itemCount = 5 } };
-		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 1, heroTplId = 10004, equipPos = 0, materials = all });
-		Assert.Equal(50, account.heroes.Find(h => h.id == 10004).equip_exps[0]);
+		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 1, heroTplId = 10002, equipPos = 0, materials = all });
+		Assert.Equal(50, account.heroes.Find(h => h.id == 10002).equip_exps[0]);
 		Assert.Equal(12000 - 50 * 20, account.player.playerCoin);
-		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 2, heroTplId = 10004, equipPos = 0 });
-		Assert.Equal(300, account.heroes.Find(h => h.id == 10004).equip_exps[0]);
+		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 2, heroTplId = 10002, equipPos = 0 });
+		Assert.Equal(300, account.heroes.Find(h => h.id == 10002).equip_exps[0]);
 		Assert.Equal(0, account.player.playerDiamond);
 	}
 }

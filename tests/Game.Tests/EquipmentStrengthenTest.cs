@@ -14,7 +14,7 @@ public class EquipmentStrengthenTest
 	public void ForgeAndWearAHerosEquipment()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
-			"tap GUI_TownUIBar/btnShowRightTownBar", "", "tap btnHero", "", "tap getPhalanx/hero1", "", "", "",
+			"tap GUI_TownUIBar/btnShowRightTownBar", "", "tap btnHero", "", "tap getPhalanx/hero2", "", "", "",
 			"tap item/equip0", "", "", "screen", "tap materialItemsPhalanx/material0", "", "screen",
 			"tap forgingChain/chain0", "", "tap GUI_Forging_1/forgingBtn", "", "", "screen",
 			"tap GUI_Forging_2/forgingBtn", "", "", "screen" }).ToArray());
@@ -41,7 +41,7 @@ public class EquipmentStrengthenTest
 		Assert.Equal(1, BagTest.Call<EquipmentForgingRsult>(server, "_Forge", new EquipmentForgingComplete { id = 30021 }).result);
 		Assert.Equal(12000, account.player.playerCoin);
 		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10001, pos = 0 }).result);
-		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10004, pos = 0 }).result);
+		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10002, pos = 0 }).result);
 		Assert.Equal(0, BagTest.Call<EquipmentForgingRsult>(server, "_Forge", new EquipmentForgingComplete { id = 30011 }).result);
 		Assert.Equal(0, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10001, pos = 0 }).result);
 		Assert.Equal(1, account.heroes.Find(h => h.id == 10001).equip_grades[0]);

@@ -32,7 +32,7 @@ public class HeroesTest
 		Assert.Contains("GUI_NewHeroAnimationPanel/txtHeroName label=\"Priest\"", output);
 		Assert.Contains("GUI_Hint/content label=\"Hero_no_expence_potion\"", output);
 		string last = output.Substring(output.LastIndexOf("> screen"));
-		Assert.Contains("item/txtHeroName label=\"[000000]Mage[-]\"", last);
+		Assert.Contains("item/txtHeroName label=\"[000000]Mage[-]+1\"", last);
 		Assert.Contains("item/txtExperience label=\"200/800\"", last);
 		Assert.Contains("phalanx/skill0/skilllevel label=\"lv.2\"", last);
 		Assert.Contains("GUI_SkillPanel/ableAdd label=\"4\"", last);

@@ -69,9 +69,9 @@ public class LotteryTest
 			PackageIn p = call.Ask(23002, new LotteryUp { goodsId = 4 });
 			BuyLotteryGoodsResult ten = PackageConverter.PackageToObject<BuyLotteryGoodsResult>(p);
 			Assert.Equal(10, ten.Item.Length);
-			Assert.Equal(new[] { 10001, 10002, 10003 }, ten.hero.Select(h => h.heroId));
+			Assert.Equal(new[] { 10001, 10002, 10003, 10005 }, ten.hero.Select(h => h.heroId));
 			Assert.Equal(1 + 2 * 20, account.goods.Find(g => g.goodsId == 11001).goodsNum);
-			Assert.Equal(3, account.heroes.Count);
+			Assert.Equal(4, account.heroes.Count);
 
 			for (int i = 0; i < 3; i++) call.Ask(23002, new LotteryUp { goodsId = 3 });
 			Assert.Contains(account.heroes, h => h.id == 10004);

@@ -55,7 +55,7 @@ public class ShopTest
 		{
 			Assert.Equal(-1, call.Ask(15520, new BuyShopCommodity { commodityId = 1003, commodityNum = 1 }).errCode);
 			Assert.Equal(15, account.player.playerDiamond);
-			Assert.DoesNotContain(account.goods, g => g.goodsId == 111);
+			Assert.Equal(5, account.goods.Find(g => g.goodsId == 111).goodsNum);
 
 			account.player.playerDiamond = 20;
 			Assert.Equal(0, call.Ask(15520, new BuyShopCommodity { commodityId = 1003, commodityNum = 1 }).errCode);
