@@ -72,7 +72,7 @@ public class MailItem : MonoBehaviour
         System.DateTime time_epoch = new System.DateTime(1970, 1, 1);
         // stamp is in seconds since 1970 UTC; one second is 10,000,000 ticks, so a stamp of 86400
         // gives 1970/1/2.
-        System.DateTime senderTime = new System.DateTime(_mail.stamp * 10000000 + time_epoch.Ticks, System.DateTimeKind.Utc);
+        System.DateTime senderTime = new System.DateTime(_mail.stamp * 10000000L + time_epoch.Ticks, System.DateTimeKind.Utc);
         // Shown as year/month/day without zero padding, for example 2024/3/7.
         labelDate.text = string.Format("{0}" +
                                         "{1}"+"/"+

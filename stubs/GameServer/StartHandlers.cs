@@ -38,6 +38,7 @@ namespace GameServer
 			_Push(64001, _account.heroes.ToArray());
 			_Push(15510, new ItemData { goodsArray = _account.goods.ToArray() });
 			foreach (Get_copy_dataDown copy in _account.copies) _Push(12900, copy);
+			foreach (System_noticeDown notice in _account.hornNotices) _Push(32001, notice);
 		}
 	}
 }
