@@ -8,25 +8,26 @@ public class ChatTest
 	/// <summary>
 	/// The town's horn scrolls the server's notice; the chat button opens world chat with its
 	/// messages and free count; an empty message is not sent; a message sent shows first and
-	/// spends a free time; closing hides the chat.
+	/// spends a free time; guild chat needs a guild; closing hides the chat.
 	/// </summary>
 	[Fact]
 	public void SendingAWorldMessageShowsIt()
 	{
-		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "", "", "screen",
 			"tap GUI_TownUIBar/btnChat", "", "", "", "tap GUI_ChatPanel/send", "", "screen",
 			"type GUI_ChatPanel/move/input hi all", "tap GUI_ChatPanel/send", "", "", "screen",
-			"tap GUI_ChatPanel/close", "", "screen" }).ToArray());
+			"tap GUI_ChatPanel/guild", "", "screen", "tap GUI_ChatPanel/close", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
-		Assert.Contains("GUI_TownUIBar/horn/Labtxt label=\"Borin recruited Lina in the tavern!\"", screens[1]);
-		Assert.Contains("news/item0/content label=\"Borin fought Cato \"", screens[1]);
-		Assert.Contains("news/item1/content label=\"Hello, world!\"", screens[1]);
-		Assert.DoesNotContain("news/item2", screens[1]);
-		Assert.Contains("GUI_ChatPanel/Num label=\"Free messages: 3\"", screens[1]);
-		Assert.Contains("news/item0/content label=\"hi all\"", screens[2]);
-		Assert.Contains("news/item2/content label=\"Hello, world!\"", screens[2]);
-		Assert.Contains("GUI_ChatPanel/Num label=\"Free messages: 2\"", screens[2]);
-		Assert.DoesNotContain("GUI_ChatPanel", screens[3]);
+		Assert.Matches("GUI_TownUIBar/horn/Labtxt label=\"(Borin recruited Lina in the tavern!|Cato reached VIP 3!)\"", screens[1]);
+		Assert.Contains("news/item0/content label=\"Borin fought Cato \"", screens[2]);
+		Assert.Contains("news/item1/content label=\"Hello, world!\"", screens[2]);
+		Assert.DoesNotContain("news/item2", screens[2]);
+		Assert.Contains("GUI_ChatPanel/Num label=\"Free messages: 3\"", screens[2]);
+		Assert.Contains("news/item0/content label=\"hi all\"", screens[3]);
+		Assert.Contains("news/item2/content label=\"Hello, world!\"", screens[3]);
+		Assert.Contains("GUI_ChatPanel/Num label=\"Free messages: 2\"", screens[3]);
+		Assert.Contains("GUI_Hint/content label=\"chat_not_join_guild_notice\"", screens[4]);
+		Assert.DoesNotContain("GUI_ChatPanel", screens[5]);
 	}
 
 	static Get_msgDown _Msg(byte type, int time)

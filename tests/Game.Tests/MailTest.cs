@@ -13,7 +13,7 @@ public class MailTest
 	[Fact]
 	public void ReadingAMailClaimsItsAttachments()
 	{
-		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "", "",
 			"tap center/btnMail", "", "", "screen", "tap GUI_MailBox/btnReadAll", "", "screen", "tap GUI_Alert/btnCancel", "",
 			"tap list/mail0", "", "", "screen", "tap GUI_MailDetails/buttonRead", "", "", "screen",
 			"tap GUI_MailBox/btnReadAll", "", "", "tap GUI_MailBox/btnReadAll", "", "screen" }).ToArray());

@@ -1,0 +1,55 @@
+using System.Linq;
+using System.Reflection;
+using NetProtocol;
+using Xunit;
+
+public class ActivityTest
+{
+	/// <summary>
+	/// The activity building lists today's activities: one closed today shows its open days, one
+	/// open shows its levels (27000). The top bar's special-activity button lists the new
+	/// activities (35001); a reached reward is claimed once (35003), one not reached is refused.
+	/// </summary>
+	[Fact]
+	public void ActivitiesShowAndRewardsAreClaimed()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "", "",
+			"tap Town/btnActivityBattle", "", "tap list/activity1/btnItem", "", "screen", "tap GUI_ActivityNoticePanel/Mask", "",
+			"tap list/activity0/btnItem", "", "", "screen", "tap GUI_ActivityDetailsPanel/Mask", "tap GUI_ActivityBattlePanel/btnClose", "",
+			"tap center/btnSpecialActivity", "", "", "screen", "tap reward0/claimBtn", "", "", "screen", "tap reward1/claimBtn", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("GUI_ActivityNoticePanel/txtLevelName label=\"Exp Trial\"", screens[1]);
+		Assert.Contains("GUI_ActivityDetailsPanel/txtTile label=\"Gold Trial\"", screens[2]);
+		Assert.Contains("btnLevel2/txt label=\"activity_level_lock\"", screens[2]);
+		Assert.Contains("GUI_SpecialActivity/menus/menu1/activityNameLabel label=\"Diamond Feast\"", screens[3]);
+		Assert.Contains("details/activityProgressDesc label=\"Team level: 7\"", screens[3]);
+		Assert.Contains("reward0/claimBtn", screens[3]);
+		Assert.Contains("reward0/claimedFlag", screens[4]);
+		Assert.Contains("GUI_Hint/content label=\"new_activity_rewards_have_been_sent\"", screens[4]);
+		Assert.Contains("txtPlayerCoin label=\"17000\"", screens[4]);
+		Assert.Contains("reward1/claimBtn", screens[5]);
+		Assert.Contains("GUI_Hint/content label=\"new_activity_rewards_have_claimed\"", screens[5]);
+		Assert.Contains("txtPlayerDiamond label=\"500\"", screens[5]);
+	}
+
+	static UpdateActivityDown _Activity(int id, byte status, int progress)
+	{
+		return new UpdateActivityDown { id = id, status = status, progress = progress, pickedRewards = new int[0] };
+	}
+
+	/// <summary>
+	/// An update replaces an activity or adds a new one, keeping the list by id; a finished one
+	/// (status 4) leaves the list.
+	/// </summary>
+	[Fact]
+	public void ActivityUpdatesReplaceAddAndDropFinished()
+	{
+		MethodInfo list = typeof(NewActivityManager).GetMethod("_OnActivityListDown", BindingFlags.Instance | BindingFlags.NonPublic);
+		MethodInfo update = typeof(NewActivityManager).GetMethod("_OnUpdateActivityDown", BindingFlags.Instance | BindingFlags.NonPublic);
+		NewActivityManager.instance.activityList = new System.Collections.Generic.List<NewActivityManager.GoingActivity>();
+		list.Invoke(NewActivityManager.instance, new object[] { 0, new[] { _Activity(3, 2, 0), _Activity(1, 2, 5) } });
+		update.Invoke(NewActivityManager.instance, new object[] { 0, new[] { _Activity(1, 2, 9), _Activity(2, 2, 0), _Activity(3, 4, 0), _Activity(4, 4, 0) } });
+		Assert.Equal(new[] { 1, 2 }, NewActivityManager.instance.activityList.Select(a => a.id));
+		Assert.Equal(9, NewActivityManager.instance.GetActivity(1).progress);
+	}
+}
