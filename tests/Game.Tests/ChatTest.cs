@@ -8,7 +8,7 @@ public class ChatTest
 	/// <summary>
 	/// The town's horn scrolls the server's notice; the chat button opens world chat with its
 	/// messages and free count; an empty message is not sent; a message sent shows first and
-	/// spends a free time; guild chat needs a guild; closing hides the chat.
+	/// spends a free time; guild chat needs a guild; closing hides the chat and brings back its button.
 	/// </summary>
 	[Fact]
 	public void SendingAWorldMessageShowsIt()
@@ -28,6 +28,7 @@ public class ChatTest
 		Assert.Contains("GUI_ChatPanel/Num label=\"Free messages: 2\"", screens[3]);
 		Assert.Contains("GUI_Hint/content label=\"chat_not_join_guild_notice\"", screens[4]);
 		Assert.DoesNotContain("GUI_ChatPanel", screens[5]);
+		Assert.Contains("GUI_TownUIBar/btnChat", screens[5]);
 	}
 
 	static Get_msgDown _Msg(byte type, int time)

@@ -65,4 +65,22 @@ public class MailTest
 		Assert.Equal(1, MailManager.instance.readableMailNum);
 		Assert.True(MailManager.instance.isHaveReadableMail);
 	}
+
+	/// <summary>
+	/// Opening the mailbox with 100 mails tells the player it is full.
+	/// </summary>
+	[Fact]
+	public void FullMailboxIsNoticed()
+	{
+		System.Reflection.Assembly.Load(typeof(UIPanel).Assembly.GetName());
+		if (Pool.instance == null) new UnityEngine.GameObject("Pool", typeof(Pool));
+		MailManager.instance.mails.Clear();
+		for (int i = 0; i < MailManager.MAX_MAIL_COUNT; i++) MailManager.instance.mails.Add(_Mail(i + 1, i));
+		Pool.Get("GUI_MailBox", Scene.Instance.uiLayer2D);
+		UnityEngine.EngineLoop.RunFrame(0.1f);
+		MailManager.instance.mails.Clear();
+		Notify notify = Scene.Instance.uiLayer2D.GetComponentInChildren<Notify>();
+		Assert.NotNull(notify);
+		Assert.Equal("mails_full", notify.txtContent.text);
+	}
 }
