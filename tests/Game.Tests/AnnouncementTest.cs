@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using PureMVC.Patterns;
 using UnityEngine;
 using Xunit;
 
@@ -12,18 +13,34 @@ public class AnnouncementTest
 
 	/// <summary>
 	/// The announcement panel shows the icons of the announcements running now, in their picture
-	/// order; one that has ended is left out.
+	/// order, leaving out one that has ended; tapping an icon opens its description.
 	/// </summary>
 	[Fact]
-	public void PanelShowsRunningAnnouncementsInOrder()
+	public void PanelShowsRunningAnnouncementsAndOpensOne()
 	{
-		AnnouncementManager.instance.annouTpl = new List<AnnouncementTplItem> {
-			_Notice("b", 2, "2099-01-01 00:00:00"), _Notice("old", 0, "2021-01-01 00:00:00"), _Notice("a", 1, "2099-01-01 00:00:00") };
 		// The prefab loader finds component types among the loaded assemblies; NGUI's is loaded here.
 		System.Reflection.Assembly.Load(typeof(UIPanel).Assembly.GetName());
-		GameObject go = Object.Instantiate(Resources.Load<GameObject>("GUI/GUI_AnnouncementPanel"));
-		AnnouncementPanel panel = go.GetComponent<AnnouncementPanel>();
-		panel.setData();
-		Assert.Equal(new[] { "a", "b" }, panel.page.items.Where(i => i.activeSelf).Select(i => i.GetComponent<AnnouncementIcon>().icon.spriteName));
+		if (Pool.instance == null) new GameObject("Pool", typeof(Pool));
+		AnnouncementManager.instance.annouTpl = new List<AnnouncementTplItem> {
+			_Notice("b", 2, "2099-01-01 00:00:00"), _Notice("old", 0, "2021-01-01 00:00:00"), _Notice("a", 1, "2099-01-01 00:00:00") };
+		Facade.Instance.RegisterCommand(AnnouncementNotes.ACTION_CLICK, typeof(AnnouncementCmd));
+		Facade.Instance.RegisterMediator(new AnnouncementMediator());
+		try
+		{
+			Facade.Instance.SendNotification(AnnouncementNotes.SHOW_ANNOUNCEMENT_PANEL);
+			AnnouncementPanel panel = Scene.Instance.uiLayer2D.GetComponentInChildren<AnnouncementPanel>();
+			EngineLoop.RunFrame(0.1f);
+			List<GameObject> icons = panel.page.items.Where(i => i.activeSelf).ToList();
+			Assert.Equal(new[] { "a", "b" }, icons.Select(i => i.GetComponent<AnnouncementIcon>().icon.spriteName));
+
+			icons[1].transform.GetChild(0).gameObject.SendMessage("OnClick");
+			AnnouncementDescView view = Scene.Instance.uiLayer2D.GetComponentInChildren<AnnouncementDescView>();
+			Assert.Equal("b", view.entity.pic_id);
+		}
+		finally
+		{
+			Facade.Instance.RemoveMediator(AnnouncementMediator.NAME);
+			Facade.Instance.RemoveCommand(AnnouncementNotes.ACTION_CLICK);
+		}
 	}
 }
