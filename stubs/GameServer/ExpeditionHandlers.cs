@@ -8,7 +8,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		const int EXPEDITION_LEVELS = 15, GOLD_ID = 77, ERR_EXPEDITION = 2600000;
+		const int EXPEDITION_LEVELS = 15, ERR_EXPEDITION = 2600000;
 
 		void _RegistExpedition()
 		{

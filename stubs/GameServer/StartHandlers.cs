@@ -40,6 +40,7 @@ namespace GameServer
 			foreach (Get_copy_dataDown copy in _account.copies) _Push(12900, copy);
 			_PushMysteryShop();
 			_Push(30000, _GuildOneself());
+			foreach (System_noticeDown notice in _account.hornNotices) _Push(32001, notice);
 		}
 	}
 }
