@@ -8,7 +8,7 @@ public class ChatTest
 	/// <summary>
 	/// The town's horn scrolls the server's notice; the chat button opens world chat with its
 	/// messages and free count; an empty message is not sent; a message sent shows first and
-	/// spends a free time; guild chat needs a guild; closing hides the chat and brings back its button.
+	/// spends a free time; the guild channel shows the guild's messages; closing hides the chat and brings back its button.
 	/// </summary>
 	[Fact]
 	public void SendingAWorldMessageShowsIt()
@@ -26,7 +26,7 @@ public class ChatTest
 		Assert.Contains("news/item0/content label=\"hi all\"", screens[3]);
 		Assert.Contains("news/item2/content label=\"Hello, world!\"", screens[3]);
 		Assert.Contains("GUI_ChatPanel/Num label=\"Free messages: 2\"", screens[3]);
-		Assert.Contains("GUI_Hint/content label=\"chat_not_join_guild_notice\"", screens[4]);
+		Assert.Contains("news/item0/content label=\"Guild fight tonight.\"", screens[4]);
 		Assert.DoesNotContain("GUI_ChatPanel", screens[5]);
 		Assert.Contains("GUI_TownUIBar/btnChat", screens[5]);
 	}
