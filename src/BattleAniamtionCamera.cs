@@ -15,7 +15,8 @@ public class BattleAniamtionCamera : HeroAnimationCamera
 	/// </summary>
 	public static BattleAniamtionCamera battleInstance
 	{
-		get { return _battleInstance; }
+		// No scene file holds the camera, so the first use builds it from its description.
+		get { if (_battleInstance == null) Object.Instantiate(Resourcer.Get<GameObject>("BattleAniamtionCamera")); return _battleInstance; }
 	}
 
 	/// <summary>

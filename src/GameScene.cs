@@ -6,7 +6,8 @@ public class GameScene : MonoBehaviour
 
 	public GameObject dotaScene;
 
-	public static GameScene instance { get { return _instance; } }
+	// No scene file holds the battle's scene, so the first use builds it from its description.
+	public static GameScene instance { get { if (_instance == null) Instantiate(Resourcer.Get<GameObject>("GameScene")); return _instance; } }
 
 	/// <summary>
 	/// The first copy registers and survives scene loads. Duplicates destroy only this component.
