@@ -16,7 +16,7 @@ public class CameraData
 	}
 
 	public Type type;
-	public float fieldOfView;
+	public float fieldOfView = 60f;
 	public float nearClipPlane;
 	public float farClipPlane;
 	public Vector3 position;

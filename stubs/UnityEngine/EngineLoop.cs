@@ -95,7 +95,10 @@ namespace UnityEngine
 			if (go != null)
 			{
 				foreach (Transform child in go.transform._children.ToArray()) DestroyNow(child.gameObject);
-				foreach (Component c in go._components.ToArray()) DestroyComponent(c);
+				// As in Unity, the components are all still there while each one's OnDestroy runs.
+				Component[] cs = go._components.ToArray();
+				foreach (Component c in cs) DestroyComponent(c, false);
+				foreach (Component c in cs) c._destroyed = true;
 				Transform p = go.transform.parent;
 				if (p != null) p._children.Remove(go.transform);
 				roots.Remove(go);
@@ -106,7 +109,7 @@ namespace UnityEngine
 			if (comp != null) { DestroyComponent(comp); comp.gameObject._components.Remove(comp); return; }
 			o._destroyed = true;
 		}
-		static void DestroyComponent(Component c)
+		static void DestroyComponent(Component c, bool mark = true)
 		{
 			MonoBehaviour m = c as MonoBehaviour;
 			if (m != null)
@@ -116,7 +119,7 @@ namespace UnityEngine
 				CancelInvoke(m, null);
 				_scripts.Remove(m);
 			}
-			c._destroyed = true;
+			if (mark) c._destroyed = true;
 		}
 		/// <summary>Sends OnApplicationQuit to every script, as Unity does when the player quits.</summary>
 		public static void Quit()
