@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+public class BattleTest
+{
+	/// <summary>
+	/// A turn's fight from the book: three heroes chosen in the formation spawn from their prefabs,
+	/// the first one's super skill is tapped, each cleared wave is gone on from with the next tip
+	/// until the last falls; the server takes the result, the reward panel shows the drops, and
+	/// 'again' returns to the same turn, now with three stars and wipes.
+	/// </summary>
+	[Fact]
+	public void CopyFightIsWonAndReturnsToTheTurn()
+	{
+		List<string> taps = new List<string> { "tap Town/btnBattle", "", "tap GUI_Battle_1/turn1", "", "tap GUI_BattleLevelPanel/btnFight", "", "",
+			"tap firstPhalanx/hero0", "tap secondPhalanx/hero0", "tap thirdPhalanx/hero0", "", "tap GUI_FormationPanel/btnFight", "", "", "", "", "", "",
+			"tap GUI_DotaUI/heroBar/phalanx/hero2", "", "screen" };
+		for (int i = 0; i < 8; i++) taps.AddRange(new[] { "", "", "", "", "", "", "tap GUI_DotaUI/goNextTip" });
+		taps.AddRange(new[] { "", "", "", "", "screen", "tap GUI_CopyReward/btnAgain", "", "", "screen" });
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("GUI_DotaUI/turnBar/turnCount label=\"1/3\"", screens[1]);
+		Assert.Contains("\n10001\n", screens[1]);
+		Assert.Contains("GUI_CopyReward/txtCoin label=\"+150\"", screens[2]);
+		Assert.Contains("GUI_BattleLevelPanel/txtLevelName label=\"River Ford\"", screens[3]);
+		Assert.Contains("GUI_Battle_1/turn1/stars/template2", screens[3]);
+		Assert.Contains("txtPlayerCoin label=\"12150\"", screens[3]);
+		Assert.DoesNotContain("Exception", output);
+	}
+}
