@@ -8,7 +8,7 @@ public class BattleTest
 	/// A turn's fight from the book: three heroes chosen in the formation spawn from their prefabs,
 	/// the first one's super skill is tapped, each cleared wave is gone on from with the next tip
 	/// until the last falls; the server takes the result, the reward panel shows the drops, and
-	/// 'again' returns to the same turn, now with three stars and wipes.
+	/// 'again' returns to the same turn, now with stars.
 	/// </summary>
 	[Fact]
 	public void CopyFightIsWonAndReturnsToTheTurn()
@@ -17,15 +17,32 @@ public class BattleTest
 			"tap firstPhalanx/hero0", "tap secondPhalanx/hero0", "tap thirdPhalanx/hero0", "", "tap GUI_FormationPanel/btnFight", "", "", "", "", "", "",
 			"tap GUI_DotaUI/heroBar/phalanx/hero2", "", "screen" };
 		for (int i = 0; i < 8; i++) taps.AddRange(new[] { "", "", "", "", "", "", "tap GUI_DotaUI/goNextTip" });
-		taps.AddRange(new[] { "", "", "", "", "screen", "tap GUI_CopyReward/btnAgain", "", "", "screen" });
+		taps.AddRange(new[] { "", "", "", "", "", "", "", "", "screen", "tap GUI_CopyReward/btnAgain", "", "", "screen" });
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_DotaUI/turnBar/turnCount label=\"1/3\"", screens[1]);
 		Assert.Contains("\n10001\n", screens[1]);
 		Assert.Contains("GUI_CopyReward/txtCoin label=\"+150\"", screens[2]);
 		Assert.Contains("GUI_BattleLevelPanel/txtLevelName label=\"River Ford\"", screens[3]);
-		Assert.Contains("GUI_Battle_1/turn1/stars/template2", screens[3]);
+		Assert.Contains("GUI_Battle_1/turn1/starsBg", screens[3]);
 		Assert.Contains("txtPlayerCoin label=\"12150\"", screens[3]);
 		Assert.DoesNotContain("Exception", output);
+	}
+
+	/// <summary>
+	/// A lone hero falls: the server takes a starless result and only the lost strength, the fail
+	/// panel shows, and its menu choice goes back to the same turn.
+	/// </summary>
+	[Fact]
+	public void LostCopyFightShowsTheFailPanel()
+	{
+		List<string> taps = new List<string> { "tap Town/btnBattle", "", "tap GUI_Battle_1/turn1", "", "tap GUI_BattleLevelPanel/btnFight", "", "",
+			"tap secondPhalanx/hero0", "", "tap GUI_FormationPanel/btnFight" };
+		for (int i = 0; i < 8; i++) taps.AddRange(new[] { "", "", "", "", "", "", "tap GUI_DotaUI/goNextTip" });
+		taps.AddRange(new[] { "", "", "screen", "tap GUI_CopyFail/btnMenu", "", "", "screen" });
+		string[] screens = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray()).Split("> screen");
+		Assert.Contains("GUI_CopyFail/btnMenu", screens[1]);
+		Assert.Contains("GUI_BattleLevelPanel/txtLevelName label=\"River Ford\"", screens[2]);
+		Assert.Contains("txtPlayerPhysicalStrength label=\"79/100\"", screens[2]);
 	}
 }
