@@ -98,7 +98,10 @@ namespace UnityEngine
 				foreach (Transform t in go.transform.Walk().ToArray())
 					foreach (MonoBehaviour m in t.gameObject._components.OfType<MonoBehaviour>().ToArray()) Sleep(m);
 				foreach (Transform child in go.transform._children.ToArray()) DestroyNow(child.gameObject);
-				foreach (Component c in go._components.ToArray()) DestroyComponent(c);
+				// As in Unity, the components are all still there while each one's OnDestroy runs.
+				Component[] cs = go._components.ToArray();
+				foreach (Component c in cs) DestroyComponent(c, false);
+				foreach (Component c in cs) c._destroyed = true;
 				Transform p = go.transform.parent;
 				if (p != null) p._children.Remove(go.transform);
 				roots.Remove(go);
@@ -109,7 +112,7 @@ namespace UnityEngine
 			if (comp != null) { DestroyComponent(comp); comp.gameObject._components.Remove(comp); return; }
 			o._destroyed = true;
 		}
-		static void DestroyComponent(Component c)
+		static void DestroyComponent(Component c, bool mark = true)
 		{
 			MonoBehaviour m = c as MonoBehaviour;
 			if (m != null)
@@ -119,7 +122,7 @@ namespace UnityEngine
 				CancelInvoke(m, null);
 				_scripts.Remove(m);
 			}
-			c._destroyed = true;
+			if (mark) c._destroyed = true;
 		}
 		/// <summary>Sends OnApplicationQuit to every script, as Unity does when the player quits.</summary>
 		public static void Quit()

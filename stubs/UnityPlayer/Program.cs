@@ -1,8 +1,8 @@
 // Stand-in for the Unity player: the start program. It does Unity's part and no more: it makes
-// the boot object (GameConfig, JZWLBaseEngine, Pool, SDKHelper and FaceBookHelper, as the boot
-// scene holds them, its main camera, the town's buildings and the battlefield) and runs frames in
-// real time. Standard input carries one command a line, each run once the game has had --settle
-// seconds (default 0.5) and ten frames since the last one:
+// what the boot scene holds: the boot object (GameConfig, JZWLBaseEngine, Pool, SDKHelper and
+// FaceBookHelper), the main camera, the town's buildings, the battlefield and the boss camera. It
+// runs frames in real time. Standard input carries one command a line, each run once the game has
+// had --settle seconds (default 0.5) and ten frames since the last one:
 //   tap <object path>          a click as NGUI's UICamera delivers it
 //   type <object path> <text>  fills a UIInput
 //   screen                     prints the active UI objects, their label texts and sprite names
@@ -66,7 +66,7 @@ static class Program
 		{
 			List<GameObject> shown = new List<GameObject>(), hidden = new List<GameObject> { town };
 			if (type == CameraData.Type.Town) { shown = hidden; hidden = new List<GameObject>(); }
-			control.cameraData.Add(new CameraData { type = type, activeObjects = shown, inactiveObjects = hidden });
+			control.cameraData.Add(new CameraData { type = type, fieldOfView = 60, activeObjects = shown, inactiveObjects = hidden });
 		}
 		cam.SetActive(true);
 		// The battlefield: five places a side, facing each other across the middle.
@@ -79,18 +79,23 @@ static class Program
 		dota.mask = Child(dota.gameObject, "mask", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
 		dota.anchorL = Child(dota.gameObject, "anchorL").transform;
 		dota.anchorR = Child(dota.gameObject, "anchorR").transform;
-		dota.anchorL.position = new Vector3(-10, 0, 0);
-		dota.anchorR.position = new Vector3(10, 0, 0);
+		dota.anchorL.position = new Vector3(-1200, 0, 1000);
+		dota.anchorR.position = new Vector3(1200, 0, 1000);
 		dota.myPositions = new List<Transform>();
 		dota.oppPositions = new List<Transform>();
 		for (int i = 0; i < 5; i++)
 		{
 			dota.myPositions.Add(Child(dota.gameObject, "my" + i).transform);
-			dota.myPositions[i].position = new Vector3(-2 - i, 0, i % 2);
+			dota.myPositions[i].position = new Vector3(-450 - 120 * i, 0, 1000);
 			dota.oppPositions.Add(Child(dota.gameObject, "opp" + i).transform);
-			dota.oppPositions[i].position = new Vector3(2 + i, 0, i % 2);
+			dota.oppPositions[i].position = new Vector3(450 + 120 * i, 0, 1000);
 		}
 		battle.SetActive(true);
+		// The camera that shows a level's boss beside the battle panels.
+		GameObject boss = new GameObject("BattleAniamtionCamera");
+		boss.SetActive(false);
+		boss.AddComponent<BattleAniamtionCamera>().heroCamera = Child(boss, "heroCamera", typeof(Camera));
+		boss.SetActive(true);
 		Stopwatch clock = Stopwatch.StartNew();
 		double last = 0, quietSince = 0, waitingSince = 0;
 		int frames = 0, readyFrames = 0;
