@@ -117,8 +117,10 @@ namespace GameServer
 
 		void _SpendStrength(int vit)
 		{
-			_account.player.playerPhysicalStrength = System.Math.Max(0, _account.player.playerPhysicalStrength - vit);
-			_account.strength.physicalStrength = _account.player.playerPhysicalStrength;
+			_UpdateStrength();
+			_account.strength.physicalStrength = System.Math.Max(0, _account.strength.physicalStrength - vit);
+			_account.player.playerPhysicalStrength = _account.strength.physicalStrength;
+			_Push(64016, _account.strength);
 		}
 
 		void _AddGoods(int goodsId, int count)

@@ -37,7 +37,7 @@ public class BattleTest
 	public void LostCopyFightShowsTheFailPanel()
 	{
 		List<string> taps = new List<string> { "tap Town/btnBattle", "", "tap GUI_Battle_1/turn1", "", "tap GUI_BattleLevelPanel/btnFight", "", "",
-			"tap secondPhalanx/hero0", "", "tap GUI_FormationPanel/btnFight" };
+			"tap thirdPhalanx/hero0", "", "tap GUI_FormationPanel/btnFight" };
 		for (int i = 0; i < 8; i++) taps.AddRange(new[] { "", "", "", "", "", "", "tap GUI_DotaUI/goNextTip" });
 		taps.AddRange(new[] { "", "", "screen", "tap GUI_CopyFail/btnMenu", "", "", "screen" });
 		string[] screens = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray()).Split("> screen");

@@ -28,7 +28,8 @@ namespace Game.Tests
 			using (Process server = Start("GameServer.dll", ""))
 			{
 				// The player connects at once, so it starts when the server says it listens.
-				server.StandardOutput.ReadLine();
+				string listening = server.StandardOutput.ReadLine();
+				if (listening == null || !listening.StartsWith("GameServer: listening")) throw new InvalidOperationException("the server stand-in did not start");
 				server.StandardOutput.ReadToEndAsync();
 				try
 				{
