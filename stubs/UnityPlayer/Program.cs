@@ -7,8 +7,7 @@
 //   type <object path> <text>  fills a UIInput
 //   screen                     prints the active UI objects, their label texts and sprite names
 // An object path is the end of an active object's path from its root, e.g. GUI_Entry/btnEnter.
-// End of input quits. --root <dir> sets the folder for the player's data and PlayerPrefs;
-// --speed <factor> runs the game's time that many times faster than the clock.
+// End of input quits. --root <dir> sets the folder for the player's data and PlayerPrefs.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -21,13 +20,12 @@ static class Program
 {
 	static int Main(string[] args)
 	{
-		float settle = 0.5f, speed = 1;
+		float settle = 0.5f;
 		string root = Application.root;
 		for (int i = 0; i + 1 < args.Length; i++)
 		{
 			if (args[i] == "--root") root = args[i + 1];
 			if (args[i] == "--settle") settle = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
-			if (args[i] == "--speed") speed = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		// Setting the root makes the folder and reads the PlayerPrefs kept there.
 		Application.root = root;
@@ -105,7 +103,7 @@ static class Program
 		while (!Application.quitting)
 		{
 			double now = clock.Elapsed.TotalSeconds;
-			EngineLoop.RunFrame((float)Math.Min(now - last, 0.1) * speed);
+			EngineLoop.RunFrame((float)Math.Min(now - last, 0.1));
 			last = now;
 			frames++;
 			readyFrames = waiting != null && Ready(waiting) ? readyFrames + 1 : 0;
