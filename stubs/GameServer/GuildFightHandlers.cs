@@ -13,6 +13,8 @@ namespace GameServer
 		{
 			_On<Guild_fight_infoDown>(30030, () => _GuildInFight() ? _account.guildFight.info : null);
 			_On<Guild_FightTimeDown>(30039, () => new Guild_FightTimeDown { RemainStart = _account.guildFight.info.fightStartTime, RemainOver = _account.guildFight.info.endTime, rewardsIndex = _account.guildFight.info.rewardsIndex, rewardsRemain = _account.guildFight.info.rewardsRemain });
+			// Type 5: the player's guild is not in the fight.
+			_On<GuildFightStatusDown>(30042, () => new GuildFightStatusDown { type = _GuildInFight() ? _account.guildFight.info.type : (byte)5, startRemain = _account.guildFight.info.fightStartTime, endRemain = _account.guildFight.info.endTime, rewardsIndex = _account.guildFight.info.rewardsIndex, rewardsRemain = _account.guildFight.info.rewardsRemain });
 			_On<GuildUpdateOppGuildResourcesDown>(30041, () => new GuildUpdateOppGuildResourcesDown { type = _account.guildFight.info.type, oppGuildName = _account.guildFight.info.enemyGuildName, resources = _account.guildFight.enemyResources, rank = _account.guildFight.info.rank });
 			_On<Guild_fight_offensiveUp>(30031, up => _GuildLock(up.playerId));
 			_On<Guild_fight_cancel_locking>(30033, up =>

@@ -29,4 +29,18 @@ public class LoginTest
 		Assert.Contains("ph/server0/state label=\"Maintaining\"", output);
 		Assert.Contains("GUI_Entry/server label=\"Server 2: Stand-in 2\"", output);
 	}
+
+	/// <summary>
+	/// When the server goes away the offline alert shows; the next request connects again, logs in
+	/// again (10001) and is answered.
+	/// </summary>
+	[Fact]
+	public void ADroppedConnectionShowsTheAlertAndReconnects()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+			Game.Tests.Play.RestartServer, "", "", "screen", "tap GUI_TownUIBar/btnChat", "", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("GUI_Alert/txtContent label=\"The connection to the server is lost.\"", screens[2]);
+		Assert.Contains("GUI_ChatPanel/move/news/item0/content label=\"Borin fought Cato \"", screens[3]);
+	}
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,33 +23,67 @@ namespace Game.Tests
 			"tap GUI_Entry/btnEnter", "type GUI_LoginPanel/txtAccount player1", "tap GUI_LoginPanel/btnOK",
 			"tap GUI_NoticePanel/btnClose", "tap GUI_Entry/btnEnter", "", "", "" };
 
+		/// <summary>
+		/// Among Run's commands: once the commands before it have run (a screen is printed to know it),
+		/// the server stand-in stops and a fresh one starts from its seed.
+		/// </summary>
+		public const string RestartServer = "# restart the server";
+
 		public static string Run(params string[] commands)
 		{
-			string dir = AppContext.BaseDirectory;
 			string root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-			using (Process server = Start("GameServer.dll", ""))
+			Process server = _StartServer();
+			try
 			{
-				// The player connects at once, so it starts when the server says it listens.
-				string listening = server.StandardOutput.ReadLine();
-				if (listening == null || !listening.StartsWith("GameServer: listening")) throw new InvalidOperationException("the server stand-in did not start");
-				server.StandardOutput.ReadToEndAsync();
-				try
+				using (Process player = Start("UnityPlayer.dll", "--root " + root))
 				{
-					using (Process player = Start("UnityPlayer.dll", "--root " + root))
+					StringBuilder output = new StringBuilder();
+					int screensSent = 0, screensSeen = 0;
+					player.OutputDataReceived += (s, e) =>
 					{
-						foreach (string c in commands) player.StandardInput.WriteLine(c);
-						player.StandardInput.Close();
-						string output = player.StandardOutput.ReadToEnd();
-						player.WaitForExit();
-						return output;
+						if (e.Data == null) return;
+						lock (output) output.AppendLine(e.Data);
+						if (e.Data == "> screen") Interlocked.Increment(ref screensSeen);
+					};
+					player.BeginOutputReadLine();
+					foreach (string c in commands)
+					{
+						if (c != RestartServer)
+						{
+							if (c == "screen") screensSent++;
+							player.StandardInput.WriteLine(c);
+							continue;
+						}
+						player.StandardInput.WriteLine("screen");
+						screensSent++;
+						Stopwatch wait = Stopwatch.StartNew();
+						while (Volatile.Read(ref screensSeen) < screensSent && wait.Elapsed.TotalSeconds < 120) Thread.Sleep(50);
+						server.Kill();
+						server.WaitForExit();
+						server.Dispose();
+						server = _StartServer();
 					}
-				}
-				finally
-				{
-					server.Kill();
-					Directory.Delete(root, true);
+					player.StandardInput.Close();
+					player.WaitForExit();
+					lock (output) return output.ToString();
 				}
 			}
+			finally
+			{
+				server.Kill();
+				server.Dispose();
+				Directory.Delete(root, true);
+			}
+		}
+
+		// The player connects at once, so it starts when the server says it listens.
+		static Process _StartServer()
+		{
+			Process server = Start("GameServer.dll", "");
+			string listening = server.StandardOutput.ReadLine();
+			if (listening == null || !listening.StartsWith("GameServer: listening")) throw new InvalidOperationException("the server stand-in did not start");
+			server.StandardOutput.ReadToEndAsync();
+			return server;
 		}
 
 		static Process Start(string dll, string args)
