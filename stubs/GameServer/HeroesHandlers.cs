@@ -29,14 +29,14 @@ namespace GameServer
 					hero.level = (short)Math.Min(1 + levels.Count(e => hero.exp >= e), levels.Length);
 					_PushHeroAndGoods(hero);
 				}
-				return new UseGoods { goodsId = up.goodsId, num = (short)_GoodsNum(up.goodsId) };
+				return new UseGoods { goodsId = up.goodsId, num = (short)_BagNum(up.goodsId) };
 			});
 			_On<ApplyForEvolution, ApplyForEvolution>(64011, up =>
 			{
 				Update_heroDown hero = _account.heroes.Find(h => h.id == up.id);
 				int need = hero == null || hero.star >= 5 ? int.MaxValue : _HeroTpl(hero.id, "needSoulStone")[hero.star];
 				int coin = hero == null ? 0 : (hero.star + 1) * EVOLUTION_COIN;
-				if (_GoodsNum(up.id) >= need && _account.player.playerCoin >= coin)
+				if (_BagNum(up.id) >= need && _account.player.playerCoin >= coin)
 				{
 					_TakeGoods(up.id, need);
 					_account.player.playerCoin -= coin;
@@ -85,7 +85,7 @@ namespace GameServer
 			_On<Get_heroUp, Get_heroDown>(64013, up =>
 			{
 				int need = _HeroTplInt(up.id, "birthSoulStone");
-				if (_account.heroes.Exists(h => h.id == up.id) || need <= 0 || _GoodsNum(up.id) < need) return new Get_heroDown { id = new int[0] };
+				if (_account.heroes.Exists(h => h.id == up.id) || need <= 0 || _BagNum(up.id) < need) return new Get_heroDown { id = new int[0] };
 				_TakeGoods(up.id, need);
 				Update_heroDown hero = new Update_heroDown { id = up.id, level = 1, star = _HeroTplInt(up.id, "baseStar"), grade = 1,
 					skills = new[] { 1, 1, 1, 1 }, equip_grades = new int[6], equip_exps = new int[6] };
@@ -101,12 +101,6 @@ namespace GameServer
 			if (slot <= 1) return level > 40 ? (level - 40) * 1000 + 20000 : level * 500;
 			if (slot == 2) return level > 10 ? (level - 10) * 1000 + 20000 : level * 500 + 10000;
 			return level * 1000 + 20000;
-		}
-
-		int _GoodsNum(int goodsId)
-		{
-			GoodsArray goods = _account.goods.Find(g => g.goodsId == goodsId);
-			return goods == null ? 0 : goods.goodsNum;
 		}
 
 		void _TakeGoods(int goodsId, int count)
