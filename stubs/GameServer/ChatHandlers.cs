@@ -9,6 +9,7 @@ namespace GameServer
 	{
 		const int WORLD_CHAT = 2;
 		const int CHAT_DIAMONDS = 5;
+		const int SHARED_FIGHT = 2;			// a message's subtype when it shares a fight; up.name is the opponent
 
 		void _RegistChat()
 		{
@@ -28,7 +29,7 @@ namespace GameServer
 				{
 					type = up.type, subtype = up.subtype, content = up.content, name = _account.player.playerName,
 					level = (short)_account.player.playerLevel, icon = _account.player.playerIcon.ToString(),
-					time = _Now(), fightId = up.fightId, isWin = up.isWin, nametwo = string.Empty
+					time = _Now(), fightId = up.fightId, isWin = up.isWin, nametwo = up.subtype == SHARED_FIGHT ? up.name : string.Empty
 				};
 				_account.chats.Add(msg);
 				_Push(28004, new[] { msg });
@@ -36,8 +37,11 @@ namespace GameServer
 			});
 			_On<Request_fight_dataUp, Request_fight_dataDown>(28003, up =>
 			{
+				// A seeded record, else an arena fight the player shared.
 				FightRecord record = _account.fightRecords.Find(r => r.fightId == up.fight_data_id);
-				return new Request_fight_dataDown { fight_data = record == null ? new byte[0] : DotaProxy.SerializeDotaSaveData(record.match) };
+				if (record != null) return new Request_fight_dataDown { fight_data = DotaProxy.SerializeDotaSaveData(record.match) };
+				PvpRecordRow row = _account.pvpRecords.Find(r => r.record.fightRecordId == up.fight_data_id);
+				return new Request_fight_dataDown { fight_data = row == null ? new byte[0] : row.fightData };
 			});
 			_On<object>(28005, up => { });
 		}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using NetProtocol;
@@ -30,6 +31,26 @@ public class ActivityTest
 		Assert.Contains("reward1/claimBtn", screens[5]);
 		Assert.Contains("GUI_Hint/content label=\"new_activity_rewards_have_claimed\"", screens[5]);
 		Assert.Contains("txtPlayerDiamond label=\"500\"", screens[5]);
+	}
+
+	/// <summary>
+	/// The open activity's first level is fought with three heroes through its waves (27002); the
+	/// win (27003) pays the level's 1000 gold for its 10 strength, and 'again' goes back to the
+	/// activities.
+	/// </summary>
+	[Fact]
+	public void ActivityLevelIsFoughtAndRewarded()
+	{
+		List<string> taps = new List<string> { "tap Town/btnActivityBattle", "", "tap list/activity0/btnItem", "", "", "tap GUI_ActivityDetailsPanel/btnLevel0", "", "",
+			"tap GUI_ActivityLevelPanel/btnFight", "", "", "", "tap firstPhalanx/hero0", "", "tap firstPhalanx/hero1", "", "tap secondPhalanx/hero0", "",
+			"tap GUI_FormationPanel/btnFight", "", "", "" };
+		for (int i = 0; i < 3; i++) taps.AddRange(new[] { "", "", "", "", "", "", "tap GUI_DotaUI/goNextTip" });
+		taps.AddRange(new[] { "", "", "", "", "", "", "", "", "", "", "", "", "screen", "tap GUI_CopyReward/btnAgain", "", "", "", "screen" });
+		string[] screens = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray()).Split("> screen");
+		Assert.Contains("GUI_CopyReward/txtCoin label=\"+1000\"", screens[1]);
+		Assert.Contains("UILayer2D/GUI_ActivityBattlePanel", screens[2]);
+		Assert.Contains("txtPlayerCoin label=\"13000\"", screens[2]);
+		Assert.Contains("txtPlayerPhysicalStrength label=\"70/100\"", screens[2]);
 	}
 
 	static UpdateActivityDown _Activity(int id, byte status, int progress)

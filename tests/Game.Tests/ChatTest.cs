@@ -31,6 +31,27 @@ public class ChatTest
 		Assert.Contains("GUI_TownUIBar/btnChat", screens[5]);
 	}
 
+	/// <summary>
+	/// A fight shared in world chat (28003) opens with both sides; 'again' replays its recording,
+	/// whose kills end it long before the fight's time runs out, to the sharer's victory; leaving
+	/// the replay goes back to the chat and the shared fight.
+	/// </summary>
+	[Fact]
+	public void SharedFightIsReplayedFromTheChat()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "tap GUI_TownUIBar/btnChat", "", "", "",
+			"tap GUI_ChatPanel/move/news/item0", "", "", "screen", "tap GUI_ChatGuildPanel/again" }).Concat(Enumerable.Repeat("", 40))
+			.Concat(new[] { "screen", "tap GUI_ChatGuildPanel/btnExitReplay", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("GUI_ChatGuildPanel/name2 label=\"Cato\"", screens[1]);
+		Assert.Contains("GUI_ChatGuildPanel/btnExitReplay", screens[2]);
+		Assert.Contains("GUI_ChatGuildPanel/winOrLose1 sprite=Victory", screens[2]);
+		Assert.Contains("GUI_ChatGuildPanel/goParent1", screens[3]);
+		Assert.DoesNotContain("GUI_ChatGuildPanel/goParent2", screens[3]);
+		Assert.DoesNotContain("GUI_DotaUI", screens[3]);
+		Assert.DoesNotContain("Exception", output);
+	}
+
 	static Get_msgDown _Msg(byte type, int time)
 	{
 		return new Get_msgDown { type = type, time = time, content = type + ":" + time };

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using NetProtocol;
 using Xunit;
@@ -19,6 +20,25 @@ public class ExpeditionTest
 		Assert.Contains("GUI_ExpeditionPanel/txtRemainedCount label=\"1\"", output);
 		Assert.Contains("GUI_ExpeditionPanel/txtRemainedCount label=\"0\"", output);
 		Assert.DoesNotContain("Exception", output);
+	}
+
+	/// <summary>
+	/// The first level's team shows; the Knight (the one hero at the expedition's level 20) is
+	/// picked in the formation and wins the fight by itself; the server takes the result (26005),
+	/// and back on the ladder the first chest pays its 1000 gold.
+	/// </summary>
+	[Fact]
+	public void LevelIsFoughtAndItsChestClaimed()
+	{
+		List<string> taps = new List<string> { "tap Town/btnExpedition", "", "tap GUI_ExpeditionPanel/level0", "", "", "screen",
+			"tap GUI_ExpeditionOtherTeamPanel/btnFight", "", "", "", "tap firstPhalanx/hero0", "", "tap GUI_FormationPanel/btnFight" };
+		taps.AddRange(Enumerable.Repeat("", 40));
+		taps.AddRange(new[] { "screen", "tap GUI_CopyReward/btnExpeditionNext", "", "", "", "tap GUI_ExpeditionPanel/reward0", "", "", "screen" });
+		string[] screens = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray()).Split("> screen");
+		Assert.Contains("GUI_ExpeditionOtherTeamPanel/txtPlayerName label=\"Bandit 1   (1/15)\"", screens[1]);
+		Assert.Contains("GUI_CopyReward/btnExpeditionNext", screens[2]);
+		Assert.Contains("GUI_ExpeditionGetRewardPanel/box/reward0/txtRewardCount label=\"X1000\"", screens[3]);
+		Assert.Contains("txtPlayerCoin label=\"13000\"", screens[3]);
 	}
 
 	/// <summary>

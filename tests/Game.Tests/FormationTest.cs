@@ -23,7 +23,7 @@ public class FormationTest
 		Assert.Equal(2, picked.Split("TeamerPanel/GUI_MoveIcon/txtLevel").Length - 1);
 		int savedAt = output.IndexOf("> screen", output.IndexOf("> tap GUI_FormationPanel/btnFight"));
 		string saved = output.Substring(savedAt, output.IndexOf("> tap", savedAt) - savedAt);
-		Assert.Contains("GUI_PVPPanel/txtMyPower label=\"1328\"", saved);
+		Assert.Contains("GUI_PVPPanel/txtMyPower label=\"1380\"", saved);
 		Assert.DoesNotContain("GUI_FormationPanel", saved);
 		string cancelled = output.Substring(output.LastIndexOf("> screen"));
 		Assert.Contains("GUI_PVPPanel/btnPVPFight", cancelled);

@@ -69,6 +69,31 @@ public class PVPTest
 	}
 
 	/// <summary>
+	/// With a defence team set, a challenge opens the formation; the team picked wins the fight
+	/// (22003), the reward shows, the rank goes from 120 to the rival's 100; the fight is kept as a
+	/// record whose replay (24001) plays to the same victory, and leaving it returns to the arena.
+	/// </summary>
+	[Fact]
+	public void ChallengeIsWonRecordedAndReplayed()
+	{
+		string[] team = { "tap firstPhalanx/hero0", "", "tap firstPhalanx/hero1", "", "tap secondPhalanx/hero0", "", "tap GUI_FormationPanel/btnFight", "", "" };
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "tap Town/btnPVP", "", "", "tap btnPVPFight", "", "", "" })
+			.Concat(team).Concat(new[] { "tap GUI_PVPPanel/phalanx/player1/challengeBtn", "", "", "" }).Concat(team).Concat(Enumerable.Repeat("", 36))
+			.Concat(new[] { "screen", "tap GUI_CopyReward/btnExpeditionNext", "", "", "", "", "screen", "tap GUI_PVPPanel/btnFightRecord", "", "",
+				"tap GUI_PVPFightRecordPanel/phalanx/record0/btnSelectRecord" }).Concat(Enumerable.Repeat("", 40))
+			.Concat(new[] { "screen", "tap GUI_ChatGuildPanel/btnExitReplay", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("UILayer2D/GUI_CopyReward", screens[1]);
+		Assert.Contains("GUI_PVPPanel/txtMyPVPRank label=\"100\"", screens[2]);
+		Assert.Contains("GUI_PVPPanel/txtPvPRemainTime label=\"4/5\"", screens[2]);
+		Assert.Contains("GUI_ChatGuildPanel/name2 label=\"Rival Two\"", screens[3]);
+		Assert.Contains("GUI_ChatGuildPanel/winOrLose1 sprite=Victory", screens[3]);
+		Assert.Contains("GUI_PVPPanel/btnFightRecord", screens[4]);
+		Assert.DoesNotContain("GUI_DotaUI", screens[4]);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	/// <summary>
 	/// The challenge check fails with its two codes: no times left, then the cooldown after a fight;
 	/// buying times spends diamonds and clearing the cooldown lets the check pass.
 	/// </summary>
