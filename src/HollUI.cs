@@ -26,6 +26,7 @@ public class HollUI : MonoBehaviour {
     public BtnSet btnHideShop;
     public BtnSet btnActivityBattle;
     public BtnSet btnEnchant;
+    public BtnSet btnNoticeWar;
     public GameObject goGuildFightFlag;
 
     public GameObject goPvpShow;
@@ -89,6 +90,7 @@ public class HollUI : MonoBehaviour {
         _allBuilding.Add(btnHideShop);
         _allBuilding.Add(btnActivityBattle);
         _allBuilding.Add(btnEnchant);
+        _allBuilding.Add(btnNoticeWar);
 
         TouchWatcher.onClickTargetHandler += TouchWatcher_onTouchTargetHandler;
 		TouchWatcher.onMouseDownTargetHandler += TouchWatcher_onMouseDownTargetHandler;
@@ -511,6 +513,10 @@ public class HollUI : MonoBehaviour {
                 return;
             }
             _OnClickEnchant();
+        }
+        else if (go == btnNoticeWar.goBtn)
+        {
+            _OnClickNoticeWar();
         }
     }
 

@@ -95,17 +95,21 @@ namespace UnityEngine
 			if (go != null)
 			{
 				// As in Unity, the whole tree is disabled before any part of it is destroyed.
-				foreach (Transform t in go.transform.Walk().ToArray())
+				Transform[] tree = go.transform.Walk().ToArray();
+				foreach (Transform t in tree)
 					foreach (MonoBehaviour m in t.gameObject._components.OfType<MonoBehaviour>().ToArray()) Sleep(m);
-				foreach (Transform child in go.transform._children.ToArray()) DestroyNow(child.gameObject);
-				// As in Unity, the components are all still there while each one's OnDestroy runs.
-				Component[] cs = go._components.ToArray();
-				foreach (Component c in cs) DestroyComponent(c, false);
-				foreach (Component c in cs) c._destroyed = true;
+				// As in Unity, the whole tree, components and children, is still there while each
+				// one's OnDestroy runs.
+				foreach (Transform t in tree)
+					foreach (Component c in t.gameObject._components.ToArray()) DestroyComponent(c, false);
+				foreach (Transform t in tree)
+				{
+					foreach (Component c in t.gameObject._components) c._destroyed = true;
+					t.gameObject._destroyed = true;
+				}
 				Transform p = go.transform.parent;
 				if (p != null) p._children.Remove(go.transform);
 				roots.Remove(go);
-				go._destroyed = true;
 				return;
 			}
 			Component comp = o as Component;

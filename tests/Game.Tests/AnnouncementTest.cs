@@ -12,6 +12,23 @@ public class AnnouncementTest
 	}
 
 	/// <summary>
+	/// The town's notice board asks for the announcements (17003) and shows the server's two by
+	/// their picture order; one opens its description, which goes back, and the panel closes.
+	/// </summary>
+	[Fact]
+	public void NoticeBoardOpensFromTheTown()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "tap Town/btnNoticeWar", "", "", "screen",
+			"tap GUI_AnnouncementPanel/page/notice1/btnRead", "", "", "screen", "tap GUI_AnnouncementActionDesc/back", "", "tap GUI_AnnouncementPanel/close", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("GUI_AnnouncementPanel/page/notice0/icon sprite=notic_1", screens[1]);
+		Assert.Contains("GUI_AnnouncementPanel/page/notice1/icon sprite=notic_2", screens[1]);
+		Assert.Contains("UILayer2D/GUI_AnnouncementActionDesc", screens[2]);
+		Assert.DoesNotContain("GUI_Announcement", screens[3]);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	/// <summary>
 	/// The announcement panel shows the icons of the announcements running now, in their picture
 	/// order, leaving out one that has ended; tapping an icon opens its description.
 	/// </summary>

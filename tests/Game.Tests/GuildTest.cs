@@ -22,6 +22,27 @@ public class GuildTest
 	}
 
 	/// <summary>
+	/// In the guild fight an enemy is attacked with a team from the formation and, once confirmed
+	/// (30031, 30035), beaten; the over (30032) shows the 120 resources plundered, one attack is
+	/// used, and the statistics' video replays the fight to the same victory.
+	/// </summary>
+	[Fact]
+	public void GuildFightIsWonAndItsVideoWatched()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "tap Town/btnGuild", "", "", "tap GUI_GuildMainView/guildFightBtn", "", "",
+			"tap GUI_GuildFightPanel/content/enemy0/offeniveBtn", "", "", "", "tap firstPhalanx/hero0", "", "tap firstPhalanx/hero1", "", "tap secondPhalanx/hero0", "",
+			"tap GUI_FormationPanel/btnFight", "", "", "tap GUI_Alert/btnOK" }).Concat(Enumerable.Repeat("", 40)).Concat(new[] { "screen",
+			"tap GUI_GuildFightRewardPanel/btnOK", "", "", "", "tap GUI_GuildMainView/guildFightBtn", "", "", "screen", "tap GUI_GuildFightPanel/fightStatisticsBtn", "", "",
+			"tap GUI_GuildFightStatisticPanel/content/record0/watchBtn" }).Concat(Enumerable.Repeat("", 40)).Concat(new[] { "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("GUI_GuildFightRewardPanel/resourcePointsLabel label=\"000000120\"", screens[1]);
+		Assert.Contains("GUI_GuildFightPanel/offensiveTimes label=\"[00D2FF]1/2[-]\"", screens[2]);
+		Assert.Contains("GUI_ChatGuildPanel/name2 label=\"Selene\"", screens[3]);
+		Assert.Contains("GUI_ChatGuildPanel/winOrLose1 sprite=Victory", screens[3]);
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	/// <summary>
 	/// Managers are set by the owner up to two; ownership passes to a member; the owner cannot leave
 	/// while members remain, a member can, and then may apply, cancel and join.
 	/// </summary>
