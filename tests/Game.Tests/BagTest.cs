@@ -18,7 +18,7 @@ public class BagTest
 			"tap GUI_TownUIBar/btnShowRightTownBar", "", "tap btnBackPack", "", "screen",
 			"tap phalanx/slot1", "", "tap GUI_GoodsDetailsPanel/btnSell", "", "tap GUI_SellGoodsPanel/addNumBtn", "screen",
 			"tap GUI_SellGoodsPanel/btnConfirm", "", "",
-			"tap phalanx/slot0", "", "tap GUI_GoodsDetailsPanel/useOrDetailsBtn", "", "tap heros/hero0/bg", "",
+			"tap phalanx/slot0", "", "tap GUI_GoodsDetailsPanel/useOrDetailsBtn", "", "tap heros/hero1/bg", "",
 			"tap GUI_ChooseHeroPanel/closeBtn", "", "", "screen", "tap GUI_BackPack/materialsBtn", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("phalanx/slot1/txtLabel label=\"3\"", screens[1]);

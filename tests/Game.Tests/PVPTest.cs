@@ -71,7 +71,8 @@ public class PVPTest
 	/// <summary>
 	/// With a defence team set, a challenge opens the formation; the team picked wins the fight
 	/// (22003), the reward shows, the rank goes from 120 to the rival's 100; the fight is kept as a
-	/// record whose replay (24001) plays to the same victory, and leaving it returns to the arena.
+	/// record whose replay (24001) plays to the same victory, and leaving it returns to the arena;
+	/// shared to the world chat, the record opens there (28003) with both sides.
 	/// </summary>
 	[Fact]
 	public void ChallengeIsWonRecordedAndReplayed()
@@ -81,7 +82,9 @@ public class PVPTest
 			.Concat(team).Concat(new[] { "tap GUI_PVPPanel/phalanx/player1/challengeBtn", "", "", "" }).Concat(team).Concat(Enumerable.Repeat("", 36))
 			.Concat(new[] { "screen", "tap GUI_CopyReward/btnExpeditionNext", "", "", "", "", "screen", "tap GUI_PVPPanel/btnFightRecord", "", "",
 				"tap GUI_PVPFightRecordPanel/phalanx/record0/btnSelectRecord" }).Concat(Enumerable.Repeat("", 40))
-			.Concat(new[] { "screen", "tap GUI_ChatGuildPanel/btnExitReplay", "", "", "screen" }).ToArray());
+			.Concat(new[] { "screen", "tap GUI_ChatGuildPanel/btnExitReplay", "", "", "screen", "tap GUI_PVPFightRecordPanel/phalanx/record0/btnShare", "", "",
+				"tap GUI_SeletcWorldOrGuildPanel/btnWorld", "", "", "tap GUI_PVPFightRecordPanel/btnClose", "", "tap GUI_PVPPanel/btnClose", "", "",
+				"tap GUI_TownUIBar/btnChat", "", "", "", "tap GUI_ChatPanel/move/news/item0", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("UILayer2D/GUI_CopyReward", screens[1]);
 		Assert.Contains("GUI_PVPPanel/txtMyPVPRank label=\"100\"", screens[2]);
@@ -90,6 +93,8 @@ public class PVPTest
 		Assert.Contains("GUI_ChatGuildPanel/winOrLose1 sprite=Victory", screens[3]);
 		Assert.Contains("GUI_PVPPanel/btnFightRecord", screens[4]);
 		Assert.DoesNotContain("GUI_DotaUI", screens[4]);
+		Assert.Contains("GUI_ChatPanel/move/news/item0/content label=\"Hero fought Rival Two - watch the replay\"", screens[5]);
+		Assert.Contains("GUI_ChatGuildPanel/name2 label=\"Rival Two\"", screens[5]);
 		Assert.DoesNotContain("Exception", output);
 	}
 
