@@ -106,14 +106,24 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Adds (or takes) goods and pushes the new count; a count of 0 leaves the bag.
+		/// Adds (or with a negative count takes) goods; an emptied stack leaves the bag. Every part
+		/// changes the bag through this and tells the client its own way.
 		/// </summary>
-		void _BagChange(int goodsId, int delta)
+		GoodsArray _GoodsAdd(int goodsId, int count)
 		{
 			GoodsArray g = _account.goods.Find(x => x.goodsId == goodsId);
 			if (g == null) _account.goods.Add(g = new GoodsArray { goodsId = goodsId });
-			g.goodsNum = (ushort)Math.Max(0, g.goodsNum + delta);
+			g.goodsNum = (ushort)Math.Max(0, g.goodsNum + count);
 			if (g.goodsNum == 0) _account.goods.Remove(g);
+			return g;
+		}
+
+		/// <summary>
+		/// Adds (or takes) goods and pushes the new count.
+		/// </summary>
+		void _BagChange(int goodsId, int delta)
+		{
+			GoodsArray g = _GoodsAdd(goodsId, delta);
 			_Push(15140, new BackPackChange { goodsArray = new[] { new GoodsArray { goodsId = goodsId, goodsNum = g.goodsNum } } });
 		}
 

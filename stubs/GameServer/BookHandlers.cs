@@ -125,9 +125,7 @@ namespace GameServer
 
 		void _AddGoods(int goodsId, int count)
 		{
-			GoodsArray g = _account.goods.Find(x => x.goodsId == goodsId);
-			if (g == null) _account.goods.Add(g = new GoodsArray { goodsId = goodsId });
-			g.goodsNum += (ushort)count;
+			_GoodsAdd(goodsId, count);
 			_Push(15510, new ItemData { goodsArray = _account.goods.ToArray() });
 		}
 	}

@@ -23,7 +23,7 @@ namespace GameServer
 				int used = goods == null ? 0 : Math.Min(up.useNum, (int)goods.goodsNum);
 				if (hero != null && used > 0)
 				{
-					_TakeGoods(up.goodsId, used);
+					_GoodsAdd(up.goodsId, -used);
 					hero.exp += _GoodsRow(up.goodsId).GetProperty("event_value").GetInt32() * used;
 					int[] levels = _HeroTpl(hero.id, "experienceLevel");
 					hero.level = (short)Math.Min(1 + levels.Count(e => hero.exp >= e), levels.Length);
@@ -38,7 +38,7 @@ namespace GameServer
 				int coin = hero == null ? 0 : (hero.star + 1) * EVOLUTION_COIN;
 				if (_BagNum(up.id) >= need && _account.player.playerCoin >= coin)
 				{
-					_TakeGoods(up.id, need);
+					_GoodsAdd(up.id, -need);
 					_account.player.playerCoin -= coin;
 					hero.star++;
 					_PushHeroAndGoods(hero);
@@ -86,7 +86,7 @@ namespace GameServer
 			{
 				int need = _HeroTplInt(up.id, "birthSoulStone");
 				if (_account.heroes.Exists(h => h.id == up.id) || need <= 0 || _BagNum(up.id) < need) return new Get_heroDown { id = new int[0] };
-				_TakeGoods(up.id, need);
+				_GoodsAdd(up.id, -need);
 				Update_heroDown hero = new Update_heroDown { id = up.id, level = 1, star = _HeroTplInt(up.id, "baseStar"), grade = 1,
 					skills = new[] { 1, 1, 1, 1 }, equip_grades = new int[6], equip_exps = new int[6] };
 				_account.heroes.Add(hero);
@@ -101,13 +101,6 @@ namespace GameServer
 			if (slot <= 1) return level > 40 ? (level - 40) * 1000 + 20000 : level * 500;
 			if (slot == 2) return level > 10 ? (level - 10) * 1000 + 20000 : level * 500 + 10000;
 			return level * 1000 + 20000;
-		}
-
-		void _TakeGoods(int goodsId, int count)
-		{
-			GoodsArray goods = _account.goods.Find(g => g.goodsId == goodsId);
-			goods.goodsNum = (ushort)(goods.goodsNum - count);
-			if (goods.goodsNum == 0) _account.goods.Remove(goods);
 		}
 
 		void _PushHeroAndGoods(Update_heroDown hero)

@@ -89,12 +89,12 @@ namespace GameServer
 					else if (stone != null)
 					{
 						HeroToStone row = Array.Find(stones, s => s.star_level == had.star);
-						_ShopAddGoods(stone.id, row == null ? 0 : row.stone_num);
+						_GoodsAdd(stone.id, row == null ? 0 : row.stone_num);
 					}
 				}
 				else
 				{
-					_ShopAddGoods(item.goodid, item.count);
+					_GoodsAdd(item.goodid, item.count);
 				}
 			}
 			result.Item = drawn.ToArray();

@@ -39,9 +39,7 @@ namespace GameServer
 		{
 			if (id == GOLD_ID) { _account.player.playerCoin += count; return; }
 			if (id == DIAMOND_ID) { _account.player.playerDiamond += count; return; }
-			GoodsArray goods = _account.goods.Find(g => g.goodsId == id);
-			if (goods == null) _account.goods.Add(goods = new GoodsArray { goodsId = id });
-			goods.goodsNum = (ushort)(goods.goodsNum + count);
+			GoodsArray goods = _GoodsAdd(id, count);
 			changed.RemoveAll(g => g.goodsId == id);
 			changed.Add(goods);
 		}

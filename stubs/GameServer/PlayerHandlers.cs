@@ -114,9 +114,7 @@ namespace GameServer
 			}
 			else
 			{
-				GoodsArray g = _account.goods.Find(x => x.goodsId == goodId);
-				if (g == null) _account.goods.Add(g = new GoodsArray { goodsId = goodId });
-				g.goodsNum += (ushort)count;
+				_GoodsAdd(goodId, count);
 				_Push(15510, new ItemData { goodsArray = _account.goods.ToArray() });
 			}
 		}

@@ -77,7 +77,7 @@ namespace GameServer
 				_Fail(ShopNoMoney);
 				return null;
 			}
-			_ShopAddGoods(c.type_id, item.count);
+			_GoodsAdd(c.type_id, item.count);
 			item.count = 0;
 			item.buyTimes++;
 			_ShopPushGoods();
@@ -162,19 +162,6 @@ namespace GameServer
 				case ShopCommodity.CurrencyType.PVPPoint: if (p.playerPVPPoints < price) return false; p.playerPVPPoints -= price; return true;
 				default: return false;
 			}
-		}
-
-		// Adds (or with a negative count takes) goods; an emptied stack leaves the bag.
-		void _ShopAddGoods(int goodsId, int count)
-		{
-			GoodsArray held = _account.goods.Find(g => g.goodsId == goodsId);
-			if (held == null)
-			{
-				held = new GoodsArray { goodsId = goodsId };
-				_account.goods.Add(held);
-			}
-			held.goodsNum = (ushort)(held.goodsNum + count);
-			if (held.goodsNum == 0) _account.goods.Remove(held);
 		}
 
 		// Sent before the player's update, so the views it redraws see the new bag.
