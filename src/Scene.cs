@@ -30,6 +30,9 @@ public class Scene : MonoBehaviour
         GameObject camera = new GameObject("UICamera2D", typeof(Camera));
         camera.transform.parent = transform;
         uiCamera2D = camera.GetComponent<Camera>();
+        // NGUI's 2D camera: orthographic, one unit a pixel, so screen points map to the panels'.
+        uiCamera2D.orthographic = true;
+        uiCamera2D.orthographicSize = Screen.height / 2f;
         GameObject layer = new GameObject("UILayer2D");
         layer.transform.parent = camera.transform;
         uiLayer2D = layer.transform;

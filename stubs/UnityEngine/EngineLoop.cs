@@ -37,8 +37,21 @@ namespace UnityEngine
 			StepCoroutines(false);
 			foreach (MonoBehaviour m in Live()) Call(m, "LateUpdate");
 			StepCoroutines(true);
-			foreach (Object o in _toDestroy.ToArray()) DestroyNow(o);
-			_toDestroy.Clear();
+			DestroyPending();
+		}
+
+		/// <summary>
+		/// Destroys what Destroy was asked for, as Unity does at the end of the frame that asked,
+		/// including what an OnDestroy asks for in turn.
+		/// </summary>
+		public static void DestroyPending()
+		{
+			while (_toDestroy.Count > 0)
+			{
+				Object[] now = _toDestroy.ToArray();
+				_toDestroy.Clear();
+				foreach (Object o in now) DestroyNow(o);
+			}
 		}
 
 		static IEnumerable<MonoBehaviour> Live()

@@ -106,7 +106,10 @@ namespace UnityEngine
 		public static int touchCount { get { return 0; } }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == _releaseFrame; }
+		static int _releaseFrame = -1;
+		/// <summary>The player lifts a finger at this screen point: the next frame sees the release.</summary>
+		public static void Release(Vector3 screenPoint) { mousePosition = screenPoint; _releaseFrame = Time.frameCount + 1; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetKey(KeyCode key) { return false; }

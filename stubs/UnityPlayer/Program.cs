@@ -117,6 +117,8 @@ static class Program
 					if (waiting == null) { waitingSince = now; readyFrames = 0; }
 					// A tap or type runs once its object has been there three frames, so it has started.
 					waiting = (readyFrames >= 3 || now - waitingSince > 10) && Run(line.Trim(), now - waitingSince > 10) ? null : line;
+					// A command plays the part of a frame's input: what it destroyed is gone before the next frame.
+					EngineLoop.DestroyPending();
 					if (waiting == null) { quietSince = clock.Elapsed.TotalSeconds; frames = 0; }
 				}
 				else if (lines.IsCompleted) break;
@@ -160,6 +162,9 @@ static class Program
 				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				// The finger lifts where the object is on its camera's screen (what a guide's hit area reads).
+				Camera camera = target.GetComponentInParent<Camera>();
+				if (camera != null) Input.Release(camera.WorldToScreenPoint(target.transform.position));
 				break;
 			case "type":
 				if (target == null || !NGUIDebugScreen.Type(target, parts[2])) Console.Out.WriteLine("no active input " + (parts.Length > 1 ? parts[1] : ""));
