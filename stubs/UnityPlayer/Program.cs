@@ -3,7 +3,8 @@
 // FaceBookHelper), the main camera, the town's buildings, the battlefield and the boss camera. It
 // runs frames in real time. Standard input carries one command a line, each run once the game has
 // had --settle seconds (default 0.5) and ten frames since the last one:
-//   tap <object path>          a click as NGUI's UICamera delivers it
+//   tap <object path>          a click as NGUI's UICamera delivers it, the finger lifting where
+//                              the object is on its camera's screen
 //   type <object path> <text>  fills a UIInput
 //   screen                     prints the active UI objects, their label texts and sprite names
 // An object path is the end of an active object's path from its root, e.g. GUI_Entry/btnEnter.
