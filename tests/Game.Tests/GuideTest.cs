@@ -9,7 +9,8 @@ public class GuideTest
 	/// with a guide step at its start and at each of its heroes' super skills; its end gives the
 	/// first hero; in the town the guide goes step by step through the tavern's free draw, the
 	/// campaign's first turn and the formation, whose heroes it places; skipping then covers the
-	/// whole guide (33003), and it is gone.
+	/// whole guide (33003), and it is gone: entering again from another device goes straight to the
+	/// town.
 	/// </summary>
 	[Fact]
 	public void NewRoleIsGuidedFromTheLearnFightToTheFormation()
@@ -20,7 +21,9 @@ public class GuideTest
 		for (int i = 0; i < 4; i++) taps.AddRange(new[] { "", "", "", "", "", "", "", "", "tap GUI_Toturial/txtContent" });
 		taps.AddRange(new[] { "", "", "", "screen", "tap GUI_GetNewHeroPanel/Mask", "", "", "tap GUI_NewHeroAnimationPanel/btnEnter", "", "", "", "", "", "screen" });
 		for (int i = 0; i < 9; i++) taps.AddRange(new[] { "tap GUI_Toturial/txtContent", "", "", "" });
-		taps.AddRange(new[] { "screen", "tap GUI_Toturial/imgAcrossToturial", "", "", "tap GUI_Alert/btnOK", "", "", "screen" });
+		taps.AddRange(new[] { "screen", "tap GUI_Toturial/imgAcrossToturial", "", "", "tap GUI_Alert/btnOK", "", "", "screen", Game.Tests.Play.RestartPlayer });
+		taps.AddRange(new[] { "tap GUI_Entry/btnEnter", "type GUI_LoginPanel/txtAccount player1", "tap GUI_LoginPanel/btnOK",
+			"tap GUI_NoticePanel/btnClose", "", "tap GUI_Entry/select", "", "tap GUI_SelectServer/ph/server1", "", "", "tap GUI_Entry/btnEnter", "", "", "", "", "screen" });
 		string output = Game.Tests.Play.Run(taps.ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_Toturial/txtContent label=\"Your heroes fight by themselves. Tap to watch.\"", screens[1]);
@@ -31,6 +34,9 @@ public class GuideTest
 		Assert.Contains("GUI_Toturial/txtContent label=\"To battle!\"", screens[4]);
 		Assert.Equal(2, screens[4].Split("TeamerPanel/GUI_MoveIcon/txtLevel").Length - 1);
 		Assert.DoesNotContain("GUI_Toturial", screens[5]);
+		Assert.Contains("UILayer2D/GUI_TownUIBar", screens[6]);
+		Assert.DoesNotContain("GUI_Toturial", screens[6]);
+		Assert.DoesNotContain("GUI_DotaUI", screens[6]);
 		Assert.DoesNotContain("Exception", output);
 	}
 }

@@ -29,51 +29,71 @@ namespace Game.Tests
 		/// </summary>
 		public const string RestartServer = "# restart the server";
 
+		/// <summary>
+		/// Among Run's commands: the player quits and starts again on a new device (no saved data of
+		/// its own), against the same server.
+		/// </summary>
+		public const string RestartPlayer = "# restart the player";
+
 		public static string Run(params string[] commands)
 		{
 			string root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Process server = _StartServer();
+			StringBuilder output = new StringBuilder();
+			int screensSent = 0, screensSeen = 0, players = 1;
+			Process player = _StartPlayer(root, output, () => Interlocked.Increment(ref screensSeen));
 			try
 			{
-				using (Process player = Start("UnityPlayer.dll", "--root " + root))
+				foreach (string c in commands)
 				{
-					StringBuilder output = new StringBuilder();
-					int screensSent = 0, screensSeen = 0;
-					player.OutputDataReceived += (s, e) =>
+					if (c == RestartPlayer)
 					{
-						if (e.Data == null) return;
-						lock (output) output.AppendLine(e.Data);
-						if (e.Data == "> screen") Interlocked.Increment(ref screensSeen);
-					};
-					player.BeginOutputReadLine();
-					foreach (string c in commands)
-					{
-						if (c != RestartServer)
-						{
-							if (c == "screen") screensSent++;
-							player.StandardInput.WriteLine(c);
-							continue;
-						}
-						player.StandardInput.WriteLine("screen");
-						screensSent++;
-						Stopwatch wait = Stopwatch.StartNew();
-						while (Volatile.Read(ref screensSeen) < screensSent && wait.Elapsed.TotalSeconds < 120) Thread.Sleep(50);
-						server.Kill();
-						server.WaitForExit();
-						server.Dispose();
-						server = _StartServer();
+						player.StandardInput.Close();
+						player.WaitForExit();
+						player.Dispose();
+						player = _StartPlayer(root + "-" + ++players, output, () => Interlocked.Increment(ref screensSeen));
+						continue;
 					}
-					player.StandardInput.Close();
-					player.WaitForExit();
-					lock (output) return output.ToString();
+					if (c != RestartServer)
+					{
+						if (c == "screen") screensSent++;
+						player.StandardInput.WriteLine(c);
+						continue;
+					}
+					player.StandardInput.WriteLine("screen");
+					screensSent++;
+					Stopwatch wait = Stopwatch.StartNew();
+					while (Volatile.Read(ref screensSeen) < screensSent && wait.Elapsed.TotalSeconds < 120) Thread.Sleep(50);
+					server.Kill();
+					server.WaitForExit();
+					server.Dispose();
+					server = _StartServer();
 				}
+				player.StandardInput.Close();
+				player.WaitForExit();
+				lock (output) return output.ToString();
 			}
 			finally
 			{
+				player.Dispose();
 				server.Kill();
 				server.Dispose();
 				Directory.Delete(root, true);
+				for (int i = 2; i <= players; i++) Directory.Delete(root + "-" + i, true);
 			}
+		}
+
+		static Process _StartPlayer(string root, StringBuilder output, Action screenSeen)
+		{
+			Process player = Start("UnityPlayer.dll", "--root " + root);
+			player.OutputDataReceived += (s, e) =>
+			{
+				if (e.Data == null) return;
+				lock (output) output.AppendLine(e.Data);
+				if (e.Data == "> screen") screenSeen();
+			};
+			player.BeginOutputReadLine();
+			return player;
 		}
 
 		// The player connects at once, so it starts when the server says it listens.
