@@ -15,15 +15,15 @@ public class GuideTest
 	[Fact]
 	public void NewRoleIsGuidedFromTheLearnFightToTheFormation()
 	{
-		List<string> taps = new List<string> { "tap GUI_Entry/btnEnter", "type GUI_LoginPanel/txtAccount player1", "tap GUI_LoginPanel/btnOK",
+		string[] enterServer2 = { "tap GUI_Entry/btnEnter", "type GUI_LoginPanel/txtAccount player1", "tap GUI_LoginPanel/btnOK",
 			"tap GUI_NoticePanel/btnClose", "", "tap GUI_Entry/select", "", "tap GUI_SelectServer/ph/server1", "", "", "tap GUI_Entry/btnEnter", "", "", "", "", "screen" };
+		List<string> taps = new List<string>(enterServer2);
 		taps.Add("tap GUI_Toturial/txtContent");
 		for (int i = 0; i < 4; i++) taps.AddRange(new[] { "", "", "", "", "", "", "", "", "tap GUI_Toturial/txtContent" });
 		taps.AddRange(new[] { "", "", "", "screen", "tap GUI_GetNewHeroPanel/Mask", "", "", "tap GUI_NewHeroAnimationPanel/btnEnter", "", "", "", "", "", "screen" });
 		for (int i = 0; i < 9; i++) taps.AddRange(new[] { "tap GUI_Toturial/txtContent", "", "", "" });
 		taps.AddRange(new[] { "screen", "tap GUI_Toturial/imgAcrossToturial", "", "", "tap GUI_Alert/btnOK", "", "", "screen", Game.Tests.Play.RestartPlayer });
-		taps.AddRange(new[] { "tap GUI_Entry/btnEnter", "type GUI_LoginPanel/txtAccount player1", "tap GUI_LoginPanel/btnOK",
-			"tap GUI_NoticePanel/btnClose", "", "tap GUI_Entry/select", "", "tap GUI_SelectServer/ph/server1", "", "", "tap GUI_Entry/btnEnter", "", "", "", "", "screen" });
+		taps.AddRange(enterServer2);
 		string output = Game.Tests.Play.Run(taps.ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_Toturial/txtContent label=\"Your heroes fight by themselves. Tap to watch.\"", screens[1]);
