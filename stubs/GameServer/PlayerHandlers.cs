@@ -114,8 +114,7 @@ namespace GameServer
 			}
 			else
 			{
-				_GoodsAdd(goodId, count);
-				_Push(15510, new ItemData { goodsArray = _account.goods.ToArray() });
+				_AddGoods(goodId, count);
 			}
 		}
 

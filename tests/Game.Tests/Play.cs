@@ -41,7 +41,8 @@ namespace Game.Tests
 			Process server = _StartServer();
 			StringBuilder output = new StringBuilder();
 			int screensSent = 0, screensSeen = 0, players = 1;
-			Process player = _StartPlayer(root, output, () => Interlocked.Increment(ref screensSeen));
+			Action screenSeen = () => Interlocked.Increment(ref screensSeen);
+			Process player = _StartPlayer(root, output, screenSeen);
 			try
 			{
 				foreach (string c in commands)
@@ -51,7 +52,7 @@ namespace Game.Tests
 						player.StandardInput.Close();
 						player.WaitForExit();
 						player.Dispose();
-						player = _StartPlayer(root + "-" + ++players, output, () => Interlocked.Increment(ref screensSeen));
+						player = _StartPlayer(root + "-" + ++players, output, screenSeen);
 						continue;
 					}
 					if (c != RestartServer)
