@@ -4,7 +4,7 @@
 // runs frames in real time. Standard input carries one command a line, each run once the game has
 // had --settle seconds (default 0.5) and ten frames since the last one:
 //   tap <object path>          a click as NGUI's UICamera delivers it, the finger lifting where
-//                              the object is on its camera's screen
+//                              the object is on its camera's screen; a disabled button takes none
 //   type <object path> <text>  fills a UIInput
 //   screen                     prints the active UI objects, their label texts and sprite names
 // An object path is the end of an active object's path from its root, e.g. GUI_Entry/btnEnter.
@@ -160,6 +160,9 @@ static class Program
 			case "tap":
 				if (target == null) { Console.Out.WriteLine("no active object " + line.Substring(4)); break; }
 				if (UICamera.disableTouch) { Console.Out.WriteLine("touch is disabled"); break; }
+				// A disabled button's collider is off: NGUI delivers it no touch at all.
+				UIButton button = target.GetComponent<UIButton>();
+				if (button != null && !button.isEnabled) { Console.Out.WriteLine("the button is disabled"); break; }
 				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 				target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
