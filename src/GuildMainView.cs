@@ -126,6 +126,10 @@ public class GuildMainView : Panel
 
 	public UIButton appliersListBtn;
 
+	public UIButton guildHallBtn;
+
+	public UIButton quitGuildBtn;
+
 
 
 	private string _guildFightStr = string.Empty;
@@ -355,6 +359,10 @@ public class GuildMainView : Panel
 
 		Pool.GetComponent<UIEventListener>(guildRankBtn).onClick += _OnClickBtnRank;
 
+		Pool.GetComponent<UIEventListener>(guildHallBtn).onClick += _OnClickGuildHallBtn;
+
+		Pool.GetComponent<UIEventListener>(quitGuildBtn).onClick += _OnClickQuitGuildBtn;
+
 
 
 		Pool.GetComponent<UIEventListener>(editor).onSubmit += _OnPressEnter;
@@ -446,6 +454,10 @@ public class GuildMainView : Panel
 		Pool.GetComponent<UIEventListener>(appliersListBtn).onClick -= _OnClickApplierListBtn;
 
         Pool.GetComponent<UIEventListener>(guildRankBtn).onClick -= _OnClickBtnRank;
+
+		Pool.GetComponent<UIEventListener>(guildHallBtn).onClick -= _OnClickGuildHallBtn;
+
+		Pool.GetComponent<UIEventListener>(quitGuildBtn).onClick -= _OnClickQuitGuildBtn;
 
 
 
@@ -882,6 +894,17 @@ public class GuildMainView : Panel
     
 
 	void _OnClickBtnBuild(GameObject go) {
+
+	}
+
+
+
+	// The hall is kept in guildHallPanel, which HideAll closes and OnUpdateGuildData refreshes.
+	void _OnClickGuildHallBtn(GameObject go) {
+
+		_PlayClickBtnSound();
+
+		guildHallPanel = Pool.Get(ResConfig.GUILD_HALL_PANEL, Scene.Instance.uiLayer2D).GetComponent<GuildHallPanel>();
 
 	}
 

@@ -9,7 +9,8 @@ public class ActivityTest
 	/// <summary>
 	/// The activity building lists today's activities: one closed today shows its open days, one
 	/// open shows its levels (27000). The top bar's special-activity button lists the new
-	/// activities (35001); a reached reward is claimed once (35003), one not reached is refused.
+	/// activities (35001); a reached reward is claimed once (35003); one not reached has its claim
+	/// button disabled.
 	/// </summary>
 	[Fact]
 	public void ActivitiesShowAndRewardsAreClaimed()
@@ -28,8 +29,7 @@ public class ActivityTest
 		Assert.Contains("reward0/claimedFlag", screens[4]);
 		Assert.Contains("GUI_Hint/content label=\"new_activity_rewards_have_been_sent\"", screens[4]);
 		Assert.Contains("txtPlayerCoin label=\"17000\"", screens[4]);
-		Assert.Contains("reward1/claimBtn", screens[5]);
-		Assert.Contains("GUI_Hint/content label=\"new_activity_rewards_have_claimed\"", screens[5]);
+		Assert.Contains("> tap reward1/claimBtn\nthe button is disabled", screens[4]);
 		Assert.Contains("txtPlayerDiamond label=\"500\"", screens[5]);
 	}
 

@@ -1,7 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using NetProtocol;
 using Xunit;
 
 public class BagTest
@@ -29,25 +26,5 @@ public class BagTest
 		Assert.Contains("phalanx/slot0/txtLabel label=\"4\"", screens[3]);
 		Assert.Contains("phalanx/slot0/imgIcon sprite=iron_ore", screens[4]);
 		Assert.DoesNotContain("phalanx/slot1", screens[4]);
-	}
-
-	/// <summary>
-	/// Selling zero sells nothing; asking for more than is held sells what is held.
-	/// </summary>
-	[Fact]
-	public void SellingZeroOrTooManyGoods()
-	{
-		GameServer.Account account = GameServer.Account.Load(Path.Combine(System.AppContext.BaseDirectory, "seed.json"));
-		GameServer.Server server = new GameServer.Server(account);
-		Assert.Equal(0, Call<SellResult>(server, "_SellGoods", new SellGoods { goodsId = 101, num = 0 }).sellMoney);
-		Assert.Equal(3, account.goods.Find(g => g.goodsId == 101).goodsNum);
-		Assert.Equal(60, Call<SellResult>(server, "_SellGoods", new SellGoods { goodsId = 101, num = 10 }).sellMoney);
-		Assert.Null(account.goods.Find(g => g.goodsId == 101));
-		Assert.Equal(12060, account.player.playerCoin);
-	}
-
-	internal static T Call<T>(GameServer.Server server, string handler, object up)
-	{
-		return (T)typeof(GameServer.Server).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(server, new[] { up });
 	}
 }

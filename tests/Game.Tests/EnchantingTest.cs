@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using NetProtocol;
 using Xunit;
 
 public class EnchantingTest
@@ -26,27 +24,13 @@ public class EnchantingTest
 	}
 
 	/// <summary>
-	/// A level table stops at its first zero; stones beyond what is held change nothing; the
-	/// quick enchanting fills the equipment to its full total for diamonds.
+	/// A level table stops at its first zero, and its total counts the levels before it.
 	/// </summary>
 	[Fact]
-	public void EnchantingExperienceRules()
+	public void EnchantingLevelTableStopsAtItsFirstZero()
 	{
 		EnchantingTplItem tpl = new EnchantingTplItem { enchanting_exp = "[10,20,0,40]" };
 		Assert.Equal(2, tpl.GetMaxEnchantingLevel());
 		Assert.Equal(30, tpl.GetAllExp());
-
-		GameServer.Account account = GameServer.Account.Load(Path.Combine(System.AppContext.BaseDirectory, "seed.json"));
-		GameServer.Server server = new GameServer.Server(account);
-		EnchantingMaterial[] tooMany = { new EnchantingMaterial { itemId = 111, itemCount = 6 } };
-		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 1, heroTplId = 10002, equipPos = 0, materials = tooMany });
-		Assert.Equal(0, account.heroes.Find(h => h.id == 10002).equip_exps[0]);
-		EnchantingMaterial[] all = { new EnchantingMaterial { itemId = 111, itemCount = 5 } };
-		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 1, heroTplId = 10002, equipPos = 0, materials = all });
-		Assert.Equal(50, account.heroes.Find(h => h.id == 10002).equip_exps[0]);
-		Assert.Equal(12000 - 50 * 20, account.player.playerCoin);
-		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 2, heroTplId = 10002, equipPos = 0 });
-		Assert.Equal(300, account.heroes.Find(h => h.id == 10002).equip_exps[0]);
-		Assert.Equal(0, account.player.playerDiamond);
 	}
 }

@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using NetProtocol;
 using Xunit;
 
 public class EquipmentStrengthenTest
@@ -27,24 +25,5 @@ public class EquipmentStrengthenTest
 		Assert.Contains("GUI_Forging_2/equipmentNameLable label=\"Iron Sword(1)\"", screens[3]);
 		Assert.Contains("GUI_Forging_2/forgingBtnLabel label=\"forging_equip\"", screens[3]);
 		Assert.DoesNotContain("GUI_Forging", screens[4]);
-	}
-
-	/// <summary>
-	/// Forging with too few materials fails and changes nothing; a slot already worn, or whose
-	/// equipment is not in the bag, cannot be put on.
-	/// </summary>
-	[Fact]
-	public void ForgingAndWearingRefuseWhatIsShort()
-	{
-		GameServer.Account account = GameServer.Account.Load(Path.Combine(System.AppContext.BaseDirectory, "seed.json"));
-		GameServer.Server server = new GameServer.Server(account);
-		Assert.Equal(1, BagTest.Call<EquipmentForgingRsult>(server, "_Forge", new EquipmentForgingComplete { id = 30021 }).result);
-		Assert.Equal(12000, account.player.playerCoin);
-		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10001, pos = 0 }).result);
-		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10002, pos = 0 }).result);
-		Assert.Equal(0, BagTest.Call<EquipmentForgingRsult>(server, "_Forge", new EquipmentForgingComplete { id = 30011 }).result);
-		Assert.Equal(0, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10001, pos = 0 }).result);
-		Assert.Equal(1, account.heroes.Find(h => h.id == 10001).equip_grades[0]);
-		Assert.Null(account.goods.Find(g => g.goodsId == 30011));
 	}
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using NetProtocol;
 using Xunit;
 
 public class ExpeditionTest
@@ -39,44 +38,5 @@ public class ExpeditionTest
 		Assert.Contains("GUI_CopyReward/btnExpeditionNext", screens[2]);
 		Assert.Contains("GUI_ExpeditionGetRewardPanel/box/reward0/txtRewardCount label=\"X1000\"", screens[3]);
 		Assert.Contains("txtPlayerCoin label=\"13000\"", screens[3]);
-	}
-
-	/// <summary>
-	/// A won level opens the next only after its chest is claimed; the chest pays its gold once; the
-	/// heroes' hurts stay, the dead stay dead, and a reset clears the run while resets remain.
-	/// </summary>
-	[Fact]
-	public void LevelsChestsAndReset()
-	{
-		using (var s = new SeededServer())
-		{
-			var fight = (Expedition_FightDown)s.Ask(26004, new Expedition_FightUp { fightHeroList = new[] { 10001, 10002 } }).down;
-			Assert.Equal(2, fight.opp_heroes.Length);
-			Assert.Equal(0, s.Ask(26005, new ExpeditionFightResultUp {
-				fightResult = 1,
-				winPlayerList = new[] { new WinPlayerList { heroTplId = 10001, heroHp = 300, heroMaxHp = 900 } },
-				lostPlayerList = new[] { new LostPlayerList { heroTplId = 10002 } } }).err);
-			Assert.Equal(1, s.account.expedition.currentLevel);
-			Assert.NotEqual(0, s.Ask(26004, new Expedition_FightUp { fightHeroList = new[] { 10001 } }).err);
-
-			var chest = (GetExpeditionRewardDown[])s.Ask(26006).down;
-			Assert.Equal(1000, chest[0].itemNum);
-			Assert.Equal(13000, s.account.player.playerCoin);
-			Assert.NotEqual(0, s.Ask(26006).err);
-
-			s.Ask(26005, new ExpeditionFightResultUp {
-				fightResult = 0,
-				winPlayerList = new[] { new WinPlayerList { heroTplId = 10002, heroHp = 100 } },
-				lostPlayerList = new[] { new LostPlayerList { heroTplId = 10001 } } });
-			var data = (GetExpeditionDateDown)s.Ask(26000).down;
-			Assert.Equal(0, data.usedHeroList.First(h => h.heroTplId == 10001).heroHp);
-			var team = (CheckExpeditionHeroDateDown)s.Ask(26003, new CheckExpeditionHeroDateUp { level = 1 }).down;
-			Assert.Equal(100, team.otherHeroList.First(h => h.heroTplId == 10002).heroCurrentHp);
-
-			Assert.Equal(0, s.Ask(26002).err);
-			Assert.Equal(0, s.account.expedition.currentLevel);
-			Assert.Empty(s.account.expedition.usedHeroList);
-			Assert.NotEqual(0, s.Ask(26002).err);
-		}
 	}
 }

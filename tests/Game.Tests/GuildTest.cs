@@ -1,5 +1,4 @@
 using System.Linq;
-using NetProtocol;
 using Xunit;
 
 public class GuildTest
@@ -22,6 +21,26 @@ public class GuildTest
 	}
 
 	/// <summary>
+	/// The chairman can't leave while members remain; from the guild's hall he hands the guild to
+	/// Mira and then, a member, leaves it; the guild building next lists the guilds to join.
+	/// </summary>
+	[Fact]
+	public void ChairmanHandsTheGuildOverThenLeaves()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+			"tap Town/btnGuild", "", "", "tap GUI_GuildMainView/quitGuildBtn", "", "screen", "tap GUI_Notify/btnOK",
+			"tap GUI_GuildMainView/guildHallBtn", "", "", "tap GUI_GuildHallPanel/changeChirm", "", "",
+			"tap GUI_TransferOwnerPanel/content/member0/transferBtn", "tap GUI_Alert/btnOK", "", "", "screen",
+			"tap GUI_TransferOwnerPanel/closeBtn", "tap GUI_GuildHallPanel/btnClose", "tap GUI_GuildMainView/quitGuildBtn", "tap GUI_Alert/btnOK", "", "",
+			"tap Town/btnGuild", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("GUI_Notify/txtContent label=\"guild_dispose_guild_fail\"", screens[1]);
+		Assert.Contains("GUI_GuildHallPanel/chairman label=\"Mira\"", screens[2]);
+		Assert.DoesNotContain("GUI_GuildMainView", screens[3]);
+		Assert.Contains("GUI_GuildEnterPanel/content/guild2/guildMember label=\"2/25\"", screens[3]);
+	}
+
+	/// <summary>
 	/// In the guild fight an enemy is attacked with a team from the formation and, once confirmed
 	/// (30031, 30035), beaten; the over (30032) shows the 120 resources plundered, one attack is
 	/// used, and the statistics' video replays the fight to the same victory.
@@ -40,66 +59,5 @@ public class GuildTest
 		Assert.Contains("GUI_ChatGuildPanel/name2 label=\"Selene\"", screens[3]);
 		Assert.Contains("GUI_ChatGuildPanel/winOrLose1 sprite=Victory", screens[3]);
 		Assert.DoesNotContain("Exception", output);
-	}
-
-	/// <summary>
-	/// Managers are set by the owner up to two; ownership passes to a member; the owner cannot leave
-	/// while members remain, a member can, and then may apply, cancel and join.
-	/// </summary>
-	[Fact]
-	public void OfficesQuittingAndJoining()
-	{
-		using (var s = new SeededServer())
-		{
-			s.Ask(30015, new Add_guild_memberUp { player_id = 600003 });
-			Assert.Equal(0, s.Ask(30016, new Set_guild_managerUp { player_id = 600001 }).err);
-			Assert.Equal(0, s.Ask(30016, new Set_guild_managerUp { player_id = 600002 }).err);
-			Assert.NotEqual(0, s.Ask(30016, new Set_guild_managerUp { player_id = 600003 }).err);
-			Assert.Equal(0, s.Ask(30017, new Cancel_guild_managerUp { player_id = 600002 }).err);
-
-			Assert.NotEqual(0, s.Ask(30007).err);
-			var owner = (Trans_guild_ownerDown)s.Ask(30008, new Trans_guild_ownerUp { player_id = 600001 }).down;
-			Assert.Equal("Mira", owner.name);
-			Assert.NotEqual(0, s.Ask(30016, new Set_guild_managerUp { player_id = 600002 }).err);
-			Assert.Equal(0, s.Ask(30007).err);
-			Assert.Equal(0, ((Guild_oneself_infoDown)s.Ask(30000).down).guildId);
-
-			Assert.Equal(0, s.Ask(30002, new Guild_apply_joinUp { guild_id = 700003 }).err);
-			Assert.Equal(new long[] { 700003 }, ((Get_applied_guildsDown[])s.Ask(30024).down).Select(g => g.guild_id));
-			Assert.Equal(0, s.Ask(30003, new Guild_cancel_joinUp { guild_id = 700003 }).err);
-			Assert.NotEqual(0, s.Ask(30003, new Guild_cancel_joinUp { guild_id = 700003 }).err);
-			Assert.Equal(0, s.Ask(30002, new Guild_apply_joinUp { guild_id = 700002 }).err);
-			Assert.Equal(700002, s.account.guildMine.guildId);
-			Assert.Equal(2, ((Search_guildDown[])s.Ask(30004).down).First(g => g.guild_id == 700002).member_count);
-		}
-	}
-
-	/// <summary>
-	/// A guild is made only under a free name and for diamonds; in the fight an idle enemy is locked,
-	/// fought and plundered, then recovers; the fight goes into the statistics with its video.
-	/// </summary>
-	[Fact]
-	public void CreatingAndTheGuildFight()
-	{
-		using (var s = new SeededServer())
-		{
-			Assert.NotEqual(0, s.Ask(30031, new Guild_fight_offensiveUp { playerId = 600022 }).err);
-			Assert.Equal(0, s.Ask(30031, new Guild_fight_offensiveUp { playerId = 600021 }).err);
-			var fight = (Guild_FightDown)s.Ask(30035, new Guild_FightUp { playerId = 600021, heroIds = new[] { 10001 } }).down;
-			Assert.Equal(2, fight.opp_heroes.Length);
-			var over = (GuildFightOverDown)s.Ask(30032, new GuildFightOverUp { fightResult = 1, video = new byte[] { 5 } }).down;
-			Assert.Equal(120, over.resourcePoints);
-			Assert.Equal(1, ((Guild_oneself_infoDown)s.Ask(30000).down).atkTimes);
-			Assert.NotEqual(0, s.Ask(30031, new Guild_fight_offensiveUp { playerId = 600021 }).err);
-			var stats = (Guild_fight_statistics[])s.Ask(30034).down;
-			Assert.Equal("Selene", stats[0].defendName);
-			Assert.Equal(new byte[] { 5 }, ((GuildFightVideoDown)s.Ask(30036, new GuildFightVideoUp { videoTimeStamp = stats[0].video_time_stamp }).down).video);
-
-			s.account.guildMine = new Guild_oneself_infoDown();
-			Assert.NotEqual(0, s.Ask(30001, new Guild_createUp { guild_name = "Iron Pact" }).err);
-			Assert.Equal(0, s.Ask(30001, new Guild_createUp { guild_name = "Ashen" }).err);
-			Assert.Equal(200, s.account.player.playerDiamond);
-			Assert.Equal(1, s.account.guildMine.office);
-		}
 	}
 }

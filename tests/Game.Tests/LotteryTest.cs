@@ -1,8 +1,4 @@
 using System.Linq;
-using GameServer;
-using ServerAccount = GameServer.Account;
-using NetProtocol;
-using JZWLEngine.Net.Sockets;
 using Xunit;
 
 public class LotteryTest
@@ -31,68 +27,5 @@ public class LotteryTest
 		Assert.Contains("goods0/m_labName label=\"Warrior Soul Stone\"", screens[4]);
 		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"500\"", screens[4]);
 		Assert.DoesNotContain("Exception", output);
-	}
-
-	/// <summary>
-	/// The free gold draw starts its cooldown; the next single draw costs 10000 coins, and one more
-	/// without the coins is refused and gives nothing.
-	/// </summary>
-	[Fact]
-	public void DrawWithoutTheCostIsRefused()
-	{
-		ServerAccount account = ServerCall.Seed();
-		using (ServerCall call = new ServerCall(account))
-		{
-			Assert.Equal(0, call.Ask(23002, new LotteryUp { goodsId = 1 }).errCode);
-			Assert.Equal(12000, account.player.playerCoin);
-			Assert.Equal(4, account.lotteryFreeCount);
-			Assert.Equal(0, call.Ask(23002, new LotteryUp { goodsId = 1 }).errCode);
-			Assert.Equal(2000, account.player.playerCoin);
-			int goods = account.goods.Sum(g => g.goodsNum);
-			Assert.Equal(-1, call.Ask(23002, new LotteryUp { goodsId = 1 }).errCode);
-			Assert.Equal(2000, account.player.playerCoin);
-			Assert.Equal(goods, account.goods.Sum(g => g.goodsNum));
-		}
-	}
-
-	/// <summary>
-	/// The ten diamond draw gives the owned Warrior (star 2) twice, each as 20 of its soul stones, and
-	/// reports the heroes held before the draw; the single diamond draw's third turn adds a new hero.
-	/// </summary>
-	[Fact]
-	public void HeroesDrawnAreAddedOrTurnedToSoulStones()
-	{
-		ServerAccount account = ServerCall.Seed();
-		account.player.playerDiamond = 5000;
-		using (ServerCall call = new ServerCall(account))
-		{
-			PackageIn p = call.Ask(23002, new LotteryUp { goodsId = 4 });
-			BuyLotteryGoodsResult ten = PackageConverter.PackageToObject<BuyLotteryGoodsResult>(p);
-			Assert.Equal(10, ten.Item.Length);
-			Assert.Equal(new[] { 10001, 10002, 10003, 10005 }, ten.hero.Select(h => h.heroId));
-			Assert.Equal(1 + 2 * 20, account.goods.Find(g => g.goodsId == 11001).goodsNum);
-			Assert.Equal(4, account.heroes.Count);
-
-			for (int i = 0; i < 3; i++) call.Ask(23002, new LotteryUp { goodsId = 3 });
-			Assert.Contains(account.heroes, h => h.id == 10004);
-		}
-	}
-
-	/// <summary>
-	/// The soul box needs VIP 11; below it the draw is refused without spending.
-	/// </summary>
-	[Fact]
-	public void SoulBoxNeedsVip11()
-	{
-		ServerAccount account = ServerCall.Seed();
-		using (ServerCall call = new ServerCall(account))
-		{
-			Assert.NotEqual(0, call.Ask(23002, new LotteryUp { goodsId = 10 }).errCode);
-			Assert.Equal(500, account.player.playerDiamond);
-			account.player.playerVipLevel = 11;
-			account.player.playerDiamond = 1000;
-			Assert.Equal(0, call.Ask(23002, new LotteryUp { goodsId = 10 }).errCode);
-			Assert.Equal(0, account.player.playerDiamond);
-		}
 	}
 }

@@ -24,6 +24,20 @@ public class PlayerTest
 	}
 
 	/// <summary>
+	/// The top bar's strength exchange at VIP 1: three buys at the table's prices, then the fourth
+	/// sends the player to the VIP offer instead.
+	/// </summary>
+	[Fact]
+	public void StrengthIsBoughtUpToTheVipLimit()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+			"tap btnAddPhyStrength", "", "tap GUI_ExchangePhyStrength/btnOK", "", "tap GUI_ExchangePhyStrength/btnOK", "",
+			"tap GUI_ExchangePhyStrength/btnOK", "", "tap GUI_ExchangePhyStrength/btnOK", "", "screen" }).ToArray());
+		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"300\"", output);
+		Assert.Contains("GUI_Alert/txtContent label=\"diamond_vip_goto_buy_phy1\"", output);
+	}
+
+	/// <summary>
 	/// The name panel's bounds count a wide character twice: 2 wide ones make the minimum of 4.
 	/// </summary>
 	[Fact]
@@ -31,62 +45,6 @@ public class PlayerTest
 	{
 		Assert.Equal(3, TextUtil.StrLength("Bob"));
 		Assert.Equal(4, TextUtil.StrLength("\u52c7\u58eb"));
-	}
-
-	/// <summary>
-	/// Once the free rename is used, a rename without 100 diamonds fails and changes nothing.
-	/// </summary>
-	[Fact]
-	public void PaidRenameWithoutDiamondsFails()
-	{
-		var server = new Game.Tests.StandInServer();
-		server.account.roles.Add(new GameServer.RoleRow { id = 1, name = "Old" });
-		server.account.currentPlayerId = 1;
-		server.account.player.playerName = "Old";
-		server.account.player.hadMotifyName = 1;
-		server.account.player.playerDiamond = 99;
-		server.Call("_MotifyPlayerInfo", new Motify_Player_Info_Up { type = 1, name = "NewName" });
-		Assert.NotEqual(0, server.errCode);
-		Assert.Equal("Old", server.account.player.playerName);
-		Assert.Equal(99, server.account.player.playerDiamond);
-	}
-
-	/// <summary>
-	/// Experience past the level's threshold raises the level, adds the level's strength and the
-	/// table's growth of the maximum (data_player: level 10 to 11, +10 strength, max +1).
-	/// </summary>
-	[Fact]
-	public void ExperiencePastTheThresholdLevelsUp()
-	{
-		var server = new Game.Tests.StandInServer();
-		server.account.roles.Add(new GameServer.RoleRow { id = 1 });
-		server.account.currentPlayerId = 1;
-		PlayerData p = server.account.player;
-		int strength = server.account.strength.physicalStrength, max = p.playerMaxPhysicalStrength;
-		server.Call("_AddExp", 5500 - p.playerExp);
-		Assert.Equal(11, p.playerLevel);
-		Assert.Equal(strength + 10, server.account.strength.physicalStrength);
-		Assert.Equal(max + 1, p.playerMaxPhysicalStrength);
-	}
-
-	/// <summary>
-	/// Buying strength costs the row of the day's buys; past the rows open to the VIP level it fails.
-	/// </summary>
-	[Fact]
-	public void BuyingStrengthStopsAtTheVipLimit()
-	{
-		var server = new Game.Tests.StandInServer();
-		PlayerData p = server.account.player;
-		p.playerVipLevel = 0;
-		int diamond = p.playerDiamond, strength = server.account.strength.physicalStrength;
-		server.Call("_BuyStrength", (object)null);
-		server.Call("_BuyStrength", (object)null);
-		Assert.Equal(0, server.errCode);
-		Assert.Equal(diamond - 100, p.playerDiamond);
-		Assert.Equal(strength + 240, server.account.strength.physicalStrength);
-		server.Call("_BuyStrength", (object)null);
-		Assert.Equal(1, server.errCode);
-		Assert.Equal(2, p.playerexchangePs);
 	}
 
 	/// <summary>

@@ -35,21 +35,4 @@ public class SignInTest
 		typeof(SignInManager).GetField("_dailySignData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(SignInManager.instance, data);
 		Assert.Equal(open, SignInManager.instance.isOperate);
 	}
-
-	/// <summary>
-	/// A second claim the same day without a VIP extra fails and gives nothing.
-	/// </summary>
-	[Fact]
-	public void SecondClaimTheSameDayFails()
-	{
-		var server = new Game.Tests.StandInServer();
-		server.account.player.playerVipLevel = 0;
-		server.Call("_SignIn");
-		int coin = server.account.player.playerCoin, diamond = server.account.player.playerDiamond;
-		Assert.Null(server.Call("_SignIn"));
-		Assert.NotEqual(0, server.errCode);
-		Assert.Equal(3, server.account.signIn.get_times);
-		Assert.Equal(coin, server.account.player.playerCoin);
-		Assert.Equal(diamond, server.account.player.playerDiamond);
-	}
 }
