@@ -65,6 +65,7 @@ public class PVPTest
 		Assert.Contains("GUI_PVPPanel/txtPvPRemainTime label=\"5/5\"", output);
 		Assert.Contains("phalanx/player1/txtplayerName label=\"Rival Two\"", output);
 		Assert.Contains("GUI_PVPRankPanel/phalanx/rank3/txtNickName label=\"Rookie\"", output);
+		Assert.Contains("GUI_PVPRankPanel/phalanx/rank3/txtRank label=\"Rank 150\"", output);
 		Assert.DoesNotContain("Exception", output);
 	}
 

@@ -16,7 +16,7 @@ public class SignInTest
 			"tap GUI_TownUIBar/btnSignIn", "", "tap phalanx/day2", "", "", "screen",
 			"tap GUI_GetSignInRewardPanel/Mask", "tap phalanx/day2", "", "screen" }).ToArray());
 		Assert.Contains("GUI_SignInPanel/txtSignTimeCount label=\"3\"", output);
-		Assert.Contains("reward1/m_labInfor label=\"signin_vip_double_reward\"", output);
+		Assert.Contains("reward1/m_labInfor label=\"Double at VIP 1\"", output);
 		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"540\"", output);
 		Assert.Contains("GUI_SignInRewardItemInfoPanel/txtItemName label=\"Diamond\"", output);
 	}
