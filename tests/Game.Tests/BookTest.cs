@@ -6,22 +6,23 @@ public class BookTest
 {
 	/// <summary>
 	/// The town's battle building opens the book on the latest chapter; paging back to chapter 1, a
-	/// three-star turn is wiped for its rewards and strength; the elite turn with no times left is
-	/// reset for diamonds.
+	/// three-star turn is wiped for its rewards and strength, a reward's icon shows that item; the
+	/// elite turn with no times left is reset for diamonds.
 	/// </summary>
 	[Fact]
 	public void BookPagesWipesAndResetsAnEliteTurn()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
 			"tap Town/btnBattle", "", "screen", "tap GUI_BattlePanel/btnLeft", "", "",
-			"tap GUI_Battle_0/turn1", "", "tap goWipeParent/btnWipe", "", "", "", "", "screen",
-			"tap GUI_CopyWipeReward/btnClose", "", "tap GUI_BattleLevelPanel/btnClose", "tap GUI_BattlePanel/btnElite", "",
+			"tap GUI_Battle_0/turn1", "", "tap goWipeParent/btnWipe", "", "", "", "", "tap wipe0/phalanxItem/item0", "", "screen",
+			"tap GUI_WipeRewardItemInfoPanel/Mask", "tap GUI_CopyWipeReward/btnClose", "", "tap GUI_BattleLevelPanel/btnClose", "tap GUI_BattlePanel/btnElite", "",
 			"tap GUI_Battle_Elite_0/turn1", "", "screen", "tap goEliteEnterCount/btnAddEliteTime", "", "tap GUI_Alert/btnOK", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_BattlePanel/labelTitle label=\"Chapter 2 River Road\"", screens[1]);
 		Assert.Contains("phalanxWipe/wipe0/txtCoin label=\"copy_colon100\"", screens[2]);
 		Assert.Contains("txtPlayerPhysicalStrength label=\"74/100\"", screens[2]);
 		Assert.Contains("txtPlayerCoin label=\"12100\"", screens[2]);
+		Assert.Contains("GUI_WipeRewardItemInfoPanel/txtItemName label=\"Small EXP Potion\"", screens[2]);
 		Assert.Contains("txtEliteRemainTimes label=\"0/3\"", screens[3]);
 		Assert.Contains("txtEliteRemainTimes label=\"3/3\"", screens[4]);
 		Assert.Contains("txtPlayerDiamond label=\"480\"", screens[4]);
