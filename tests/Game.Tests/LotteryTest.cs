@@ -34,6 +34,27 @@ public class LotteryTest
 	}
 
 	/// <summary>
+	/// Pressing a daily hero in the soul box (the VIP 9 lottery) shows that hero's card until the
+	/// finger lifts.
+	/// </summary>
+	[Fact]
+	public void PressingASoulBoxHeroShowsIt()
+	{
+		System.Reflection.Assembly.Load(typeof(UIPanel).Assembly.GetName());
+		if (Pool.instance == null) new UnityEngine.GameObject("Pool", typeof(Pool));
+		TPLManager.instance.goodstplItems = Resourcer.Get<GoodsTpl>("TPL", "data_goods").tpls;
+		UnityEngine.GameObject panel = Pool.Get("GUI_Lottery_Panel_Soul", Scene.Instance.uiLayer2D);
+		LotteryHero daily = panel.transform.Find("scroll/grid/soulBox/daily0").GetComponent<LotteryHero>();
+		daily._lottryHeroId = 10005;
+		daily.SendMessage("OnPress", true);
+		Assert.Equal("Knight", Scene.Instance.uiLayer2D.GetComponentInChildren<LotteryHeroShow>().heroName.text);
+		daily.SendMessage("OnPress", false);
+		UnityEngine.EngineLoop.DestroyPending();
+		Assert.Null(Scene.Instance.uiLayer2D.GetComponentInChildren<LotteryHeroShow>());
+		UnityEngine.Object.DestroyImmediate(panel);
+	}
+
+	/// <summary>
 	/// The free gold draw starts its cooldown; the next single draw costs 10000 coins, and one more
 	/// without the coins is refused and gives nothing.
 	/// </summary>
