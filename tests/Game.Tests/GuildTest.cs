@@ -1,5 +1,8 @@
 using System.Linq;
+using System.Reflection;
 using NetProtocol;
+using PureMVC.Patterns;
+using UnityEngine;
 using Xunit;
 
 public class GuildTest
@@ -40,6 +43,47 @@ public class GuildTest
 		Assert.Contains("GUI_ChatGuildPanel/name2 label=\"Selene\"", screens[3]);
 		Assert.Contains("GUI_ChatGuildPanel/winOrLose1 sprite=Victory", screens[3]);
 		Assert.DoesNotContain("Exception", output);
+	}
+
+	/// <summary>
+	/// A level 13 player without a guild taps create in the guild list, types a name and creates the
+	/// guild under it; the auto-accept asked after is set (30043).
+	/// </summary>
+	[Fact]
+	public void AGuildIsCreatedUnderTheTypedName()
+	{
+		System.Reflection.Assembly.Load(typeof(UIPanel).Assembly.GetName());
+		if (Pool.instance == null) new GameObject("Pool", typeof(Pool));
+		typeof(PlayerManager).GetField("_player", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(PlayerManager.instance, new PlayerData { playerLevel = 13, playerDiamond = 500 });
+		Facade.Instance.RegisterProxy(new GuildProxy());
+		Facade.Instance.RegisterCommand(GuildNotes.CREAT_GUILD, typeof(GuildChairmanCmd));
+		Facade.Instance.RegisterCommand(GuildNotes.SET_GUILD_APPLY_MODE, typeof(GuildInfoCmd));
+		try
+		{
+			using (var s = new SeededServer())
+			{
+				s.account.guildMine = new Guild_oneself_infoDown();
+				GuildEnterPanel enter = Pool.Get("GUI_GuildEnterPanel", Scene.Instance.uiLayer2D).GetComponent<GuildEnterPanel>();
+				EngineLoop.RunFrame(0.1f);
+				NGUIDebugScreen.Tap(enter.createGuildBtn.gameObject);
+				GuildCreatPanel create = Scene.Instance.uiLayer2D.GetComponentInChildren<GuildCreatPanel>();
+				Assert.True(NGUIDebugScreen.Type(create.nameLabel.gameObject, "Ashen"));
+				NGUIDebugScreen.Tap(create.createGuildBtn.gameObject);
+				// Each Ask takes the replies before its own: here the creation's, then the apply mode's.
+				s.Ask(30000);
+				EngineLoop.RunFrame(0.1f);
+				NGUIDebugScreen.Tap(Scene.Instance.uiLayer2D.GetComponentsInChildren<Alert>().Last().btnOK);
+				EngineLoop.DestroyPending();
+				s.Ask(30000);
+				Assert.Equal(1, s.account.guilds.Find(g => g.info.guild_name == "Ashen").info.agreeMode);
+			}
+		}
+		finally
+		{
+			Facade.Instance.RemoveProxy(GuildProxy.NAME);
+			Facade.Instance.RemoveCommand(GuildNotes.CREAT_GUILD);
+			Facade.Instance.RemoveCommand(GuildNotes.SET_GUILD_APPLY_MODE);
+		}
 	}
 
 	/// <summary>
