@@ -27,7 +27,7 @@ public class ActivityTest
 		Assert.Contains("reward0/claimBtn", screens[3]);
 		Assert.Contains("reward0/claimedFlag", screens[4]);
 		Assert.Contains("GUI_Hint/content label=\"new_activity_rewards_have_been_sent\"", screens[4]);
-		Assert.Contains("txtPlayerCoin label=\"17000\"", screens[4]);
+		Assert.Contains("txtPlayerCoin label=\"317000\"", screens[4]);
 		Assert.Contains("reward1/claimBtn", screens[5]);
 		Assert.Contains("GUI_Hint/content label=\"new_activity_rewards_have_claimed\"", screens[5]);
 		Assert.Contains("txtPlayerDiamond label=\"500\"", screens[5]);
@@ -49,8 +49,8 @@ public class ActivityTest
 		string[] screens = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray()).Split("> screen");
 		Assert.Contains("GUI_CopyReward/txtCoin label=\"+1000\"", screens[1]);
 		Assert.Contains("UILayer2D/GUI_ActivityBattlePanel", screens[2]);
-		Assert.Contains("txtPlayerCoin label=\"13000\"", screens[2]);
-		Assert.Contains("txtPlayerPhysicalStrength label=\"70/100\"", screens[2]);
+		Assert.Contains("txtPlayerCoin label=\"313000\"", screens[2]);
+		Assert.Contains("txtPlayerPhysicalStrength label=\"60/70\"", screens[2]);
 	}
 
 	static UpdateActivityDown _Activity(int id, byte status, int progress)

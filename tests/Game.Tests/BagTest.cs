@@ -25,7 +25,7 @@ public class BagTest
 		Assert.Contains("GUI_SellGoodsPanel/sellNumLabel label=\"2/3\"", screens[2]);
 		Assert.Contains("GUI_SellGoodsPanel/totalPrice label=\"40\"", screens[2]);
 		Assert.Contains("phalanx/slot1/txtLabel label=\"1\"", screens[3]);
-		Assert.Contains("txtPlayerCoin label=\"12040\"", screens[3]);
+		Assert.Contains("txtPlayerCoin label=\"312040\"", screens[3]);
 		Assert.Contains("phalanx/slot0/txtLabel label=\"4\"", screens[3]);
 		Assert.Contains("phalanx/slot0/imgIcon sprite=iron_ore", screens[4]);
 		Assert.DoesNotContain("phalanx/slot1", screens[4]);
@@ -43,7 +43,7 @@ public class BagTest
 		Assert.Equal(3, account.goods.Find(g => g.goodsId == 101).goodsNum);
 		Assert.Equal(60, Call<SellResult>(server, "_SellGoods", new SellGoods { goodsId = 101, num = 10 }).sellMoney);
 		Assert.Null(account.goods.Find(g => g.goodsId == 101));
-		Assert.Equal(12060, account.player.playerCoin);
+		Assert.Equal(312060, account.player.playerCoin);
 	}
 
 	internal static T Call<T>(GameServer.Server server, string handler, object up)

@@ -25,7 +25,7 @@ public class BattleTest
 		Assert.Contains("GUI_CopyReward/txtCoin label=\"+150\"", screens[2]);
 		Assert.Contains("GUI_BattleLevelPanel/txtLevelName label=\"River Ford\"", screens[3]);
 		Assert.Contains("GUI_Battle_1/turn1/starsBg", screens[3]);
-		Assert.Contains("txtPlayerCoin label=\"12150\"", screens[3]);
+		Assert.Contains("txtPlayerCoin label=\"312150\"", screens[3]);
 		Assert.DoesNotContain("Exception", output);
 	}
 
@@ -43,6 +43,6 @@ public class BattleTest
 		string[] screens = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray()).Split("> screen");
 		Assert.Contains("GUI_CopyFail/btnMenu", screens[1]);
 		Assert.Contains("GUI_BattleLevelPanel/txtLevelName label=\"River Ford\"", screens[2]);
-		Assert.Contains("txtPlayerPhysicalStrength label=\"79/100\"", screens[2]);
+		Assert.Contains("txtPlayerPhysicalStrength label=\"69/70\"", screens[2]);
 	}
 }

@@ -20,8 +20,8 @@ public class BookTest
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_BattlePanel/labelTitle label=\"Chapter 2 River Road\"", screens[1]);
 		Assert.Contains("phalanxWipe/wipe0/txtCoin label=\"copy_colon100\"", screens[2]);
-		Assert.Contains("txtPlayerPhysicalStrength label=\"74/100\"", screens[2]);
-		Assert.Contains("txtPlayerCoin label=\"12100\"", screens[2]);
+		Assert.Contains("txtPlayerPhysicalStrength label=\"64/70\"", screens[2]);
+		Assert.Contains("txtPlayerCoin label=\"312100\"", screens[2]);
 		Assert.Contains("txtEliteRemainTimes label=\"0/3\"", screens[3]);
 		Assert.Contains("txtEliteRemainTimes label=\"3/3\"", screens[4]);
 		Assert.Contains("txtPlayerDiamond label=\"480\"", screens[4]);

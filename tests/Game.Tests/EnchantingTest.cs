@@ -44,7 +44,7 @@ public class EnchantingTest
 		EnchantingMaterial[] all = { new EnchantingMaterial { itemId = 111, itemCount = 5 } };
 		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 1, heroTplId = 10002, equipPos = 0, materials = all });
 		Assert.Equal(50, account.heroes.Find(h => h.id == 10002).equip_exps[0]);
-		Assert.Equal(12000 - 50 * 20, account.player.playerCoin);
+		Assert.Equal(312000 - 50 * 20, account.player.playerCoin);
 		BagTest.Call<object>(server, "_Enchant", new EnchantingEquipUp { type = 2, heroTplId = 10002, equipPos = 0 });
 		Assert.Equal(300, account.heroes.Find(h => h.id == 10002).equip_exps[0]);
 		Assert.Equal(0, account.player.playerDiamond);

@@ -39,7 +39,7 @@ public class EquipmentStrengthenTest
 		GameServer.Account account = GameServer.Account.Load(Path.Combine(System.AppContext.BaseDirectory, "seed.json"));
 		GameServer.Server server = new GameServer.Server(account);
 		Assert.Equal(1, BagTest.Call<EquipmentForgingRsult>(server, "_Forge", new EquipmentForgingComplete { id = 30021 }).result);
-		Assert.Equal(12000, account.player.playerCoin);
+		Assert.Equal(312000, account.player.playerCoin);
 		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10001, pos = 0 }).result);
 		Assert.Equal(1, BagTest.Call<WearEquipResult>(server, "_WearEquip", new WearEquipmentUp { id = 10002, pos = 0 }).result);
 		Assert.Equal(0, BagTest.Call<EquipmentForgingRsult>(server, "_Forge", new EquipmentForgingComplete { id = 30011 }).result);

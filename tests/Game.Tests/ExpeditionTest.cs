@@ -38,7 +38,7 @@ public class ExpeditionTest
 		Assert.Contains("GUI_ExpeditionOtherTeamPanel/txtPlayerName label=\"Bandit 1   (1/15)\"", screens[1]);
 		Assert.Contains("GUI_CopyReward/btnExpeditionNext", screens[2]);
 		Assert.Contains("GUI_ExpeditionGetRewardPanel/box/reward0/txtRewardCount label=\"X1000\"", screens[3]);
-		Assert.Contains("txtPlayerCoin label=\"13000\"", screens[3]);
+		Assert.Contains("txtPlayerCoin label=\"313000\"", screens[3]);
 	}
 
 	/// <summary>
@@ -61,7 +61,7 @@ public class ExpeditionTest
 
 			var chest = (GetExpeditionRewardDown[])s.Ask(26006).down;
 			Assert.Equal(1000, chest[0].itemNum);
-			Assert.Equal(13000, s.account.player.playerCoin);
+			Assert.Equal(313000, s.account.player.playerCoin);
 			Assert.NotEqual(0, s.Ask(26006).err);
 
 			s.Ask(26005, new ExpeditionFightResultUp {

@@ -14,7 +14,8 @@ public class HeroesTest
 	/// <summary>
 	/// From the town's right bar to the hero list: the Priest, with enough soul stones, is called;
 	/// the Mage's detail pages right and back, two small potions raise its experience (a large one,
-	/// not held, is refused) and a skill goes up a level for a skill point and coin.
+	/// not held, is refused) and a skill goes up a level for a skill point and coin; the Warrior, with
+	/// 35 of the 30 stones he needs, evolves for 300000 coin.
 	/// </summary>
 	[Fact]
 	public void HeroListDetailLevelUpCallAndSkills()
@@ -25,17 +26,22 @@ public class HeroesTest
 			"tap GUI_HeroPanel/btnMiddle", "tap getPhalanx/hero0", "", "", "tap goRightPointer", "tap goLeftPointer", "",
 			"tap btnExperienceUp", "", "tap GUI_ExperiencePanel/goods0", "", "tap GUI_ExperiencePanel/goods0", "",
 			"tap GUI_ExperiencePanel/goods2", "", "screen", "tap GUI_ExperiencePanel/close", "", "", "",
-			"tap btnSkillUp", "", "tap phalanx/skill0/add", "", "", "", "screen" }).ToArray());
+			"tap btnSkillUp", "", "tap phalanx/skill0/add", "", "", "", "screen", "tap GUI_HeroDetailedInfoPanel/btnClose", "", "tap GUI_HeroPanel/btnAll", "",
+			"tap getPhalanx/hero1", "", "", "tap btnEvolution", "", "tap GUI_Alert/btnOK", "", "", "", "screen" }).ToArray());
 		string list = output.Substring(output.IndexOf("> screen"));
 		Assert.Contains("getPhalanx/hero0/name label=\"Priest\"", list);
 		Assert.Contains("getPhalanx/hero1/name label=\"[ffffff]Knight[-]\"", list);
 		Assert.Contains("GUI_NewHeroAnimationPanel/txtHeroName label=\"Priest\"", output);
 		Assert.Contains("GUI_Hint/content label=\"Hero_no_expence_potion\"", output);
-		string last = output.Substring(output.LastIndexOf("> screen"));
+		string[] screens = output.Split("> screen");
+		string last = screens[4];
 		Assert.Contains("item/txtHeroName label=\"[000000]Mage[-]+1\"", last);
 		Assert.Contains("item/txtExperience label=\"200/800\"", last);
 		Assert.Contains("phalanx/skill0/skilllevel label=\"lv.2\"", last);
 		Assert.Contains("GUI_SkillPanel/ableAdd label=\"4\"", last);
+		Assert.Contains("item/txtHeroName label=\"[000000]Warrior[-]\"", screens[5]);
+		Assert.Contains("item/txtEvolutionPercent label=\"5/40\"", screens[5]);
+		Assert.Contains("txtPlayerCoin label=\"11500\"", screens[5]);
 	}
 
 	/// <summary>
@@ -81,6 +87,7 @@ public class HeroesTest
 	public void EvolutionNeedsStonesAndCoin()
 	{
 		GameServer.Account account = _Seed();
+		account.player.playerCoin = 12000;
 		Update_heroDown warrior = account.heroes.Find(h => h.id == 10001);
 		_Ask<ApplyForEvolution>(account, 64011, new ApplyForEvolution { id = 10001 });
 		Assert.Equal(2, warrior.star);

@@ -12,8 +12,8 @@ public class LoginTest
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Append("screen").ToArray());
 		Assert.Contains("GUI_TownUIBar/txtPlayerName label=\"Hero\"", output);
-		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"12000\"", output);
-		Assert.Contains("GUI_TownUIBar/txtPlayerPhysicalStrength label=\"80/100\"", output);
+		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"312000\"", output);
+		Assert.Contains("GUI_TownUIBar/txtPlayerPhysicalStrength label=\"70/70\"", output);
 		Assert.DoesNotContain("GUI_Entry", output.Substring(output.LastIndexOf("> screen")));
 	}
 

@@ -25,9 +25,9 @@ public class LotteryTest
 		Assert.Contains("grid/coin1/m_labTime label=\"Free today: 5/5\"", screens[1]);
 		Assert.Contains("grid/diamond10/m_labMoneyNum label=\"2520\"", screens[1]);
 		Assert.Contains("GUI_LotteryGoods_Panel/goods/goods0/m_labName label=\"Small EXP Potion\"", screens[2]);
-		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"12000\"", screens[2]);
+		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"312000\"", screens[2]);
 		Assert.Contains("goods0/m_labName label=\"Iron Ore\"", screens[3]);
-		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"2000\"", screens[3]);
+		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"302000\"", screens[3]);
 		Assert.Contains("goods0/m_labName label=\"Warrior Soul Stone\"", screens[4]);
 		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"500\"", screens[4]);
 		Assert.DoesNotContain("Exception", output);
@@ -41,6 +41,7 @@ public class LotteryTest
 	public void DrawWithoutTheCostIsRefused()
 	{
 		ServerAccount account = ServerCall.Seed();
+		account.player.playerCoin = 12000;
 		using (ServerCall call = new ServerCall(account))
 		{
 			Assert.Equal(0, call.Ask(23002, new LotteryUp { goodsId = 1 }).errCode);

@@ -25,7 +25,7 @@ public class MailTest
 		Assert.Contains("GUI_MailDetails/labelRead label=\"mail_panel_button_pick\"", screens[3]);
 		Assert.Contains("GUI_AlertPanel/content/item0/txtCount label=\"2\"", screens[4]);
 		Assert.Contains("GUI_AlertPanel/content/item1/imgIcon sprite=goldicon", screens[4]);
-		Assert.Contains("txtPlayerCoin label=\"12500\"", screens[4]);
+		Assert.Contains("txtPlayerCoin label=\"312500\"", screens[4]);
 		Assert.Contains("list/mail0/labelTitle label=\"Server news\"", screens[4]);
 		Assert.DoesNotContain("list/mail1", screens[4]);
 		Assert.Contains("GUI_Notify", screens[5]);

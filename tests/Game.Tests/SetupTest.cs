@@ -18,7 +18,7 @@ public class SetupTest
 			"tap GUI_ExchangeCodeInputPanel/m_btnEnter", "", "", "screen" }).ToArray());
 		Assert.Contains("GUI_SystemSetingPanel/m_labSound label=\"sound_close\"", output);
 		Assert.Contains("GUI_Hint/content label=\"setup_exchange_success\"", output);
-		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"20000\"", output);
+		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"320000\"", output);
 	}
 
 	/// <summary>

@@ -32,7 +32,7 @@ public class ShopTest
 		Assert.Contains("commodity0/goodsNum label=\"x5\"", screens[1]);
 		Assert.Contains("GUI_Shop/txtBossSpeak label=\"Welcome, have a look.\"", screens[1]);
 		Assert.Contains("commodity0/SellOf", screens[2]);
-		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"21000\"", screens[3]);
+		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"321000\"", screens[3]);
 		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"490\"", screens[3]);
 		Assert.Contains("GUI_ExchangeCoin/txtContent label=\"Exchanged today: 1/3\"", screens[3]);
 		Assert.Contains("diamonds/diamond0/m_labDiamondName label=\"60 Diamonds\"", screens[4]);
@@ -95,7 +95,7 @@ public class ShopTest
 		{
 			for (int i = 0; i < 3; i++) Assert.Equal(0, call.Ask(13101, null).errCode);
 			Assert.Equal(500 - 10 - 20 - 20, account.player.playerDiamond);
-			Assert.Equal(12000 + 30000, account.player.playerCoin);
+			Assert.Equal(312000 + 30000, account.player.playerCoin);
 			Assert.NotEqual(0, call.Ask(13101, null).errCode);
 			Assert.Equal(450, account.player.playerDiamond);
 			Assert.Equal(3, account.player.playerexchangeCoin);
