@@ -36,7 +36,7 @@ namespace GameServer
 				{
 					_SpendStrength(row.vit);
 					_account.player.playerCoin += row.coin;
-					_account.player.playerExp += row.exp;
+					_AddExp(row.exp);
 					_AddGoods(row.itemId, 1);
 					Turn_data td = _TurnData(up.turn_id);
 					if (up.star > td.star) td.star = up.star;
@@ -58,7 +58,7 @@ namespace GameServer
 				{
 					_SpendStrength(row.vit);
 					_account.player.playerCoin += row.coin;
-					_account.player.playerExp += row.exp;
+					_AddExp(row.exp);
 					_AddGoods(row.itemId, 1);
 					downs.Add(new Wipe_copyDown
 					{

@@ -7,8 +7,8 @@ public class BattleTest
 	/// <summary>
 	/// A turn's fight from the book: three heroes chosen in the formation spawn from their prefabs,
 	/// the first one's super skill is tapped, each cleared wave is gone on from with the next tip
-	/// until the last falls; the server takes the result, the reward panel shows the drops, and
-	/// 'again' returns to the same turn, now with stars.
+	/// until the last falls; the server takes the result, the reward panel shows the drops (their
+	/// experience raising the player a level), and 'again' returns to the same turn, now with stars.
 	/// </summary>
 	[Fact]
 	public void CopyFightIsWonAndReturnsToTheTurn()
@@ -17,7 +17,8 @@ public class BattleTest
 			"tap firstPhalanx/hero0", "tap secondPhalanx/hero0", "tap thirdPhalanx/hero0", "", "tap GUI_FormationPanel/btnFight", "", "", "", "", "", "",
 			"tap GUI_DotaUI/heroBar/phalanx/hero2", "", "screen" };
 		for (int i = 0; i < 8; i++) taps.AddRange(new[] { "", "", "", "", "", "", "tap GUI_DotaUI/goNextTip" });
-		taps.AddRange(new[] { "", "", "", "", "", "", "", "", "screen", "tap GUI_CopyReward/btnAgain", "", "", "screen" });
+		taps.AddRange(new[] { "", "", "", "", "", "", "", "", "screen", "tap GUI_PlayerLevelUp/btnClose", "tap GUI_OpenLimitFunctionPanel/Mask",
+			"tap GUI_CopyReward/btnAgain", "", "", "screen" });
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(taps).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_DotaUI/turnBar/turnCount label=\"1/3\"", screens[1]);
@@ -26,6 +27,7 @@ public class BattleTest
 		Assert.Contains("GUI_BattleLevelPanel/txtLevelName label=\"River Ford\"", screens[3]);
 		Assert.Contains("GUI_Battle_1/turn1/starsBg", screens[3]);
 		Assert.Contains("txtPlayerCoin label=\"312150\"", screens[3]);
+		Assert.Contains("GUI_TownUIBar/txtPlayerLevel label=\"11\"", screens[3]);
 		Assert.DoesNotContain("Exception", output);
 	}
 

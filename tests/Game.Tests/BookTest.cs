@@ -6,8 +6,8 @@ public class BookTest
 {
 	/// <summary>
 	/// The town's battle building opens the book on the latest chapter; paging back to chapter 1, a
-	/// three-star turn is wiped for its rewards and strength; the elite turn with no times left is
-	/// reset for diamonds.
+	/// three-star turn is wiped for its rewards and strength, its experience raising the player to
+	/// level 11; the elite turn with no times left is reset for diamonds.
 	/// </summary>
 	[Fact]
 	public void BookPagesWipesAndResetsAnEliteTurn()
@@ -15,12 +15,13 @@ public class BookTest
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
 			"tap Town/btnBattle", "", "screen", "tap GUI_BattlePanel/btnLeft", "", "",
 			"tap GUI_Battle_0/turn1", "", "tap goWipeParent/btnWipe", "", "", "", "", "screen",
-			"tap GUI_CopyWipeReward/btnClose", "", "tap GUI_BattleLevelPanel/btnClose", "tap GUI_BattlePanel/btnElite", "",
-			"tap GUI_Battle_Elite_0/turn1", "", "screen", "tap goEliteEnterCount/btnAddEliteTime", "", "tap GUI_Alert/btnOK", "", "", "screen" }).ToArray());
+			"tap GUI_PlayerLevelUp/btnClose", "tap GUI_OpenLimitFunctionPanel/Mask", "tap GUI_CopyWipeReward/btnClose", "", "tap GUI_BattleLevelPanel/btnClose",
+			"tap GUI_BattlePanel/btnElite", "", "tap GUI_Battle_Elite_0/turn1", "", "screen", "tap goEliteEnterCount/btnAddEliteTime", "", "tap GUI_Alert/btnOK", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_BattlePanel/labelTitle label=\"Chapter 2 River Road\"", screens[1]);
 		Assert.Contains("phalanxWipe/wipe0/txtCoin label=\"copy_colon100\"", screens[2]);
-		Assert.Contains("txtPlayerPhysicalStrength label=\"64/70\"", screens[2]);
+		Assert.Contains("GUI_PlayerLevelUp/txtPlayerLevel1 label=\"11\"", screens[2]);
+		Assert.Contains("txtPlayerPhysicalStrength label=\"[03e2fc]74[-]/71\"", screens[2]);
 		Assert.Contains("txtPlayerCoin label=\"312100\"", screens[2]);
 		Assert.Contains("txtEliteRemainTimes label=\"0/3\"", screens[3]);
 		Assert.Contains("txtEliteRemainTimes label=\"3/3\"", screens[4]);
