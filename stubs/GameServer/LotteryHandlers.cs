@@ -33,7 +33,8 @@ namespace GameServer
 		/// <summary>
 		/// A single gold draw (1) is free while free draws are left and its cooldown is over, a single
 		/// diamond draw (3) when its cooldown is over; a free draw starts the cooldown again. Other
-		/// draws cost the table's price. A hero the player has is given as soul stones of its star.
+		/// draws cost the table's price. A hero the player has is given as its own soul stones, as
+		/// many as the row of its birth star gives.
 		/// </summary>
 		BuyLotteryGoodsResult _DrawLottery(LotteryUp up)
 		{
@@ -80,16 +81,15 @@ namespace GameServer
 				if (entity != null && entity.type == (byte)ItemGoods.GoodsType.HERO)
 				{
 					Update_heroDown had = _account.heroes.Find(h => h.id == entity.subtype);
-					GoodsEntity stone = Array.Find(goods, g => g.type == (byte)ItemGoods.GoodsType.CHIPS && g.subtype == entity.subtype);
 					if (had == null)
 					{
 						_account.heroes.Add(new Update_heroDown { id = entity.subtype, level = 1, star = 1, grade = 1, skills = new int[] { 1, 1, 1, 1 }, equip_grades = new int[6], equip_exps = new int[6] });
 						newHeroes.Add(entity.subtype);
 					}
-					else if (stone != null)
+					else
 					{
-						HeroToStone row = Array.Find(stones, s => s.star_level == had.star);
-						_GoodsAdd(stone.id, row == null ? 0 : row.stone_num);
+						HeroToStone row = Array.Find(stones, s => s.star_level == _HeroTplInt(had.id, "baseStar"));
+						_GoodsAdd(_HeroTplInt(had.id, "soulStoneTplID"), row == null ? 0 : row.stone_num);
 					}
 				}
 				else
@@ -100,7 +100,6 @@ namespace GameServer
 			result.Item = drawn.ToArray();
 			if (newHeroes.Count > 0)
 			{
-				_Push(64013, new Get_heroDown { id = newHeroes.ToArray() });
 				_Push(64001, _account.heroes.FindAll(h => newHeroes.Contains(h.id)).ToArray());
 			}
 			_ShopPushGoods();

@@ -10,7 +10,8 @@ public class LotteryTest
 	/// <summary>
 	/// From the town: the lottery shows its cards with the free gold draw; the free draw gives its
 	/// goods without spending, drawing again from the result costs 10000 coins, and the single
-	/// diamond draw is free once.
+	/// diamond draw is free once; drawing it again for 280 diamonds brings the Priest, shown in one
+	/// new-hero panel.
 	/// </summary>
 	[Fact]
 	public void LotteryRunsFromTheTown()
@@ -19,7 +20,8 @@ public class LotteryTest
 			"tap Town/btnLottery", "", "", "screen",
 			"tap coin1/m_BuyBtn", "", "", "", "", "", "", "", "", "screen",
 			"tap GUI_LotteryGoods_Panel/m_btnAgain", "", "", "", "", "", "", "", "", "screen",
-			"tap GUI_LotteryGoods_Panel/m_btnEnter", "tap grid/diamond1", "", "", "tap diamond1/m_BuyBtn", "", "", "", "", "", "", "", "", "screen" }).ToArray());
+			"tap GUI_LotteryGoods_Panel/m_btnEnter", "tap grid/diamond1", "", "", "tap diamond1/m_BuyBtn", "", "", "", "", "", "", "", "", "screen",
+			"tap GUI_LotteryGoods_Panel/m_btnAgain", "", "", "", "", "", "", "", "", "tap GUI_GetNewHeroPanel/Mask", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("grid/coin1/m_labMoneyNum label=\"Free\"", screens[1]);
 		Assert.Contains("grid/coin1/m_labTime label=\"Free today: 5/5\"", screens[1]);
@@ -30,6 +32,9 @@ public class LotteryTest
 		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"302000\"", screens[3]);
 		Assert.Contains("goods0/m_labName label=\"Warrior Soul Stone\"", screens[4]);
 		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"500\"", screens[4]);
+		Assert.Contains("GUI_NewHeroAnimationPanel/txtHeroName label=\"Priest\"", screens[5]);
+		Assert.DoesNotContain("GUI_GetNewHeroPanel", screens[5]);
+		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"220\"", screens[5]);
 		Assert.DoesNotContain("Exception", output);
 	}
 
@@ -57,8 +62,9 @@ public class LotteryTest
 	}
 
 	/// <summary>
-	/// The ten diamond draw gives the owned Warrior (star 2) twice, each as 20 of its soul stones, and
-	/// reports the heroes held before the draw; the single diamond draw's third turn adds a new hero.
+	/// The ten diamond draw gives the owned Warrior twice, each as the 10 soul stones of his birth star
+	/// 1 (not of his star 2) that he counts, and reports the heroes held before the draw; the single
+	/// diamond draw's second turn adds a new hero.
 	/// </summary>
 	[Fact]
 	public void HeroesDrawnAreAddedOrTurnedToSoulStones()
@@ -71,10 +77,10 @@ public class LotteryTest
 			BuyLotteryGoodsResult ten = PackageConverter.PackageToObject<BuyLotteryGoodsResult>(p);
 			Assert.Equal(10, ten.Item.Length);
 			Assert.Equal(new[] { 10001, 10002, 10003, 10005 }, ten.hero.Select(h => h.heroId));
-			Assert.Equal(1 + 2 * 20, account.goods.Find(g => g.goodsId == 11001).goodsNum);
+			Assert.Equal(35 + 2 * 10, account.goods.Find(g => g.goodsId == 10001).goodsNum);
 			Assert.Equal(4, account.heroes.Count);
 
-			for (int i = 0; i < 3; i++) call.Ask(23002, new LotteryUp { goodsId = 3 });
+			for (int i = 0; i < 2; i++) call.Ask(23002, new LotteryUp { goodsId = 3 });
 			Assert.Contains(account.heroes, h => h.id == 10004);
 		}
 	}
