@@ -10,6 +10,8 @@ namespace GameServer
 {
 	public partial class Server
 	{
+		const int ERR_SELL = 1500001, ERR_ENCHANT = 1500002;
+
 		void _RegistBag()
 		{
 			_On<SellGoods, SellResult>(15522, _SellGoods);
@@ -19,13 +21,13 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Sells up to the count held at the goods' price; zero or a goods not held sells nothing.
+		/// Sells up to the count held at the goods' price; zero or a goods not held is refused.
 		/// </summary>
 		SellResult _SellGoods(SellGoods up)
 		{
 			int num = Math.Min(Math.Max((int)up.num, 0), _BagNum(up.goodsId));
 			GoodsEntity tpl = _account.GoodsTpl(up.goodsId);
-			if (num == 0 || tpl == null) return new SellResult();
+			if (num == 0 || tpl == null) return _Fail<SellResult>(ERR_SELL);
 			int money = num * tpl.sell_price;
 			_BagChange(up.goodsId, -num);
 			_BagMoney(money, 0);
@@ -69,30 +71,31 @@ namespace GameServer
 		/// <summary>
 		/// Type 1 spends the materials (their enchanting experience, up to what the equipment still
 		/// takes) and coin per experience; type 2 fills the equipment for diamonds per experience.
+		/// Nothing to enchant is refused with ERR_ENCHANT, too little coin or diamonds with ShopNoMoney.
 		/// </summary>
 		void _Enchant(EnchantingEquipUp up)
 		{
 			Update_heroDown hero = _account.heroes.Find(h => h.id == up.heroTplId);
-			if (hero == null || up.equipPos >= hero.equip_exps.Length) return;
+			if (hero == null || up.equipPos >= hero.equip_exps.Length) { _Fail(ERR_ENCHANT); return; }
 			EquipTplItem equip = _account.EquipTpl(_account.EquipGoodsId(hero.id, up.equipPos, hero.grade));
 			EnchantingTplItem tpl = equip == null ? null : _account.EnchantingTpl(equip.gradeColor);
-			if (tpl == null) return;
+			if (tpl == null) { _Fail(ERR_ENCHANT); return; }
 			int room = Math.Max(0, tpl.GetAllExp() - hero.equip_exps[up.equipPos]);
 			int gain = room;
 			if (up.type == 1)
 			{
 				EnchantingMaterial[] materials = up.materials ?? new EnchantingMaterial[0];
-				if (Array.Exists(materials, m => m.itemCount < 0 || _BagNum(m.itemId) < m.itemCount)) return;
+				if (Array.Exists(materials, m => m.itemCount < 0 || _BagNum(m.itemId) < m.itemCount)) { _Fail(ERR_ENCHANT); return; }
 				int exp = 0;
 				foreach (EnchantingMaterial m in materials) exp += m.itemCount * (_account.GoodsTpl(m.itemId)?.enchantingExp ?? 0);
 				gain = Math.Min(exp, room);
-				if (gain <= 0 || _account.player.playerCoin < gain * tpl.enchanting_cost) return;
+				if (gain <= 0 || _account.player.playerCoin < gain * tpl.enchanting_cost) { _Fail(gain <= 0 ? ERR_ENCHANT : ShopNoMoney); return; }
 				foreach (EnchantingMaterial m in materials) _BagChange(m.itemId, -m.itemCount);
 				_BagMoney(-gain * tpl.enchanting_cost, 0);
 			}
 			else
 			{
-				if (gain <= 0 || _account.player.playerDiamond < gain * tpl.diamond_cost) return;
+				if (gain <= 0 || _account.player.playerDiamond < gain * tpl.diamond_cost) { _Fail(gain <= 0 ? ERR_ENCHANT : ShopNoMoney); return; }
 				_BagMoney(0, -gain * tpl.diamond_cost);
 			}
 			hero.equip_exps[up.equipPos] += gain;

@@ -32,14 +32,14 @@ public class BagTest
 	}
 
 	/// <summary>
-	/// Selling zero sells nothing; asking for more than is held sells what is held.
+	/// Selling zero is refused and sells nothing; asking for more than is held sells what is held.
 	/// </summary>
 	[Fact]
 	public void SellingZeroOrTooManyGoods()
 	{
 		GameServer.Account account = GameServer.Account.Load(Path.Combine(System.AppContext.BaseDirectory, "seed.json"));
 		GameServer.Server server = new GameServer.Server(account);
-		Assert.Equal(0, Call<SellResult>(server, "_SellGoods", new SellGoods { goodsId = 101, num = 0 }).sellMoney);
+		Assert.Null(Call<SellResult>(server, "_SellGoods", new SellGoods { goodsId = 101, num = 0 }));
 		Assert.Equal(3, account.goods.Find(g => g.goodsId == 101).goodsNum);
 		Assert.Equal(60, Call<SellResult>(server, "_SellGoods", new SellGoods { goodsId = 101, num = 10 }).sellMoney);
 		Assert.Null(account.goods.Find(g => g.goodsId == 101));

@@ -7,7 +7,8 @@ public class EnchantingTest
 {
 	/// <summary>
 	/// The enchanting building: choosing the Mage and his sword, two enchanting stones and
-	/// enchanting lift the sword to level 1; the rule panel shows its text.
+	/// enchanting lift the sword to level 1; the rule panel shows its text. Three more stones and the
+	/// quick enchanting fill the sword to level 5; a quick enchanting more is refused with its error.
 	/// </summary>
 	[Fact]
 	public void EnchantAHerosEquipment()
@@ -16,13 +17,17 @@ public class EnchantingTest
 			"tap Town/btnEnchant", "", "", "tap GUI_EnchantingPanel/btnSelectHero", "", "", "tap phalanx/hero2", "",
 			"tap GUI_EnchantingPanel/equip0", "", "tap GUI_EnchantingPanel/txtBackPackDes", "",
 			"tap phalanx/material0", "tap phalanx/material0", "", "screen", "tap GUI_EnchantingPanel/btnEnchanting", "", "",
-			"tap GUI_EnchantingPanel/btnHelp", "", "screen" }).ToArray());
+			"tap GUI_EnchantingPanel/btnHelp", "", "screen", "tap GUI_EnchantingRulePanel/btnClose", "", "tap GUI_EnchantingPanel/txtBackPackDes", "",
+			"tap phalanx/material0", "tap phalanx/material0", "tap phalanx/material0", "", "tap GUI_EnchantingPanel/btnEnchanting", "", "",
+			"tap GUI_EnchantingPanel/btnQuickEnchant", "", "", "screen", "tap GUI_EnchantingPanel/btnQuickEnchant", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_EnchantingPanel/txtEquipName label=\"Steel Sword\"", screens[1]);
 		Assert.Contains("phalanx/material0/txtCount label=\"3\"", screens[1]);
 		Assert.Contains("GUI_EnchantingPanel/txtEquipLevel label=\"enchant_level1\"", screens[2]);
 		Assert.Contains("GUI_EnchantingPanel/equip0/stars/star0", screens[2]);
 		Assert.Contains("GUI_EnchantingRulePanel/txtRule label=\"enchanting_rule\"", screens[2]);
+		Assert.Contains("GUI_EnchantingPanel/txtEquipLevel label=\"enchant_level5\"", screens[3]);
+		Assert.Contains("GUI_Hint/content", screens[4]);
 	}
 
 	/// <summary>
