@@ -135,7 +135,7 @@ namespace GameServer
 			if (!_Spend(GUILD_CREATE_DIAMOND)) return null;
 			long id = 700001;
 			foreach (GuildRow g in _account.guilds) id = System.Math.Max(id, g.info.guild_id + 1);
-			GuildRow row = new GuildRow { info = new Get_guildDown { guild_id = id, guild_name = name, notice = string.Empty, agreeMode = 2, rank = _account.guilds.Count + 1, total_rank = _account.guilds.Count + 1, apply_joiner = new long[0] } };
+			GuildRow row = new GuildRow { info = new Get_guildDown { guild_id = id, guild_name = name, notice = string.Empty, agreeMode = 2, total_rank = _account.guilds.Count + 1, apply_joiner = new long[0] } };
 			_account.guilds.Add(row);
 			_GuildEnter(row, GUILD_OWNER);
 			return new Guild_createDown { guild_id = id };
@@ -183,18 +183,28 @@ namespace GameServer
 			if (g == null) { _Fail(ERR_GUILD); return null; }
 			List<Get_guild_memberDown> members = _GuildMembers(g);
 			g.info.member_count = members.Count;
-			g.info.power = 0;
-			foreach (Get_guild_memberDown m in members) g.info.power += m.player_power;
+			g.info.power = _GuildPower(g);
+			g.info.rank = 1 + _account.guilds.FindAll(o => _GuildPower(o) > g.info.power).Count;
 			g.info.apply_joiner = g.appliers.ConvertAll(a => a.player_id).ToArray();
 			return g.info;
 		}
 
+		int _GuildPower(GuildRow g)
+		{
+			int power = 0;
+			foreach (Get_guild_memberDown m in _GuildMembers(g)) power += m.player_power;
+			return power;
+		}
+
+		/// <summary>
+		/// The guilds ranked by power (the rank each guild's info carries), with their wins.
+		/// </summary>
 		Guild_rankDown[] _GuildRank()
 		{
 			List<GuildRow> list = new List<GuildRow>(_account.guilds);
 			list.ForEach(g => _GuildInfo(g.info.guild_id));
 			list.Sort((a, b) => b.info.power.CompareTo(a.info.power));
-			return list.ConvertAll(g => new Guild_rankDown { guildId = g.info.guild_id, rank_index = list.IndexOf(g) + 1, guild_name = g.info.guild_name, guild_level = 1, serverName = _account.servers.Count > 0 ? _account.servers[0].serverName : string.Empty }).ToArray();
+			return list.ConvertAll(g => new Guild_rankDown { guildId = g.info.guild_id, rank_index = g.info.rank, guild_name = g.info.guild_name, guild_level = g.info.win, serverName = _account.servers.Count > 0 ? _account.servers[0].serverName : string.Empty }).ToArray();
 		}
 
 		Guild_player_rankDown[] _GuildPlayerRank()

@@ -1,5 +1,5 @@
-// Stand-in for the game's server: the arena (info, opponents' heroes, challenge check, buying times,
-// clearing the cooldown, the fight and its result, fight records).
+// Stand-in for the game's server: the arena (info, the rank list, opponents' heroes, challenge check,
+// buying times, clearing the cooldown, the fight and its result, fight records).
 using System.Collections.Generic;
 using NetProtocol;
 
@@ -43,6 +43,17 @@ namespace GameServer
 				rank = p.rank, win_count = p.win_count, playerIcon = p.playerIcon, player_pet_list = _PvpPets(p.player_id)
 			}).ToArray();
 			return a;
+		}
+
+		/// <summary>
+		/// The ranked players with the account among them at its own rank.
+		/// </summary>
+		Pvp_rank_dataDown _PvpRankList()
+		{
+			List<Player_list> list = new List<Player_list>(_account.pvpRanks);
+			list.Add(new Player_list { nickname = _account.player.playerName, power = _GuildMyPower(), player_id = _account.currentPlayerId, player_level = _account.player.playerLevel,
+				rank = _account.pvpArena.pvp_rank, win_count = _account.pvpRecords.FindAll(r => r.record.win_or_lose == 1).Count, playerIcon = _account.player.playerIcon });
+			return new Pvp_rank_dataDown { rank_player_list = list.ToArray() };
 		}
 
 		Player_pet_list[] _PvpPets(long playerId)

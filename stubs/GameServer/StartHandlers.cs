@@ -12,7 +12,7 @@ namespace GameServer
 			_On<Daily_sign_tplDown>(17002, () => _account.signIn);
 			_On<AnouncementDown[]>(17003, () => _account.announcements.ToArray());
 			_On<Pvp_reward_tplDown>(17001, () => new Pvp_reward_tplDown { pvp_reward = _account.pvpRewards.ToArray() });
-			_On<Pvp_rank_dataDown>(21007, () => new Pvp_rank_dataDown { rank_player_list = _account.pvpRanks.ToArray() });
+			_On<Pvp_rank_dataDown>(21007, _PvpRankList);
 			_On<Get_msgUp, Get_msg_list>(28002, up => new Get_msg_list { chatTimes = _account.chatTimes, chatList = _account.chats.FindAll(m => m.type == up.type).ToArray() });
 			_On<GetSocialInfoDown>(29000, () => _account.social);
 			_On<GetFriendListDown>(29010, () => new GetFriendListDown { socialInfo = _account.friends.ToArray() });

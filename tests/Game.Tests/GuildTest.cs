@@ -5,16 +5,21 @@ using Xunit;
 public class GuildTest
 {
 	/// <summary>
-	/// The town's guild building opens the owner's guild with its members; the applier list takes
-	/// an applier in, and the guild fight panel shows the enemy guild's members.
+	/// The town's guild building opens the owner's guild with its members; the rank list ranks the
+	/// guilds by power with their wins, the own guild first in it and in its own row; the applier list
+	/// takes an applier in, and the guild fight panel shows the enemy guild's members.
 	/// </summary>
 	[Fact]
 	public void GuildOpensFromTheTown()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
-			"tap Town/btnGuild", "", "", "tap GUI_GuildMainView/appliersListBtn", "", "", "tap GUI_GuildMemberListPanel/content/member0/bg", "", "",
+			"tap Town/btnGuild", "", "", "tap GUI_GuildMainView/guildRankBtn", "", "", "screen", "tap GUI_GuildRankList/closeBtn", "",
+			"tap GUI_GuildMainView/appliersListBtn", "", "", "tap GUI_GuildMemberListPanel/content/member0/bg", "", "",
 			"screen", "tap GUI_GuildMemberInfo/agreeBtn", "", "", "tap GUI_GuildMemberListPanel/closeBtn", "", "", "tap GUI_GuildMainView/guildFightBtn", "", "", "screen" }).ToArray());
 		Assert.Contains("GUI_GuildMainView/guildName label=\"Dawn Blades\"", output);
+		Assert.Contains("GUI_GuildRankList/constent/rank0/guildName label=\"Dawn Blades\"", output);
+		Assert.Contains("GUI_GuildRankList/constent/rank1/winNums label=\"5\"", output);
+		Assert.Contains("GUI_GuildRankList/selfRank/top3RankSprite sprite=pvp_rank_1st", output);
 		Assert.Contains("GUI_GuildMemberInfo/name label=\"Kesh\"", output);
 		Assert.Contains("GUI_GuildMainView/members/member3/playerName label=\"Kesh\"", output);
 		Assert.Contains("GUI_GuildFightPanel/content/enemy0/playerName label=\"Selene\"", output);

@@ -54,7 +54,7 @@ public class PVPTest
 {
 	/// <summary>
 	/// The town's PVP building opens the arena with the account's rank, times and the players ranked
-	/// just above as opponents; the rank button lists every ranked player.
+	/// just above as opponents; the rank button lists every ranked player, the account at its rank.
 	/// </summary>
 	[Fact]
 	public void ArenaOpensFromTheTown()
@@ -64,7 +64,8 @@ public class PVPTest
 		Assert.Contains("GUI_PVPPanel/txtMyPVPRank label=\"120\"", output);
 		Assert.Contains("GUI_PVPPanel/txtPvPRemainTime label=\"5/5\"", output);
 		Assert.Contains("phalanx/player1/txtplayerName label=\"Rival Two\"", output);
-		Assert.Contains("GUI_PVPRankPanel/phalanx/rank3/txtNickName label=\"Rookie\"", output);
+		Assert.Contains("GUI_PVPRankPanel/phalanx/rank3/txtNickName label=\"Hero\"", output);
+		Assert.Contains("GUI_PVPRankPanel/phalanx/rank4/txtNickName label=\"Rookie\"", output);
 		Assert.DoesNotContain("Exception", output);
 	}
 
