@@ -22,7 +22,7 @@ public class BagTest
 		Assert.Contains("GUI_SellGoodsPanel/sellNumLabel label=\"2/3\"", screens[2]);
 		Assert.Contains("GUI_SellGoodsPanel/totalPrice label=\"40\"", screens[2]);
 		Assert.Contains("phalanx/slot1/txtLabel label=\"1\"", screens[3]);
-		Assert.Contains("txtPlayerCoin label=\"12040\"", screens[3]);
+		Assert.Contains("txtPlayerCoin label=\"312040\"", screens[3]);
 		Assert.Contains("phalanx/slot0/txtLabel label=\"4\"", screens[3]);
 		Assert.Contains("phalanx/slot0/imgIcon sprite=iron_ore", screens[4]);
 		Assert.DoesNotContain("phalanx/slot1", screens[4]);

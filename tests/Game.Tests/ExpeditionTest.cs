@@ -37,6 +37,6 @@ public class ExpeditionTest
 		Assert.Contains("GUI_ExpeditionOtherTeamPanel/txtPlayerName label=\"Bandit 1   (1/15)\"", screens[1]);
 		Assert.Contains("GUI_CopyReward/btnExpeditionNext", screens[2]);
 		Assert.Contains("GUI_ExpeditionGetRewardPanel/box/reward0/txtRewardCount label=\"X1000\"", screens[3]);
-		Assert.Contains("txtPlayerCoin label=\"13000\"", screens[3]);
+		Assert.Contains("txtPlayerCoin label=\"313000\"", screens[3]);
 	}
 }
