@@ -183,16 +183,16 @@ namespace GameServer
 			if (g == null) { _Fail(ERR_GUILD); return null; }
 			List<Get_guild_memberDown> members = _GuildMembers(g);
 			g.info.member_count = members.Count;
-			g.info.power = _GuildPower(g);
-			g.info.rank = 1 + _account.guilds.FindAll(o => _GuildPower(o) > g.info.power).Count;
+			g.info.power = _GuildPower(members);
+			g.info.rank = 1 + _account.guilds.FindAll(o => _GuildPower(_GuildMembers(o)) > g.info.power).Count;
 			g.info.apply_joiner = g.appliers.ConvertAll(a => a.player_id).ToArray();
 			return g.info;
 		}
 
-		int _GuildPower(GuildRow g)
+		int _GuildPower(List<Get_guild_memberDown> members)
 		{
 			int power = 0;
-			foreach (Get_guild_memberDown m in _GuildMembers(g)) power += m.player_power;
+			foreach (Get_guild_memberDown m in members) power += m.player_power;
 			return power;
 		}
 
