@@ -18,6 +18,8 @@ namespace GameServer
 		public long currentPlayerId;			// set by 10004
 		public List<ServerRow> servers = new List<ServerRow>();
 		public List<RoleRow> roles = new List<RoleRow>();
+		public long stateRole;					// the role whose own state the fields below hold
+		public RoleState newRole = new RoleState();	// a new role's state when first entered
 
 		// The player's state, in the messages' own types.
 		public PlayerData player = new PlayerData();
@@ -40,10 +42,31 @@ namespace GameServer
 		public List<Update_mailsDown> mails = new List<Update_mailsDown>();
 		public List<UpdateActivityDown> activities = new List<UpdateActivityDown>();
 
+		static readonly JsonSerializerOptions _options = new JsonSerializerOptions { IncludeFields = true, IgnoreReadOnlyProperties = true };
+
 		public static Account Load(string path)
 		{
-			JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
-			return JsonSerializer.Deserialize<Account>(File.ReadAllText(path), options);
+			return JsonSerializer.Deserialize<Account>(File.ReadAllText(path), _options);
+		}
+
+		/// <summary>
+		/// Makes the role's own state the account's: the state held so far goes back to its role,
+		/// and a role entered for the first time starts from a copy of newRole.
+		/// </summary>
+		public void EnterRole(long id)
+		{
+			if (id == stateRole) return;
+			RoleRow from = roles.Find(r => r.id == stateRole);
+			if (from != null) from.saved = new RoleState { player = player, strength = strength, heroes = heroes, team = team, goods = goods, copies = copies };
+			RoleRow to = roles.Find(r => r.id == id);
+			RoleState s = to.saved ?? JsonSerializer.Deserialize<RoleState>(JsonSerializer.Serialize(newRole, _options), _options);
+			player = s.player;
+			strength = s.strength;
+			heroes = s.heroes;
+			team = s.team;
+			goods = s.goods;
+			copies = s.copies;
+			stateRole = id;
 		}
 	}
 
@@ -62,5 +85,16 @@ namespace GameServer
 		public short sn;
 		public string name = string.Empty;
 		public List<int> tutorial = new List<int>();	// the steps passed; a new role has none
+		public RoleState saved;		// its own state while another role's is the account's
+	}
+
+	public class RoleState
+	{
+		public PlayerData player = new PlayerData();
+		public UpdatePhysicalStrength strength = new UpdatePhysicalStrength();
+		public List<Update_heroDown> heroes = new List<Update_heroDown>();
+		public int[] team = new int[0];
+		public List<GoodsArray> goods = new List<GoodsArray>();
+		public List<Get_copy_dataDown> copies = new List<Get_copy_dataDown>();
 	}
 }

@@ -67,6 +67,7 @@ namespace GameServer
 		EnterGameDown _EnterGame(EnterGameEntity up)
 		{
 			_account.currentPlayerId = up.playerId;
+			_account.EnterRole(up.playerId);
 			_PushPlayer();
 			return new EnterGameDown { curTimeZone = _account.timeZone };
 		}

@@ -34,7 +34,8 @@ namespace GameServer
 		/// A single gold draw (1) is free while free draws are left and its cooldown is over, a single
 		/// diamond draw (3) when its cooldown is over; a free draw starts the cooldown again. Other
 		/// draws cost the table's price. A hero the player has is given as its own soul stones, as
-		/// many as the row of its birth star gives.
+		/// many as the row of its birth star gives. The guide's draw gives the first guide hero
+		/// (data_player_init) the player doesn't have.
 		/// </summary>
 		BuyLotteryGoodsResult _DrawLottery(LotteryUp up)
 		{
@@ -72,10 +73,11 @@ namespace GameServer
 			HeroToStone[] stones = _Tpl<HeroToStone>("data_hero_to_stone");
 			List<lotteryItem> drawn = new List<lotteryItem>();
 			List<int> newHeroes = new List<int>();
+			GuideHeroIdTPlItem guide = up.isToturialLottery == 0 ? null : Array.Find(_Tpl<GuideHeroIdTPlItem>("data_player_init"), g => !_account.heroes.Exists(h => h.id == Array.Find(goods, e => e.id == g.id).subtype));
 			for (int i = 0; i < tpl.Lottery_GoodsNum; i++)
 			{
-				lotteryItem item = pool.items[pool.next];
-				pool.next = (pool.next + 1) % pool.items.Count;
+				lotteryItem item = guide != null ? new lotteryItem { goodid = guide.id, count = 1 } : pool.items[pool.next];
+				if (guide == null) pool.next = (pool.next + 1) % pool.items.Count;
 				drawn.Add(item);
 				GoodsEntity entity = Array.Find(goods, g => g.id == item.goodid);
 				if (entity != null && entity.type == (byte)ItemGoods.GoodsType.HERO)
