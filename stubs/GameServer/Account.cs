@@ -18,16 +18,18 @@ namespace GameServer
 		public long currentPlayerId;			// set by 10004
 		public List<ServerRow> servers = new List<ServerRow>();
 		public List<RoleRow> roles = new List<RoleRow>();
-		public long stateRole;					// the role whose own state the fields below hold
+		public long stateRole;					// the role whose own state _state holds
 		public RoleState newRole = new RoleState();	// a new role's state when first entered
 
-		// The player's state, in the messages' own types.
-		public PlayerData player = new PlayerData();
-		public UpdatePhysicalStrength strength = new UpdatePhysicalStrength();
-		public List<Update_heroDown> heroes = new List<Update_heroDown>();
-		public int[] team = new int[0];
-		public List<GoodsArray> goods = new List<GoodsArray>();
-		public List<Get_copy_dataDown> copies = new List<Get_copy_dataDown>();
+		// The player's state, in the messages' own types; the entered role's own part is held in
+		// _state, the other roles' in their RoleRow.
+		RoleState _state = new RoleState();
+		public PlayerData player { get { return _state.player; } set { _state.player = value; } }
+		public UpdatePhysicalStrength strength { get { return _state.strength; } set { _state.strength = value; } }
+		public List<Update_heroDown> heroes { get { return _state.heroes; } set { _state.heroes = value; } }
+		public int[] team { get { return _state.team; } set { _state.team = value; } }
+		public List<GoodsArray> goods { get { return _state.goods; } set { _state.goods = value; } }
+		public List<Get_copy_dataDown> copies { get { return _state.copies; } set { _state.copies = value; } }
 		public List<Get_copy_active_dataDown> activeCopies = new List<Get_copy_active_dataDown>();
 		public byte activeCopyDay;
 		public Daily_sign_tplDown signIn = new Daily_sign_tplDown();
@@ -57,15 +59,9 @@ namespace GameServer
 		{
 			if (id == stateRole) return;
 			RoleRow from = roles.Find(r => r.id == stateRole);
-			if (from != null) from.saved = new RoleState { player = player, strength = strength, heroes = heroes, team = team, goods = goods, copies = copies };
+			if (from != null) from.saved = _state;
 			RoleRow to = roles.Find(r => r.id == id);
-			RoleState s = to.saved ?? JsonSerializer.Deserialize<RoleState>(JsonSerializer.Serialize(newRole, _options), _options);
-			player = s.player;
-			strength = s.strength;
-			heroes = s.heroes;
-			team = s.team;
-			goods = s.goods;
-			copies = s.copies;
+			_state = to.saved ?? JsonSerializer.Deserialize<RoleState>(JsonSerializer.Serialize(newRole, _options), _options);
 			stateRole = id;
 		}
 	}
