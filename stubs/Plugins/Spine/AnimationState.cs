@@ -1,6 +1,6 @@
 // Stand-in for the Spine runtime's AnimationState: the clips playing on each track, advanced by
 // Update. A clip reaching its duration raises Complete; a looped clip starts over, a clip with a
-// queued one hands over to it, and any other stays on its last frame.
+// queued one hands over to it, and any other leaves its track on the update after its end.
 using System.Collections.Generic;
 
 namespace Spine
@@ -100,7 +100,11 @@ namespace Spine
 					Complete(this, i, 1);
 				}
 				TrackEntry next = current.next;
-				if (next == null) continue;
+				if (next == null)
+				{
+					if (!current.Loop && lastTime >= duration) _tracks[i] = null;
+					continue;
+				}
 				float startAt = next.Delay > 0f ? next.Delay : duration;
 				if (current.Time >= startAt)
 				{
