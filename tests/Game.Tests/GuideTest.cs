@@ -9,8 +9,8 @@ public class GuideTest
 	/// level 1) plays the learn fight from its recording, with a guide step at its start and at each
 	/// of its heroes' super skills; its end gives the first hero; in the town the guide goes step by
 	/// step through the tavern's free draw, which brings the second guide hero, the campaign's first
-	/// turn and the formation, whose two heroes it places. That fight is played by hand: the second
-	/// wave starts with full energy and the guide casts the first super skill; the reward's step
+	/// turn and the formation, whose two heroes it places. That fight is played by hand: its waves
+	/// start with full energy and the guide casts the first super skill; the reward's step
 	/// leads back to the town, the diamond draw brings the third hero, who joins the second turn's
 	/// team; after that fight the guide puts three pieces of equipment on the first hero and points
 	/// at the third turn. Skipping then covers the whole guide (33003), and it is gone: entering
@@ -38,14 +38,14 @@ public class GuideTest
 		for (int heroes = 2; heroes <= 3; heroes++)
 		{
 			// Each wave ends on the tip that leads to the next; the heroes' super skills are tapped
-			// as their energy fills. The first fight's second wave opens with the energy step.
+			// as their energy fills. The first fight opens with the energy step.
 			List<string> supers = new List<string> { "" };
 			for (int i = 0; i < heroes; i++) supers.Insert(i, "tap GUI_DotaUI/heroBar/phalanx/hero" + i);
 			for (int wave = 0; wave < 3; wave++)
 			{
+				if (wave == 0 && heroes == 2) taps.Add("tap GUI_Toturial/imgMask");
 				for (int i = 0; i < (wave < 2 ? 3 : 7); i++) taps.AddRange(supers);
 				if (wave < 2) taps.Add("tap GUI_DotaUI/goNextTip");
-				if (wave == 0 && heroes == 2) taps.Add("tap GUI_Toturial/imgMask");
 			}
 			taps.AddRange(new[] { "", "", "screen" });
 			for (int i = 0; i < (heroes == 2 ? 4 : 10); i++) taps.AddRange(ring);
