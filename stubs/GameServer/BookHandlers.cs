@@ -42,6 +42,7 @@ namespace GameServer
 					if (up.star > td.star) td.star = up.star;
 					if (_TurnType(up.turn_id) == 2) td.wipe_times_today++;
 					_PushTurn(td);
+					_CountWonTurn(up.turn_id);
 				}
 				_Push(13001, _account.player);
 			});
