@@ -20,7 +20,7 @@ public class GuideTest
 	public void NewRoleIsGuidedFromTheLearnFightThroughTheFirstTurns()
 	{
 		string[] enterServer2 = { "tap GUI_Entry/btnEnter", "type GUI_LoginPanel/txtAccount player1", "tap GUI_LoginPanel/btnOK",
-			"tap GUI_NoticePanel/btnClose", "", "tap GUI_Entry/select", "", "tap GUI_SelectServer/ph/server1", "", "", "tap GUI_Entry/btnEnter", "", "", "", "", "screen" };
+			"tap GUI_NoticePanel/btnClose", "", "tap GUI_Entry/select", "", "tap GUI_SelectServer/ph/server1", "", "", "tap GUI_NoticePanel/btnClose", "tap GUI_Entry/btnEnter", "", "", "", "", "screen" };
 		string[] newHero = { "tap GUI_GetNewHeroPanel/Mask", "", "", "tap GUI_NewHeroAnimationPanel/btnEnter", "", "" };
 		List<string> taps = new List<string>(enterServer2);
 		taps.Add("tap GUI_Toturial/txtContent");
