@@ -27,7 +27,8 @@ namespace GameServer
 				CopyTurnRow row = _account.copyTurns.Find(t => t.turn_id == up.turn_id);
 				if (up.turn_id != _account.fightingTurn) return;
 				_account.fightingTurn = 0;
-				// A lost fight costs lose_vit; a won one costs vit, gives the drops and keeps the best stars.
+				// A lost fight costs lose_vit; a won one costs vit, gives the drops, keeps the best stars and
+				// counts for the tasks.
 				if (up.star == 0)
 				{
 					_SpendStrength(row.lose_vit);
