@@ -208,6 +208,8 @@ public class HeroManager
 			star = info.star,
 			grade = info.grade
 		};
+		// A fight's own numbers (health, damage dealt) stay with the hero until the fight clears them.
+		if (hero.dynamicData != null) data.other = hero.dynamicData.other;
 		_CopyInto(info.skills, data.skillLvs);
 		_CopyInto(info.equip_grades, data.equipGrades);
 		_CopyInto(info.equip_exps, data.equipEnchs);

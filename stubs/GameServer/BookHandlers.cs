@@ -13,13 +13,14 @@ namespace GameServer
 			{
 				CopyTurnRow row = _account.copyTurns.Find(t => t.turn_id == up.turn_id);
 				_account.fightingTurn = up.turn_id;
-				// The drops the fight may show: coin, exp, the turn's item and the credit gain.
+				_account.fightingHeroes = up.heroes;
+				// The drops the fight may show: coin, exp, the turn's item and the heroes' experience.
 				return new[]
 				{
 					new Enter_copy_dataDown { type = 1, count = row.coin },
 					new Enter_copy_dataDown { type = 2, count = row.exp },
 					new Enter_copy_dataDown { type = 3, item_id = row.itemId, count = 1 },
-					new Enter_copy_dataDown { type = 12, count = 0 },
+					new Enter_copy_dataDown { type = 12, count = row.heroExp },
 				};
 			});
 			_On<Get_copy_rewardUp>(12903, up =>
@@ -27,8 +28,8 @@ namespace GameServer
 				CopyTurnRow row = _account.copyTurns.Find(t => t.turn_id == up.turn_id);
 				if (up.turn_id != _account.fightingTurn) return;
 				_account.fightingTurn = 0;
-				// A lost fight costs lose_vit; a won one costs vit, gives the drops, keeps the best stars and
-				// counts for the tasks.
+				// A lost fight costs lose_vit; a won one costs vit, gives the drops and the heroes' experience,
+				// keeps the best stars and counts for the tasks.
 				if (up.star == 0)
 				{
 					_SpendStrength(row.lose_vit);
@@ -38,6 +39,7 @@ namespace GameServer
 					_SpendStrength(row.vit);
 					_account.player.playerCoin += row.coin;
 					_AddExp(row.exp);
+					_AddHeroesExp(_account.fightingHeroes, row.heroExp);
 					_AddGoods(row.itemId, 1);
 					Turn_data td = _TurnData(up.turn_id);
 					if (up.star > td.star) td.star = up.star;

@@ -103,6 +103,24 @@ namespace GameServer
 			return level * 1000 + 20000;
 		}
 
+		/// <summary>
+		/// Gives each of these heroes experience as the client's reward panel counts it (HeroReward.UpdateExp):
+		/// no further than the experience of the level cap that the player's level sets (data_player's
+		/// hero_max_lv); their levels follow, up to the cap.
+		/// </summary>
+		void _AddHeroesExp(int[] heroIds, int exp)
+		{
+			int maxLevel = _Tpl("data_player")[_account.player.playerLevel - 1].GetProperty("hero_max_lv").GetInt32();
+			Update_heroDown[] heroes = _account.heroes.FindAll(h => heroIds.Contains(h.id)).ToArray();
+			foreach (Update_heroDown hero in heroes)
+			{
+				int[] levels = _HeroTpl(hero.id, "experienceLevel");
+				hero.exp += Math.Max(0, Math.Min(exp, levels[maxLevel - (maxLevel >= levels.Length ? 2 : 1)] - hero.exp));
+				hero.level = (short)Math.Max(hero.level, Math.Min(1 + levels.Count(e => hero.exp >= e), maxLevel));
+			}
+			if (heroes.Length > 0) _Push(64001, heroes);
+		}
+
 		void _PushHeroAndGoods(Update_heroDown hero)
 		{
 			_Push(64001, new[] { hero });

@@ -10,7 +10,7 @@ public class ActivityTest
 	/// The activity building lists today's activities: one closed today shows its open days, one
 	/// open shows its levels (27000). The top bar's special-activity button lists the new
 	/// activities (35001); a reached reward is claimed once (35003); one not reached has its claim
-	/// button disabled.
+	/// button disabled. An activity's dates read from its start to its end.
 	/// </summary>
 	[Fact]
 	public void ActivitiesShowAndRewardsAreClaimed()
@@ -18,7 +18,8 @@ public class ActivityTest
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "", "",
 			"tap Town/btnActivityBattle", "", "tap list/activity1/btnItem", "", "screen", "tap GUI_ActivityNoticePanel/Mask", "",
 			"tap list/activity0/btnItem", "", "", "screen", "tap GUI_ActivityDetailsPanel/Mask", "tap GUI_ActivityBattlePanel/btnClose", "",
-			"tap center/btnSpecialActivity", "", "", "screen", "tap reward0/claimBtn", "", "", "screen", "tap reward1/claimBtn", "", "", "screen" }).ToArray());
+			"tap center/btnSpecialActivity", "", "", "screen", "tap reward0/claimBtn", "", "", "screen", "tap reward1/claimBtn", "", "", "screen",
+			"tap menus/menu1", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_ActivityNoticePanel/txtLevelName label=\"Exp Trial\"", screens[1]);
 		Assert.Contains("GUI_ActivityDetailsPanel/txtTile label=\"Gold Trial\"", screens[2]);
@@ -31,6 +32,7 @@ public class ActivityTest
 		Assert.Contains("txtPlayerCoin label=\"317000\"", screens[4]);
 		Assert.Contains("> tap reward1/claimBtn\nthe button is disabled", screens[4]);
 		Assert.Contains("txtPlayerDiamond label=\"500\"", screens[5]);
+		Assert.Contains("details/activityDate label=\"1/1 - 30 days 0 h 0 min after opening\n", screens[6]);
 	}
 
 	/// <summary>
