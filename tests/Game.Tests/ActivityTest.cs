@@ -23,12 +23,12 @@ public class ActivityTest
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_ActivityNoticePanel/txtLevelName label=\"Exp Trial\"", screens[1]);
 		Assert.Contains("GUI_ActivityDetailsPanel/txtTile label=\"Gold Trial\"", screens[2]);
-		Assert.Contains("btnLevel2/txt label=\"activity_level_lock\"", screens[2]);
+		Assert.Contains("btnLevel2/txt label=\"Locked\"", screens[2]);
 		Assert.Contains("GUI_SpecialActivity/menus/menu1/activityNameLabel label=\"Diamond Feast\"", screens[3]);
 		Assert.Contains("details/activityProgressDesc label=\"Team level: 7\"", screens[3]);
 		Assert.Contains("reward0/claimBtn", screens[3]);
 		Assert.Contains("reward0/claimedFlag", screens[4]);
-		Assert.Contains("GUI_Hint/content label=\"new_activity_rewards_have_been_sent\"", screens[4]);
+		Assert.Contains("GUI_Hint/content label=\"The rewards have been sent.\"", screens[4]);
 		Assert.Contains("txtPlayerCoin label=\"317000\"", screens[4]);
 		Assert.Contains("> tap reward1/claimBtn\nthe button is disabled", screens[4]);
 		Assert.Contains("txtPlayerDiamond label=\"500\"", screens[5]);

@@ -21,7 +21,7 @@ public class BookTest
 			"tap GUI_Battle_Elite_0/turn1", "", "screen", "tap goEliteEnterCount/btnAddEliteTime", "", "tap GUI_Alert/btnOK", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_BattlePanel/labelTitle label=\"Chapter 2 River Road\"", screens[1]);
-		Assert.Contains("phalanxWipe/wipe0/txtCoin label=\"copy_colon100\"", screens[2]);
+		Assert.Contains("phalanxWipe/wipe0/txtCoin label=\"Coins: 100\"", screens[2]);
 		Assert.Contains("GUI_PlayerLevelUp/txtPlayerLevel1 label=\"11\"", screens[2]);
 		Assert.Contains("txtPlayerPhysicalStrength label=\"[03e2fc]74[-]/71\"", screens[2]);
 		Assert.Contains("txtPlayerCoin label=\"312100\"", screens[2]);
@@ -59,6 +59,6 @@ public class BookTest
 		new WipeCopyCmd().Execute(new PureMVC.Patterns.Notification("BOOK_WIPE_COPY", new object[] { new Config.BookTurn { turn = turn, type = DotaType.Normal }, 3, 1 }, null));
 		Alert alert = Scene.Instance.uiLayer2D.GetComponentInChildren<Alert>();
 		Assert.NotNull(alert);
-		Assert.Equal("copy_lack_of_physical_power_and_buy", alert.txtContent.text);
+		Assert.Equal(JZWLEngine.Managers.OTManager.Get("copy_lack_of_physical_power_and_buy"), alert.txtContent.text);
 	}
 }

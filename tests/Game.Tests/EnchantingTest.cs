@@ -21,10 +21,10 @@ public class EnchantingTest
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_EnchantingPanel/txtEquipName label=\"Steel Sword\"", screens[1]);
 		Assert.Contains("phalanx/material0/txtCount label=\"3\"", screens[1]);
-		Assert.Contains("GUI_EnchantingPanel/txtEquipLevel label=\"enchant_level1\"", screens[2]);
+		Assert.Contains("GUI_EnchantingPanel/txtEquipLevel label=\"Enchant Lv.1\"", screens[2]);
 		Assert.Contains("GUI_EnchantingPanel/equip0/stars/star0", screens[2]);
-		Assert.Contains("GUI_EnchantingRulePanel/txtRule label=\"enchanting_rule\"", screens[2]);
-		Assert.Contains("GUI_EnchantingPanel/txtEquipLevel label=\"enchant_level5\"", screens[3]);
+		Assert.Contains("GUI_EnchantingRulePanel/txtRule label=\"Enchanting raises an equipment's stats.\n", screens[2]);
+		Assert.Contains("GUI_EnchantingPanel/txtEquipLevel label=\"Enchant Lv.5\"", screens[3]);
 		Assert.Contains("GUI_Hint/content label=\"Nothing can be enchanted with that.\"", screens[4]);
 	}
 

@@ -20,10 +20,10 @@ public class EquipmentStrengthenTest
 		Assert.Contains("GUI_Forging_2/equipmentNameLable label=\"Iron Sword(0)\"", screens[1]);
 		Assert.Contains("materialItemsPhalanx/material0/needNumLabel label=\"[524646]3[-][524646]/2\"", screens[1]);
 		Assert.Contains("forgingChain/chain1", screens[2]);
-		Assert.Contains("GUI_Forging_1/forgingBtnLabel label=\"forging_return\"", screens[2]);
+		Assert.Contains("GUI_Forging_1/forgingBtnLabel label=\"Back\"", screens[2]);
 		Assert.DoesNotContain("forgingChain/chain1", screens[3]);
 		Assert.Contains("GUI_Forging_2/equipmentNameLable label=\"Iron Sword(1)\"", screens[3]);
-		Assert.Contains("GUI_Forging_2/forgingBtnLabel label=\"forging_equip\"", screens[3]);
+		Assert.Contains("GUI_Forging_2/forgingBtnLabel label=\"Equip\"", screens[3]);
 		Assert.DoesNotContain("GUI_Forging", screens[4]);
 	}
 }

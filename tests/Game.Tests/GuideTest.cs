@@ -94,7 +94,7 @@ public class GuideTest
 		Assert.Equal(3, screens[8].Split("TeamerPanel/GUI_MoveIcon/txtLevel").Length - 1);
 		Assert.Contains("GUI_Toturial/txtContent label=\"Won! Go on.\"", screens[9]);
 		Assert.Contains("GUI_Toturial/txtContent label=\"Close the hero.\"", screens[10]);
-		Assert.Equal(3, screens[10].Split("label=\"Hero_can_equip\"").Length - 1);
+		Assert.Equal(3, screens[10].Split("label=\"Can equip\"").Length - 1);
 		Assert.Contains("GUI_Toturial/txtContent label=\"Choose the third turn.\"", screens[11]);
 		Assert.Contains("GUI_Toturial/txtContent label=\"Won! Go on.\"", screens[12]);
 		Assert.Equal(3, screens[12].Split("txtExp label=\"EXP+120\"").Length - 1);

@@ -39,7 +39,7 @@ public class GuildTest
 			"tap GUI_TransferOwnerPanel/closeBtn", "tap GUI_GuildHallPanel/btnClose", "tap GUI_GuildMainView/quitGuildBtn", "tap GUI_Alert/btnOK", "", "",
 			"tap Town/btnGuild", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
-		Assert.Contains("GUI_Notify/txtContent label=\"guild_dispose_guild_fail\"", screens[1]);
+		Assert.Contains("GUI_Notify/txtContent label=\"The chairman can't leave while there are other members. Hand the guild over first.\"", screens[1]);
 		Assert.Contains("GUI_GuildHallPanel/chairman label=\"Mira\"", screens[2]);
 		Assert.DoesNotContain("GUI_GuildMainView", screens[3]);
 		Assert.Contains("GUI_GuildEnterPanel/content/guild2/guildMember label=\"2/25\"", screens[3]);

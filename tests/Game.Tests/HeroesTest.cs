@@ -24,7 +24,7 @@ public class HeroesTest
 		Assert.Contains("getPhalanx/hero0/name label=\"Priest\"", list);
 		Assert.Contains("getPhalanx/hero1/name label=\"[ffffff]Knight[-]\"", list);
 		Assert.Contains("GUI_NewHeroAnimationPanel/txtHeroName label=\"Priest\"", output);
-		Assert.Contains("GUI_Hint/content label=\"Hero_no_expence_potion\"", output);
+		Assert.Contains("GUI_Hint/content label=\"You have none of these potions.\"", output);
 		string[] screens = output.Split("> screen");
 		string last = screens[4];
 		Assert.Contains("item/txtHeroName label=\"[000000]Mage[-]+1\"", last);
@@ -48,7 +48,7 @@ public class HeroesTest
 			"tap btnAdvance", "", "", "screen", "tap btnAdvance", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("item/txtHeroName label=\"[000000]Mage[-]+2\"", screens[1]);
-		Assert.Contains("GUI_Hint/content label=\"Hero_advance_limit\"", screens[2]);
+		Assert.Contains("GUI_Hint/content label=\"Equip all six pieces to advance.\"", screens[2]);
 		Assert.DoesNotContain("Exception", output);
 	}
 

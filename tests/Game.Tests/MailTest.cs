@@ -20,16 +20,16 @@ public class MailTest
 		string[] screens = output.Split("> screen");
 		Assert.Contains("list/mail0/labelTitle label=\"Welcome gift\"", screens[1]);
 		Assert.Contains("list/mail0/labelDate label=\"2025/12/14\"", screens[1]);
-		Assert.Contains("GUI_Alert/txtContent label=\"sure_to_recevice_all_mail\"", screens[2]);
+		Assert.Contains("GUI_Alert/txtContent label=\"Collect all the mail's attachments?\"", screens[2]);
 		Assert.Contains("GUI_MailDetails/labelContent label=\"A gift for joining us.\"", screens[3]);
-		Assert.Contains("GUI_MailDetails/labelRead label=\"mail_panel_button_pick\"", screens[3]);
+		Assert.Contains("GUI_MailDetails/labelRead label=\"Collect\"", screens[3]);
 		Assert.Contains("GUI_AlertPanel/content/item0/txtCount label=\"2\"", screens[4]);
 		Assert.Contains("GUI_AlertPanel/content/item1/imgIcon sprite=goldicon", screens[4]);
 		Assert.Contains("txtPlayerCoin label=\"312500\"", screens[4]);
 		Assert.Contains("list/mail0/labelTitle label=\"Server news\"", screens[4]);
 		Assert.DoesNotContain("list/mail1", screens[4]);
 		Assert.Contains("GUI_Notify", screens[5]);
-		Assert.Contains("\"no_mail\"", screens[5]);
+		Assert.Contains("label=\"No mail.\"", screens[5]);
 	}
 
 	static void _Call(string method, params object[] args)
@@ -81,6 +81,6 @@ public class MailTest
 		MailManager.instance.mails.Clear();
 		Notify notify = Scene.Instance.uiLayer2D.GetComponentInChildren<Notify>();
 		Assert.NotNull(notify);
-		Assert.Equal("mails_full", notify.txtContent.text);
+		Assert.Equal(JZWLEngine.Managers.OTManager.Get("mails_full"), notify.txtContent.text);
 	}
 }

@@ -17,7 +17,7 @@ public class PlayerTest
 			"tap GUI_PlayerMotifyNamePanel/btnRand", "tap GUI_PlayerMotifyNamePanel/btnOk", "tap GUI_Alert/btnOK", "", "",
 			"tap GUI_PlayerPanel/btnMotifyName", "", "type GUI_PlayerMotifyNamePanel/inputName Zelda", "tap GUI_PlayerMotifyNamePanel/btnOk", "",
 			"tap GUI_PlayerMotifyNameChargePanel/btnOk", "", "", "tap GUI_PlayerPanel/btnMotifyPlayerIcon", "", "tap GUI_PlayerMotifyIconPanel/icon2", "", "", "screen" }).ToArray());
-		Assert.Contains("GUI_Hint/content label=\"please_input_name\"", output);
+		Assert.Contains("GUI_Hint/content label=\"Enter a name.\"", output);
 		Assert.Contains("GUI_PlayerPanel/txtPlayerName label=\"Zelda\"", output);
 		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"400\"", output);
 		Assert.Contains("GUI_PlayerPanel/playerIcon sprite=2", output);
@@ -34,7 +34,7 @@ public class PlayerTest
 			"tap btnAddPhyStrength", "", "tap GUI_ExchangePhyStrength/btnOK", "", "tap GUI_ExchangePhyStrength/btnOK", "",
 			"tap GUI_ExchangePhyStrength/btnOK", "", "tap GUI_ExchangePhyStrength/btnOK", "", "screen" }).ToArray());
 		Assert.Contains("GUI_TownUIBar/txtPlayerDiamond label=\"300\"", output);
-		Assert.Contains("GUI_Alert/txtContent label=\"diamond_vip_goto_buy_phy1\"", output);
+		Assert.Contains("GUI_Alert/txtContent label=\"No strength purchases left today. A higher VIP level buys more. Recharge now?\"", output);
 	}
 
 	/// <summary>

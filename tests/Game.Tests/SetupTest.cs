@@ -15,8 +15,8 @@ public class SetupTest
 			"tap GUI_SystemSetingPanel/m_btnClose", "", "tap GUI_PlayerPanel/btnSystemSeting", "",
 			"tap GUI_SystemSetingPanel/m_btnExchange", "", "type GUI_ExchangeCodeInputPanel/m_Input GIFT2026",
 			"tap GUI_ExchangeCodeInputPanel/m_btnEnter", "", "", "screen" }).ToArray());
-		Assert.Contains("GUI_SystemSetingPanel/m_labSound label=\"sound_close\"", output);
-		Assert.Contains("GUI_Hint/content label=\"setup_exchange_success\"", output);
+		Assert.Contains("GUI_SystemSetingPanel/m_labSound label=\"Sound off\"", output);
+		Assert.Contains("GUI_Hint/content label=\"Code accepted. Rewards received.\"", output);
 		Assert.Contains("GUI_TownUIBar/txtPlayerCoin label=\"320000\"", output);
 	}
 }

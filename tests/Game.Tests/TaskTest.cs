@@ -15,8 +15,8 @@ public class TaskTest
 			"tap GUI_TownUIBar/btnShowRightTownBar", "", "tap GUI_TopRightBar/btnTask", "", "screen",
 			"tap phalanx/task1/bg", "screen", "tap phalanx/task0/btnRead", "", "", "screen" }).ToArray());
 		Assert.Contains("phalanx/task0/achName label=\"Daily Battles\"", output);
-		Assert.Contains("GUI_Hint/content label=\"task_not_finish\"", output.Split("> screen")[2]);
-		Assert.Contains("GUI_AlertPanel/showingMessage label=\"finishDaily Battles\"", output);
+		Assert.Contains("GUI_Hint/content label=\"This task isn't finished yet.\"", output.Split("> screen")[2]);
+		Assert.Contains("GUI_AlertPanel/showingMessage label=\"Done: Daily Battles\"", output);
 		Assert.Contains("GUI_PlayerLevelUp/txtPlayerLevel1 label=\"11\"", output);
 		Assert.Contains("GUI_OpenLimitFunctionPanel/txtDes label=\"Friends are open.\"", output);
 		Assert.Contains("GUI_TownUIBar/txtPlayerLevel label=\"11\"", output);
