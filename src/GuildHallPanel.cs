@@ -196,7 +196,7 @@ public class GuildHallPanel : Panel
         if (editor.text.Length > 100)
         {
             GameObject ntObj = Pool.Get("GUI_Notify", Scene.Instance.uiLayer2D);
-            ntObj.GetComponent<Notify>().SetNotify(OTManager.Get("guild_notice_num_limit"));
+            ntObj.GetComponent<Notify>().SetNotify(OTManager.Get("guild_notice_num_limit", "100"));
             return;
         }
         GameObject obj = Pool.Get("GUI_Alert", Scene.Instance.uiLayer2D);

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the player's profile (renaming, free once then for diamonds,
 // and the icon), rewards, the player's experience with its level-ups, and physical strength (one point
-// back every 6 minutes up to the maximum, bought for diamonds).
+// back every 6 minutes up to the maximum, bought for diamonds) and the reminder flag.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -19,6 +19,7 @@ namespace GameServer
 			if (_account.strength.lastUpdateTime == 0) _account.strength.lastUpdateTime = _Now();
 			_On<Motify_Player_Info_Up, Motify_Player_Info_Down>(13102, _MotifyPlayerInfo);
 			_On<object>(13100, _BuyStrength);
+			_On<SetJpushFlagUp>(13105, _SetJpushFlag);
 		}
 
 		/// <summary>
@@ -63,6 +64,15 @@ namespace GameServer
 			p.playerPhysicalStrength = _account.strength.physicalStrength;
 			_PushLong(PlayerManager.DIAMOND, p.playerDiamond, PlayerManager.EXCHANGEPS, p.playerexchangePs, PlayerManager.PHYSICALSTRENGTH, p.playerPhysicalStrength);
 			_Push(64016, _account.strength);
+		}
+
+		/// <summary>
+		/// Keeps the player's reminder flag (a set bit is a reminder off) and pushes it back.
+		/// </summary>
+		void _SetJpushFlag(SetJpushFlagUp up)
+		{
+			_account.player.jpushFlag = up.flag;
+			_PushLong(PlayerManager.JPUSHFLAG, up.flag);
 		}
 
 		/// <summary>

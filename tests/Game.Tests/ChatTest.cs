@@ -32,23 +32,29 @@ public class ChatTest
 	}
 
 	/// <summary>
-	/// A fight shared in world chat (28003) opens with both sides; 'again' replays its recording,
-	/// whose kills end it long before the fight's time runs out, to the sharer's victory; leaving
-	/// the replay goes back to the chat and the shared fight.
+	/// A fight shared in world chat (28003) opens with both sides, close and 'again'; 'again' replays
+	/// its recording, whose kills end it long before the fight's time runs out, to the sharer's victory,
+	/// then the panel offers only the replay's end buttons, whose fight data opens; leaving the replay
+	/// goes back to the chat and the shared fight in its first mode.
 	/// </summary>
 	[Fact]
 	public void SharedFightIsReplayedFromTheChat()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "tap GUI_TownUIBar/btnChat", "", "", "",
-			"tap GUI_ChatPanel/move/news/item0", "", "", "screen", "tap GUI_ChatGuildPanel/again" }).Concat(Enumerable.Repeat("", 40))
-			.Concat(new[] { "screen", "tap GUI_ChatGuildPanel/btnExitReplay", "", "", "screen" }).ToArray());
+			"tap GUI_ChatPanel/move/news/item0", "", "", "screen", "tap GUI_ChatGuildPanel/goParent1/again" }).Concat(Enumerable.Repeat("", 40))
+			.Concat(new[] { "screen", "tap GUI_ChatGuildPanel/goParent2/btnFightDataRecord", "", "screen", "tap GUI_DotaDataUI/btnClose", "",
+				"tap GUI_ChatGuildPanel/goParent2/btnExitReplay", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_ChatGuildPanel/name2 label=\"Cato\"", screens[1]);
-		Assert.Contains("GUI_ChatGuildPanel/btnExitReplay", screens[2]);
+		Assert.Contains("GUI_ChatGuildPanel/goParent1/again", screens[1]);
+		Assert.DoesNotContain("GUI_ChatGuildPanel/goParent2", screens[1]);
+		Assert.Contains("GUI_ChatGuildPanel/goParent2/btnExitReplay", screens[2]);
+		Assert.DoesNotContain("GUI_ChatGuildPanel/goParent1", screens[2]);
 		Assert.Contains("GUI_ChatGuildPanel/winOrLose1 sprite=Victory", screens[2]);
-		Assert.Contains("GUI_ChatGuildPanel/goParent1", screens[3]);
-		Assert.DoesNotContain("GUI_ChatGuildPanel/goParent2", screens[3]);
-		Assert.DoesNotContain("GUI_DotaUI", screens[3]);
+		Assert.Contains("GUI_DotaDataUI/btnClose", screens[3]);
+		Assert.Contains("GUI_ChatGuildPanel/goParent1", screens[4]);
+		Assert.DoesNotContain("GUI_ChatGuildPanel/goParent2", screens[4]);
+		Assert.DoesNotContain("GUI_DotaUI", screens[4]);
 		Assert.DoesNotContain("Exception", output);
 	}
 

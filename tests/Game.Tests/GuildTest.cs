@@ -26,23 +26,30 @@ public class GuildTest
 	}
 
 	/// <summary>
-	/// The chairman can't leave while members remain; from the guild's hall he hands the guild to
-	/// Mira and then, a member, leaves it; the guild building next lists the guilds to join.
+	/// The chairman can't leave while members remain; in the guild's hall a notice typed and saved
+	/// shows in the hall and the guild's view, one past 100 letters is refused; from the hall he
+	/// hands the guild to Mira and then, a member, leaves it; the guild building next lists the guilds to join.
 	/// </summary>
 	[Fact]
 	public void ChairmanHandsTheGuildOverThenLeaves()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
 			"tap Town/btnGuild", "", "", "tap GUI_GuildMainView/quitGuildBtn", "", "screen", "tap GUI_Notify/btnOK",
-			"tap GUI_GuildMainView/guildHallBtn", "", "", "tap GUI_GuildHallPanel/changeChirm", "", "",
+			"tap GUI_GuildMainView/guildHallBtn", "", "", "tap GUI_GuildHallPanel/editBtn", "type GUI_GuildHallPanel/inputEditor Muster at nine.",
+			"tap GUI_GuildHallPanel/editorBtn", "", "screen", "tap GUI_Alert/btnOK", "", "", "screen", "type GUI_GuildHallPanel/inputEditor " + new string('a', 101),
+			"tap GUI_GuildHallPanel/editorBtn", "", "screen", "tap GUI_Notify/btnOK", "tap GUI_GuildHallPanel/changeChirm", "", "",
 			"tap GUI_TransferOwnerPanel/content/member0/transferBtn", "tap GUI_Alert/btnOK", "", "", "screen",
 			"tap GUI_TransferOwnerPanel/closeBtn", "tap GUI_GuildHallPanel/btnClose", "tap GUI_GuildMainView/quitGuildBtn", "tap GUI_Alert/btnOK", "", "",
 			"tap Town/btnGuild", "", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Contains("GUI_Notify/txtContent label=\"The chairman can't leave while there are other members. Hand the guild over first.\"", screens[1]);
-		Assert.Contains("GUI_GuildHallPanel/chairman label=\"Mira\"", screens[2]);
-		Assert.DoesNotContain("GUI_GuildMainView", screens[3]);
-		Assert.Contains("GUI_GuildEnterPanel/content/guild2/guildMember label=\"2/25\"", screens[3]);
+		Assert.Contains("GUI_Alert/txtContent label=\"Save the new notice?\"", screens[2]);
+		Assert.Contains("GUI_GuildHallPanel/inputEditor/editor label=\"Muster at nine.\"", screens[3]);
+		Assert.Contains("GUI_GuildMainView/editor label=\"Muster at nine.\"", screens[3]);
+		Assert.Contains("GUI_Notify/txtContent label=\"A notice has at most 100 characters.\"", screens[4]);
+		Assert.Contains("GUI_GuildHallPanel/chairman label=\"Mira\"", screens[5]);
+		Assert.DoesNotContain("GUI_GuildMainView", screens[6]);
+		Assert.Contains("GUI_GuildEnterPanel/content/guild2/guildMember label=\"2/25\"", screens[6]);
 	}
 
 	/// <summary>
