@@ -51,6 +51,7 @@ public class ActivityDetailsPanel : Panel
 	{
 		Debug.Log("_OnUpdateActivityChapter");
 		UpdateActivityDetailsPanel(_bookChapter);
+		UpdateActivityCdTime();
 	}
 
 	private void _OnMaskClick(GameObject go)
