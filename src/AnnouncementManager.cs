@@ -38,6 +38,7 @@ public class AnnouncementManager
 
     private void _DownToTpl()
     {
+        annouTpl.Clear();
 
         for (int i = 0; i < annouDown.Length; i++)
         {
@@ -51,7 +52,7 @@ public class AnnouncementManager
             temp.isOpen = annouDown[i].isOpen;
             temp.begintime = annouDown[i].begintime;
             temp.endtime = annouDown[i].endtime;
-            // Items are appended to annouTpl; the list is not cleared here.
+            // Items are appended to annouTpl; the list is cleared at the start of this method.
             annouTpl.Add(temp);
         }
 
