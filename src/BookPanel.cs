@@ -227,7 +227,8 @@ public class BookPanel : Panel
         Config.BookItem page = proxy.page;
         if (page != null)
         {
-            // Only the right half is rebuilt, and the previous right page is not recycled first.
+            // Only the right half is rebuilt; the previous right page is recycled first.
+            Pool.Recycle(_rightPage);
             _rightPage = BookBuilder.BuildPage(page, "_B", conRightPage);
         }
     }
@@ -237,6 +238,7 @@ public class BookPanel : Panel
         Config.BookItem page = proxy.page;
         if (page != null)
         {
+            Pool.Recycle(_rightPage);
             _rightPage = BookBuilder.BuildPage(page, "_B", conRightPage);
         }
     }
