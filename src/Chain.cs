@@ -57,7 +57,7 @@ public class Chain : ChainBase {
                 {
                     transform.position = _targets[_index].FXPosition;
                 }
-                line.SetPosition(1, _targets[i].FXPosition - _targets[_index].FXPosition);
+                line.SetPosition(1, _targets[i].FXPosition - transform.position);
                 _index = i;
             }
         }
