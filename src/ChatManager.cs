@@ -93,21 +93,21 @@ public class ChatManager
         {
             if (down != null)
             {
-                // Sorted newest first, then each is inserted at the front, so the oldest of the
+                // Sorted oldest first, then each is inserted at the front, so the newest of the
                 // batch ends up on top.
                 Array.Sort(down, (d1, d2) =>
                 {
                     if (d1.time < d2.time)
-                        return 1;
-                    else if (d1.time > d2.time) return -1;
+                        return -1;
+                    else if (d1.time > d2.time) return 1;
                     else return 0;
                 });
 
                 for (int i = 0; i < down.Length; i ++ )
                 {
-                    // The channel is taken from down[0] for the whole batch, so mixed batches go
-                    // into one list.
-                    if (down[0].type == ChatManager.GUILD_CHAT)
+                    // The channel is taken from each entry's own type, so mixed batches go
+                    // into their own lists.
+                    if (down[i].type == ChatManager.GUILD_CHAT)
                     {
                         if (_newsGuild.Count >= ChatManager.MAX_CHAT_COUNT)
                         {
