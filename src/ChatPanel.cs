@@ -163,12 +163,12 @@ public class ChatPanel : Panel
         }
 
         // The cooldown lives on the proxy, so reopening the panel keeps it running. For example, 3
-        // seconds after sending, ResetSpeak(7) waits the remaining 7 seconds.
+        // seconds after sending, ResetSpeak(3) waits the remaining 7 seconds.
         int tmpSpeakInterval = (int)TimeManager.instance.GetTimeInterval(proxy.iLastSpeakTime);
 
         if (tmpSpeakInterval < SPEAK_SPACING)
         {
-            ResetSpeak(SPEAK_SPACING - (int)tmpSpeakInterval);
+            ResetSpeak(tmpSpeakInterval);
         }
         else
         {
@@ -293,7 +293,7 @@ public class ChatPanel : Panel
     private void ResetSpeak(int spacingTime = 0)
     {
         bCanSpeak = false;
-        proxy.iLastSpeakTime = (int)TimeManager.instance.GetTimeInterval(0);
+        proxy.iLastSpeakTime = (int)TimeManager.instance.GetTimeInterval(0) - spacingTime;
         iCooldownTime = spacingTime;
         StopCoroutine("SpeakSpacing");
         StartCoroutine("SpeakSpacing");
@@ -435,6 +435,7 @@ public class ChatPanel : Panel
             EnableTouch();
         }
         EventManager.instance.RemoveEventListener<System.Action>(GuildManager.instance, GuildManager.GUILD_BE_REMOVED, _OnBeRemoved);
+        ProtocolManager.instance.RemoveProtocolListent<PtAction<GuildFightStatusDown>>(30042,_OnGuildFightInfo);
         Pool.GetComponent<UIEventListener>(send).onClick -= _OnClickSend;
         Pool.GetComponent<UIEventListener>(world).onClick -= _OnClickWorld;
         Pool.GetComponent<UIEventListener>(guild).onClick -= _OnClickGuild;
