@@ -38,7 +38,7 @@ public class CoinExchangePanel : Panel {
         }
     }
     /// <summary>
-    /// UPDATE_PLAYER is added here but not removed in _Dispose.
+    /// UPDATE_PLAYER is added here and removed in _Dispose.
     /// </summary>
     protected override void _Init() {
         Pool.GetComponent<UIEventListener>(btnCancel).onClick += _OnClickBtnCancel;
@@ -118,6 +118,7 @@ public class CoinExchangePanel : Panel {
 
         Pool.GetComponent<UIEventListener>(btnCancel).onClick -= _OnClickBtnCancel;
         Pool.GetComponent<UIEventListener>(btnOK).onClick -= _OnClickBtnOK;
+        EventManager.RemoveListener<System.Action>(PlayerManager.instance, PlayerManager.UPDATE_PLAYER, _OnPlayerInfoUpdate);
         base._Dispose();
     }
 
@@ -131,13 +132,14 @@ public class CoinExchangePanel : Panel {
         }
 
         // The count of exchanges made today is the table index of the next price, for example
-        // after 2 exchanges row 2 sets the cost.
+        // after 2 exchanges row 2 sets the cost; past the table's end the last row is shown.
         int curTimes = Mathf.Max(0, (int)PlayerManager.me.playerexchangeCoin);
         // The limit is the index of the first row needing a higher VIP than the player's, for
         // example rows with vip 0,0,1,2 at VIP 1 give 3. If no row needs a higher VIP, FindIndex
-        // returns -1.
+        // returns -1 and the whole table is available.
         maxCount = System.Array.FindIndex(TPLManager.instance.coinExchangeItems, it => it.vip > PlayerManager.me.playerVipLevel);
-        item = TPLManager.instance.coinExchangeItems[curTimes];
+        if (maxCount < 0) maxCount = TPLManager.instance.coinExchangeItems.Length;
+        item = TPLManager.instance.coinExchangeItems[Mathf.Min(curTimes, TPLManager.instance.coinExchangeItems.Length - 1)];
         txtDiamond.text = item.diamond.ToString();
         txtCoin.text = (item.coin).ToString();
         txtContent.text = string.Format(OTManager.Get("buy_times", new string[2] { PlayerManager.me.playerexchangeCoin.ToString(), maxCount.ToString() }));
