@@ -79,6 +79,15 @@ public class OnFire : DurationEffect
         {
             if (o != this)
             {
+                // Put back the colour the older effect saved, so its later OnDestroy leaves the skeleton alone.
+                if (o.color != Color.white)
+                {
+                    mAnimation.skeleton.R = o._color.r;
+                    mAnimation.skeleton.G = o._color.g;
+                    mAnimation.skeleton.B = o._color.b;
+                    mAnimation.skeleton.A = o._color.a;
+                    o.color = Color.white;
+                }
                 Destroy(o);
             }
         }
