@@ -142,6 +142,7 @@ public class ForgingPanel : Panel
 		
 		// Forged state: the button closes the panel, and stars show the enchanting level only when
 		// enchant exp is above 0.
+		stars.gameObject.SetActive(false);
 		if(_currentHeroGrade == _equipmentHeroGrade && _ifNeedTransferLabel){
 			_hasForged = true;
 			if (equipDataClicked.dynamicData.enchantExp > 0) {
