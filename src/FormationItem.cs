@@ -73,9 +73,10 @@ public class FormationItem : MonoBehaviour
                 imgHP.fillAmount = 1;
                 imgMP.fillAmount = 0;
             }
-            else if (HeroManager.instance.usedHeroData[data.tplID].heroHp <= 0)
+            else if (HeroManager.instance.usedHeroData[data.tplID].heroHp <= 0
+                     && HeroManager.instance.usedHeroData[data.tplID].heroHp != -1)
             {
-                // A hero at zero HP or below loses its collider, so its tile cannot be clicked.
+                // A hero at zero HP or below, other than -1, loses its collider, so its tile cannot be clicked.
                 gameObject.GetComponent<BoxCollider>().enabled = false;
                 barState.SetActive(false);
                 txtDead.enabled = true;
@@ -128,7 +129,8 @@ public class FormationItem : MonoBehaviour
 
             if(proxy.type == (byte)FormationModule.Type.Expedition 
                && HeroManager.instance.usedHeroData.ContainsKey(data.tplID) 
-               && HeroManager.instance.usedHeroData[data.tplID].heroHp <= 0)
+               && HeroManager.instance.usedHeroData[data.tplID].heroHp <= 0
+               && HeroManager.instance.usedHeroData[data.tplID].heroHp != -1)
             {
                 photo.imgFrame.color = darkColor;
                 photo.imgPhoto.color = darkColor;
