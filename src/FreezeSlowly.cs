@@ -78,16 +78,16 @@ public class FreezeSlowly : HitEffect
     /// <returns></returns>
     private IEnumerator _ToFreeze(Hero target)
 	{
-        // Effects are placed on the caster, not the target, and persist with lifeTime -1 until
+        // Effects are placed on the target, and persist with lifeTime -1 until
         // destroyed below.
-        HeroPropertyEffect atkSpdEffect = mHero.AddEffect<HeroPropertyEffect>();
+        HeroPropertyEffect atkSpdEffect = target.AddEffect<HeroPropertyEffect>();
         atkSpdEffect.lifeTime = -1;
         atkSpdEffect.property = HeroProperty.AttackSpeedRate;
         //添加攻速差值效果
         atkSpdEffect.value = 10000;
         atkSpdEffect.isDestroyWhenHeroDie = true;
 
-        HeroPropertyEffect moveSpdEffect = mHero.AddEffect<HeroPropertyEffect>();
+        HeroPropertyEffect moveSpdEffect = target.AddEffect<HeroPropertyEffect>();
         moveSpdEffect.lifeTime = -1;
         moveSpdEffect.property = HeroProperty.MoveSpeedRate;
         //添加移速差值效果
@@ -98,7 +98,7 @@ public class FreezeSlowly : HitEffect
 		Vector3 hsv = new Vector3(target.mAnimation.H, target.mAnimation.S, target.mAnimation.V);
         float time = 0;
 		int value = 0;
-        // Stops early if the target dies, leaving the effects to end with the caster's death flag.
+        // Stops early if the target dies.
         while (time < _slowTime && target.state != Hero.State.Dead)
         {
             time += Time.deltaTime;
@@ -119,12 +119,12 @@ public class FreezeSlowly : HitEffect
             }
         }
 
-        // Cleanup and the real freeze happen only on a living target.
+        Destroy(atkSpdEffect);//不判断容易使效果叠加，然后不在序列里操作进程停止后无法删除效果
+        Destroy(moveSpdEffect);
+        Pool.Recycle(go);
+        // The real freeze happens only on a living target.
         if (target.state != Hero.State.Dead)
         {
-            Destroy(atkSpdEffect);//不判断容易使效果叠加，然后不在序列里操作进程停止后无法删除效果
-            Destroy(moveSpdEffect);
-            Pool.Recycle(go);
             _Frozen(target);
         }
 
