@@ -61,7 +61,8 @@ public class Frozen : StateEffect
 
     new protected void OnDestroy()
     {
-        if (HSV != Vector3.zero)
+        var sameEffect = new List<Frozen>(GetComponents<Frozen>());
+        if (HSV != Vector3.zero && !sameEffect.Exists(s => s != this))
         {
            mHero.mAnimation.H = 0f;
            mHero.mAnimation.S = 0f;
@@ -69,14 +70,14 @@ public class Frozen : StateEffect
         }
         // Set before the state reset so this component's Change no longer forces Disabled.
         isActive = false;
-        var sameEffect = new List<Frozen>(GetComponents<Frozen>());
         // Overlapping freezes keep the hero Disabled until the last one ends. A dead hero is never
         // revived to Ready.
         if (!sameEffect.Exists(s => s != this) && mHero.state != Hero.State.Dead)
         {
             mHero.state = Hero.State.Ready;
         }
-        mHero.mAnimation.timeScale = mHero.attackTimeScale;
+        if (!sameEffect.Exists(s => s != this))
+            mHero.mAnimation.timeScale = mHero.attackTimeScale;
         if (mHero.dynamicData.tplID != 10025) JZLog.Log("------2---->");
         base.OnDestroy();
     }
