@@ -32,6 +32,13 @@ public class GUIBookAcitivityTurnB : MonoBehaviour
 
     void Start()
     {
+        Pool.GetComponent<UIEventListener>(btnFight).onClick -= _OnClickFight;
+        Pool.GetComponent<UIEventListener>(btnFight).onClick += _OnClickFight;
+    }
+
+    void OnEnable()
+    {
+        Pool.GetComponent<UIEventListener>(btnFight).onClick -= _OnClickFight;
         Pool.GetComponent<UIEventListener>(btnFight).onClick += _OnClickFight;
     }
 
@@ -152,6 +159,7 @@ public class GUIBookAcitivityTurnB : MonoBehaviour
                     // only while the page is active.
                     if (gameObject.activeSelf && transform.root.gameObject.activeSelf)
                     {
+                        txtTime.gameObject.SetActive(true);
                         StartCoroutine("TimeCount");
                     }
                 }
@@ -187,8 +195,8 @@ public class GUIBookAcitivityTurnB : MonoBehaviour
                 yield break;
             }
 
-            // Counts down once per second on the shared data. At -1 the label is hidden and stays
-            // hidden for later turns.
+            // Counts down once per second on the shared data. At -1 the label is hidden until
+            // another countdown starts.
             if (down.remain_time >= 0)
             {
                 txtTime.text = TimeManager.instance.ChangeTime(down.remain_time);
