@@ -45,11 +45,21 @@ public class GUIBookActivityChapter : MonoBehaviour
         }
     }
 
+    void OnDisable()
+    {
+        for (int i = 0; i < btnLevelList.Count; i++)
+        {
+            Pool.GetComponent<UIEventListener>(btnLevelList[i].btnActivity).onClick -= _OnClickBtnLevel;
+        }
+    }
+
     private void _OnClickBtnLevel(GameObject go)
     {
         // Finds the chapter by matching the tapped button's GameObject against the slot list. Slot
         // i shows _chapters[i].
         int index = btnLevelList.FindIndex(item => item.btnActivity.gameObject == go);
+        if (index >= _chapters.Count)
+            return;
 
         List<Week> openDayweek = _chapters[index].chapter.openDay;
 
