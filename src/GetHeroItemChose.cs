@@ -328,8 +328,9 @@ public class GetHeroItemChose : MonoBehaviour
         _showExp = (int)_exp;
         _showMaxExp = (int)_maxExp;
 
-        // The handler is added on every Init, so calling Init again on the same card adds it once
-        // more.
+        // The handler is removed before it is added, so calling Init again on the same card keeps
+        // it subscribed once.
+        player.LevelUpEvent -= new ProgressAnimationPlayer.LevelUpHandler(_LevelUpHandle);
         player.LevelUpEvent += new ProgressAnimationPlayer.LevelUpHandler(_LevelUpHandle);
 
         _ShowExp();
