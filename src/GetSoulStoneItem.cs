@@ -121,7 +121,7 @@ public class GetSoulStoneItem : MonoBehaviour
 			// Elite stages sit after all normal ones in turns, so subtracting the normal count
 			// gives the elite position; e.g. 10 normal, index 10 is the first elite and is always
 			// open.
-			int normalchapterCount = BookManager.instance.all_chapters.Find(item => item.type == DotaType.Normal).chapters.Count;
+			int normalchapterCount = BookManager.instance.turns.FindAll(item => item.type == DotaType.Normal).Count;
 			//打过普通
 			if ((index - normalchapterCount) > 0) {
 				return IsTurnPassed(BookManager.instance.turns[index-1]);
