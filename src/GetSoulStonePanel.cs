@@ -57,9 +57,9 @@ public class GetSoulStonePanel : Panel {
 			_heroData = HeroManager.instance.GetAllHeroByPetid(HeroMediator.currentHeroTplID);
 		}
 		txtHeroName.text = _heroData.name;
-		// needSoulStone is indexed by star: star-1 here, star for the shown target, so both read
-		// different entries once star is set.
-		int needed = _heroData.dynamicData == null ? _heroData.birthSoulStone : _heroData.needSoulStone[_heroData.dynamicData.star - 1];
+		// needSoulStone is indexed by star: the colour reads the same entry as the shown target
+		// while star is below 5.
+		int needed = _heroData.dynamicData == null ? _heroData.birthSoulStone : _heroData.needSoulStone[_heroData.dynamicData.star < 5 ? _heroData.dynamicData.star : _heroData.dynamicData.star - 1];
         int getted = ItemManager.instance.GetGoodsNum(_heroData.soulStoneTplID);
         // NGUI colour tags: red when fewer stones are owned than needed, green otherwise.
         string s = needed > getted ? "[FF0000]" : "[72ff00]";
