@@ -194,9 +194,9 @@ public class GuideMediator : Mediator
     /// <param name="step">大于0则从给定的步骤开始</param>
     private void _ShowToturial(ToturialType type, int step = 0)
     {
-        if (_IsToturialPassed(type) && _toturial != null && !_canRepeatToturials.Contains(type))
+        if (_IsToturialPassed(type) && !_canRepeatToturials.Contains(type))
         {
-            _toturial.gameObject.SetActive(false);
+            if (_toturial != null) _toturial.gameObject.SetActive(false);
             return;
         }
 
