@@ -140,8 +140,12 @@ public class GuildManager{
     private void _OnUpdatePlayerGuild(int errCode, NetProtocol.Update_player_guildDown down) {
         if (errCode == 0)
         {
-            // Writes into the existing object, so this fails if no 30000 message has set it or if
-            // a quit or removal cleared it.
+            // Writes into the existing object, creating it first if no 30000 message has set it or
+            // if a quit or removal cleared it.
+            if (_oneselfData == null)
+            {
+                _oneselfData = new NetProtocol.Guild_oneself_infoDown();
+            }
             _oneselfData.guildId = down.guild_id;
             _oneselfData.office = down.office;
             _oneselfData.point = down.point;
@@ -167,7 +171,10 @@ public class GuildManager{
         if (errCode == 0)
         {
             // Needs guildData from 30010. After a quit or removal it is null.
-            guildData.power = down.power;
+            if (guildData != null)
+            {
+                guildData.power = down.power;
+            }
             EventManager.instance.DispatchEvent(instance, GUILD_UPDATE_POWER);
         }
         
