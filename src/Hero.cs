@@ -652,7 +652,7 @@ public abstract class Hero : MonoBehaviour {
 	}
 
 	private void AudioChange () {
-		audio.mute = Audio.musicActive;
+		audio.mute = !Audio.musicActive;
 	}
 	protected void Start () {
 		// Without baseData nothing is initialised, and no event subscriptions are made.
