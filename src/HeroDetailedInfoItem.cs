@@ -105,6 +105,7 @@ public class HeroDetailedInfoItem : MonoBehaviour
     void OnDestroy()
     {
         ProtocolManager.RemoveListener(15536, _OnEquipComplete);
+        ForgingPanelReal.StopFxEvent -= StopFx;
         btnEquitMent.ForEach(item => Pool.GetComponent<UIEventListener>(item).onClick -= _OnEquitMentClick);
         Pool.GetComponent<UIEventListener>(btnExperienceUp).onClick -= _OnExperienceUpClick;
         Pool.GetComponent<UIEventListener>(btnAdvance).onClick -= _OnAdvanceClick;
@@ -239,7 +240,8 @@ public class HeroDetailedInfoItem : MonoBehaviour
     {
         _equipFX = Pool.Get("EquipFX", btnEquitMent[index].transform);
 
-        // The handler is added again on every equip flash and is never removed here.
+        // The handler is removed before being added, so it is registered at most once; OnDestroy removes it.
+        ForgingPanelReal.StopFxEvent -= StopFx;
         ForgingPanelReal.StopFxEvent += StopFx;
 
         yield return new WaitForSeconds(1f);
