@@ -27,9 +27,18 @@ public class HttpHelper{
         // An empty WebProxy replaces the default system proxy, so the request goes direct.
         _wReq.Proxy = new WebProxy();
         _wResp = _wReq.GetResponse();
-        _sr = new StreamReader(_wResp.GetResponseStream());
-        var ret = _sr.ReadToEnd();
-        return ret;
+        _sr = null;
+        try
+        {
+            _sr = new StreamReader(_wResp.GetResponseStream());
+            var ret = _sr.ReadToEnd();
+            return ret;
+        }
+        finally
+        {
+            if (_sr != null) _sr.Close();
+            _wResp.Close();
+        }
     }
 
     /// <summary>
