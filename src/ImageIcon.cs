@@ -20,7 +20,8 @@ public class ImageIcon : MonoBehaviour
 		{
             // The part icon is hidden first so a reused pooled tile does not keep the icon of its
             // previous item.
-            imgPart.gameObject.SetActive(false);
+            if(imgPart != null)
+                imgPart.gameObject.SetActive(false);
 			if(!string.IsNullOrEmpty(itemInfo.part))
 			{
                 UIUtil.SetChipSprite(imgIcon,imgGrade,itemInfo.icon,itemInfo.quality);
