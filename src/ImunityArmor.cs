@@ -41,7 +41,13 @@ public class ImunityArmor : HeroEffect
 	}
     IEnumerator Wake()
     {
-        yield return StartCoroutine(WaitForSuperAction.Do(lifeTime));
+        float waited = 0;
+        while (waited < _waker.lifeTime)
+        {
+            float step = _waker.lifeTime - waited;
+            yield return StartCoroutine(WaitForSuperAction.Do(step));
+            waited += step;
+        }
         // The armor is kept if the hero is dead when the time runs out.
         if (mHero.state != Hero.State.Dead)
         {
