@@ -20,10 +20,14 @@ public class InPetrifaction : StateEffect
         base.Start();
 
         var sameEffect = new List<InPetrifaction>(GetComponents<InPetrifaction>());
+        bool inherited = false;
         foreach (var item in sameEffect)
         {
             if (item != this && item.actor == actor)
             {
+                _hsv = item._hsv;
+                item._hsv = HSV;
+                inherited = true;
                 Destroy(item);
             }
         }
@@ -35,7 +39,8 @@ public class InPetrifaction : StateEffect
         if (mHero.mAction != null)
             mHero.mAction.forceQuit = true;
         // Captured before tinting so OnDestroy can put back the exact previous colour values.
-        _hsv = new Vector3(mHero.mAnimation.H,mHero.mAnimation.S,mHero.mAnimation.V);
+        if (!inherited)
+            _hsv = new Vector3(mHero.mAnimation.H,mHero.mAnimation.S,mHero.mAnimation.V);
         mHero.mAnimation.H = HSV.x;
         mHero.mAnimation.S = HSV.y;
         mHero.mAnimation.V = HSV.z;
@@ -52,7 +57,8 @@ public class InPetrifaction : StateEffect
         {
             mHero.state = Hero.State.Ready;
         }
-        mHero.mAnimation.timeScale = mHero.attackTimeScale;
+        if (!sameEffect.Exists(s => s != this))
+            mHero.mAnimation.timeScale = mHero.attackTimeScale;
         base.OnDestroy();
     }
 
