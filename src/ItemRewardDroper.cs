@@ -89,7 +89,7 @@ public class ItemRewardDroper : MonoBehaviour
 				isReturn = true;
 				v.x = AspectUtility.screenWidth - DEFALT_WIDTH - v.x;
 			}
-			v.y = a * Mathf.Pow(time, 2);
+			v.y = homePos.y + a * Mathf.Pow(time, 2);
 			transform.localPosition = v;
 		}
 
