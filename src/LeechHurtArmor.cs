@@ -18,8 +18,8 @@ public class LeechHurtArmor : DefendEffect
         var sameArmors = new List<LeechHurtArmor>(GetComponents<LeechHurtArmor>());
         foreach (var sa in sameArmors)
         {
-            // Merges into an armor for which IsSameWith is false.
-            if (sa != this && !IsSameWith(sa))
+            // Merges into an armor for which IsSameWith is true.
+            if (sa != this && IsSameWith(sa))
             {
                 sa.armor += this.armor;
                 Destroy(this);
