@@ -20,9 +20,9 @@ public class Lock : HitEffect
         Locked locked = target.AddEffect<Locked>();
         locked.fxPos = fxPos;
         locked.fx = fx;
-        // Lock time uses integer maths: baseLifeTime 200, deltaByLv 50, level 3 gives 200 + 150 /
-        // 100 = 201.
-        locked.time = baseLifeTime + deltaByLv * mHeroAction.levelIndex / 100;
+        // Lock time is given in hundredths: baseLifeTime 200, deltaByLv 50, level 3 gives (200 + 150) /
+        // 100 = 3.5.
+        locked.time = (baseLifeTime + deltaByLv * mHeroAction.levelIndex) / 100f;
         locked.actor = mHero;
     }
 
