@@ -233,9 +233,13 @@ public class NewActivityDetails : MonoBehaviour {
 
 	void _InitPosition () {
 		_initActivityDescLocation = goActivityDesc.transform.localPosition;
+		_initActivityDescHeight = activityDesc.height;
 		_initActivityDateLocation = goActivityDate.transform.localPosition;
+		_initActivityDateHeight = activityDate.height;
 		_initActivityContentDescLocation = goActivityContent.transform.localPosition;
+		_initActivityContentDescHeight = activityContentDesc.height;
 		_initActivityProgressDescLocation = goActivityProgress.transform.localPosition;
+		_initActivityProgressDescHeight = activityProgressDesc.height;
 		_initRewardsLocation = goRewards.transform.localPosition;
 	}
 	#endregion
