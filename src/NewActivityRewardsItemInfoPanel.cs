@@ -38,7 +38,7 @@ public class NewActivityRewardsItemInfoPanel : Panel {
 		txtItemDes.text = rewardInfo.desc1;
 		// The part badge is hidden first so a pooled panel doesn't keep the badge from a previous
 		// item.
-		imgPart.gameObject.SetActive (false);
+		if (imgPart != null) imgPart.gameObject.SetActive (false);
 		if (!string.IsNullOrEmpty(rewardInfo.part)) {
 			UIUtil.SetChipSprite(pngItemIcon, pngItemGrade, rewardInfo.icon, rewardInfo.quality);
 			if(imgPart != null) {
