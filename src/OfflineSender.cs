@@ -34,7 +34,7 @@ public class OfflineSender : IOfflineSender
 	}
 	public void ReSend(){
 		// Packages still waiting for a reply are moved back into the send queue to go out again.
-		_pkgOuts = _sendingPkgs;
+		_pkgOuts.AddRange(_sendingPkgs);
 		_sendingPkgs = new List<PackageOut>();
 		_SendPackage();
 	}
