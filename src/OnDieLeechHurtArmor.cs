@@ -7,7 +7,7 @@ public class OnDieLeechHurtArmor : LeechHurtArmor
 {
     public override int Change(int deltaHealth, Hero attacker = null, bool isMagic = false)
     {
-        if (deltaHealth < 0 && -deltaHealth > mHero.health)
+        if (deltaHealth < 0 && -deltaHealth >= mHero.health)
         {
             // Example: health 20, deltaHealth -50 gives adjustDamage -19; -31 is passed to the
             // base.
