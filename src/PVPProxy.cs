@@ -79,6 +79,7 @@ public class PVPProxy : Proxy
         ProtocolManager.AddListener(21008, _OnPVPNotice);
         ProtocolManager.AddListener<PtAction<Rank_pvp_MaxDown>>(21009, _OnPVPRankReword);
         ProtocolManager.AddListener<PtAction<Rank_pvp_winCountDown>>(21011, _OnPVPWinCount);
+        ProtocolManager.AddListener<PtAction<Pvp_reward_tplDown>>(17001, _OnPVPRewardUpdate);
         // Rank info and rewards are requested as soon as the proxy is registered, so the panels
         // can fill without asking first.
         GetPVPRankInfo();
@@ -91,6 +92,7 @@ public class PVPProxy : Proxy
         {
             // isFirstWin ends true only when exactly one entry equals 1; a second entry of 1 sets
             // it back to false and stops the scan.
+            isFirstWin = false;
             for (var i = 0; i < down.winCount.Length; i++)
             {
                 if (!isFirstWin)
@@ -147,6 +149,7 @@ public class PVPProxy : Proxy
         ProtocolManager.RemoveListener(21008, _OnPVPNotice);
         ProtocolManager.RemoveListener<PtAction<Rank_pvp_MaxDown>>(21009, _OnPVPRankReword);
         ProtocolManager.RemoveListener<PtAction<Rank_pvp_winCountDown>>(21011, _OnPVPWinCount);
+        ProtocolManager.RemoveListener<PtAction<Pvp_reward_tplDown>>(17001, _OnPVPRewardUpdate);
 
         pvp_player_down = null;
         player_RankDown = null;
