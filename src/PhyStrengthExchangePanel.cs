@@ -92,8 +92,9 @@ public class PhyStrengthExchangePanel : Panel
         // Same limit rule as for coins: the index of the first row needing a VIP above the
         // player's.
         maxCount = System.Array.FindIndex(TPLManager.instance.phyStrengthExchangeItems, it => it.vip > PlayerManager.me.playerVipLevel);
-        // The current exchange count picks the price row; a count past the table's end throws.
-        item = TPLManager.instance.phyStrengthExchangeItems[curTimes];
+        if (maxCount < 0) maxCount = TPLManager.instance.phyStrengthExchangeItems.Length;
+        // The current exchange count picks the price row; past the table's end the last row is shown.
+        item = TPLManager.instance.phyStrengthExchangeItems[Mathf.Min(curTimes, TPLManager.instance.phyStrengthExchangeItems.Length - 1)];
         txtDiamiond.text = item.diamond.ToString();
         txtpsPs.text = item.phyStrength.ToString();
         txtContent.text = string.Format(OTManager.Get("buy_times", new string[2] { PlayerManager.me.playerexchangePs.ToString(), maxCount.ToString() }));
