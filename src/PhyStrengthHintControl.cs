@@ -85,8 +85,8 @@ public class PhyStrengthHintControl : MonoBehaviour
                 }
                 // The remaining amount is measured against the partially regenerated value, which
                 // already includes the elapsed full intervals. For example, with max 10, server
-                // value 7 and 400s elapsed, the current value is 8, so this gives 2*360-400=320.
-                int AllNeedTime = (maxPhyStrength - nowPhyStrength) * UPDATE_TIME_SPACING - AddTime;
+                // value 7 and 400s elapsed, the current value is 8, so this gives 2*360-40=680.
+                int AllNeedTime = (maxPhyStrength - nowPhyStrength) * UPDATE_TIME_SPACING - AddTime % UPDATE_TIME_SPACING;
                 m_labAllStrengthTime.text = ChangeTimeToString(AllNeedTime);
 
                 // The time left in the current interval. For example, with 400s elapsed,
