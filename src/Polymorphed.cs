@@ -7,8 +7,7 @@ public class Polymorphed:StateEffect
     public GameObject fx;
     public float lifeTime;
     /// <summary>
-    /// Starts false, so Change returns states unchanged and the transform itself never forces
-    /// Disabled; only timeScale 0 and forceQuit stop the hero.
+    /// Set true in Start, so Change forces Disabled while the effect holds; cleared on expiry.
     /// </summary>
     private bool isActive = false;
     public SkeletonDataAsset oldAnimation;
@@ -19,19 +18,26 @@ public class Polymorphed:StateEffect
         base.Start();
 
         var sameEffect = new List<Polymorphed>(GetComponents<Polymorphed>());
+        SkeletonDataAsset inherited = null;
         foreach (var item in sameEffect)
         {
-            if (item != this && item.actor == actor)
+            if (item != this)
             {
-                Destroy(item);
+                // An earlier instance has already put the sheep in, so its saved skeleton is the
+                // hero's own.
+                if (inherited == null)
+                    inherited = item.oldAnimation;
+                if (item.actor == actor)
+                    Destroy(item);
             }
         }
         // The previous skeleton is saved so OnDestroy can swap it back. The Spine renderer must
         // then be reset to rebuild the skeleton from the swapped asset.
-        oldAnimation = mAnimation.skeletonDataAsset;
+        oldAnimation = inherited != null ? inherited : mAnimation.skeletonDataAsset;
         mHero.mAnimation.skeletonDataAsset = PolymorphedAnimation;
         ResetSkeletonRender(mHero.mAnimation);
         StartCoroutine(Wake());
+        isActive = true;
         mHero.state = Change(Hero.State.Disabled);
         mHero.mAnimation.timeScale = 0f;
         if (mHero.mAction != null)
@@ -80,7 +86,8 @@ public class Polymorphed:StateEffect
         {
             mHero.state = Hero.State.Ready;
         }
-        mHero.mAnimation.timeScale = mHero.attackTimeScale;
+        if (!sameEffect.Exists(s => s != this))
+            mHero.mAnimation.timeScale = mHero.attackTimeScale;
         base.OnDestroy();
     }
 }
