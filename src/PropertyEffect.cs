@@ -112,7 +112,7 @@ public class HeroPropertyEffect : HeroEffect
             {
                 // Only a positive lifeTime extends the existing effect; otherwise the new one is
                 // just dropped.
-                if (lifeTime > 0)
+                if (lifeTime > 0 && pe._waiter != null)
                 {
                     pe.lifeTime += lifeTime;
                     // pe._waiter exists only when pe had a positive lifeTime.
