@@ -35,7 +35,7 @@ public class Qigong : HeroAction
     public int hitDelay = 100;
 
     /// <summary>
-    /// Seconds spent charging; compared against maxJuqiTime after scaling by 100, so 0.5 s matches
+    /// Seconds spent charging; compared against maxJuqiTime after scaling by 1000, so 0.5 s matches
     /// the default 500.
     /// </summary>
     private float _passedTime;
@@ -123,16 +123,16 @@ public class Qigong : HeroAction
 
                             Vector3 targetPos = mHero.FXPosition;
                             targetPos.x += dir * _distance;
-                            UnityEngine.Debug.Log(100f * _passedTime * 100 / maxJuqiTime);
+                            UnityEngine.Debug.Log(100f * _passedTime * 1000 / maxJuqiTime);
                             // Charge power is clamped to between 100 and maxJuqiTime, then scaled
                             // to a percentage; with maxJuqiTime 500, 0.3 s of charge gives 300 *
-                            // 100 / 500 = 60, and any charge under 1.0 s still gives 20.
-                            liner.MoveTo(target, targetPos, Vector3.Distance(targetPos, mHero.FXPosition) / _flySpeed, (int)(Mathf.Clamp(_passedTime * 100, 100, maxJuqiTime) * 100 / maxJuqiTime));
+                            // 100 / 500 = 60, and any charge under 0.1 s still gives 20.
+                            liner.MoveTo(target, targetPos, Vector3.Distance(targetPos, mHero.FXPosition) / _flySpeed, (int)(Mathf.Clamp(_passedTime * 1000, 100, maxJuqiTime) * 100 / maxJuqiTime));
                         }
                         else
                         {
-                            UnityEngine.Debug.Log(100f * _passedTime * 100 / maxJuqiTime);
-                            liner.MoveTo(target, _flySpeed, true, (int)(Mathf.Clamp(_passedTime * 100, 100, maxJuqiTime) * 100 / maxJuqiTime));
+                            UnityEngine.Debug.Log(100f * _passedTime * 1000 / maxJuqiTime);
+                            liner.MoveTo(target, _flySpeed, true, (int)(Mathf.Clamp(_passedTime * 1000, 100, maxJuqiTime) * 100 / maxJuqiTime));
                         }
 
                         liner.mHeroAction = this;
@@ -162,7 +162,7 @@ public class Qigong : HeroAction
         {
             yield return StartCoroutine(WaitForSuperAction(0.1f, false));
             _passedTime += 0.1f;
-            if (_passedTime * 100 > maxJuqiTime)
+            if (_passedTime * 1000 > maxJuqiTime)
                 _canExcute = true;
         }
 
