@@ -22,10 +22,10 @@ public class RateArmor : DefendEffect
         {
             // Destroys the other matching armor and keeps this one, the reverse of the point
             // armors.
-            if (sa != this && !IsSameWith(sa))
+            if (sa != this && IsSameWith(sa))
             {
                 Destroy(sa);
-                return;
+                break;
             }
         }
         this.AddPersistentFX(armorFX);
