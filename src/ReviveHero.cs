@@ -13,8 +13,8 @@ public class ReviveHero : HitEffect
         JZLog.Log("---------->复活");
         target.SetHealth(baseHealth < 0 ? target.maxHealth : baseHealth + healthByLv * mHeroAction.levelIndex, true);
         target.SetState(Hero.State.Ready, true);
-        // Re-enables the colliders found under this effect's GameObject.
-        Collider[] colliders = base.GetComponentsInChildren<Collider>();
+        // Re-enables the colliders found under the target hero's GameObject.
+        Collider[] colliders = target.GetComponentsInChildren<Collider>();
         for (int i = 0; i < colliders.Length; i++)
         {
             Collider c = colliders[i];
