@@ -18,8 +18,17 @@ public class Senescence : StateEffect
         base.Start();
 
         var sameEffect = new List<Senescence>(GetComponents<Senescence>());
+        bool inheritedColor = false;
         foreach (var item in sameEffect)
         {
+            // A tinted effect still on the hero already holds the untinted colour; keep that one.
+            if (item != this && item.color != Color.white && color != Color.white)
+            {
+                _color = item._color;
+                inheritedColor = true;
+                if (item.actor == actor)
+                    item.color = Color.white;
+            }
             if (item != this && item.actor == actor)
             {
                 Destroy(item);
@@ -51,7 +60,8 @@ public class Senescence : StateEffect
         // White means no tint; otherwise the skeleton colour is saved and restored in OnDestroy.
         if (color != Color.white)
         {
-            _color = new Color(mAnimation.skeleton.R,mAnimation.skeleton.G,mAnimation.skeleton.B,mAnimation.skeleton.A);
+            if (!inheritedColor)
+                _color = new Color(mAnimation.skeleton.R,mAnimation.skeleton.G,mAnimation.skeleton.B,mAnimation.skeleton.A);
             mAnimation.skeleton.R = color.r;
             mAnimation.skeleton.G = color.g;
             mAnimation.skeleton.B = color.b;
