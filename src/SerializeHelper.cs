@@ -9,7 +9,8 @@ public class SerializeHelper
     public static T[] DeserializeFile<T>(string name, string path)
     {
         FileStream fileStream = null;
-        fileStream = new FileStream(path + name + ".dat", FileMode.Open);
+        if (File.Exists(path + name + ".dat"))
+            fileStream = new FileStream(path + name + ".dat", FileMode.Open);
         if (fileStream != null)
         {
             BinaryFormatter bf = new BinaryFormatter();
@@ -18,7 +19,7 @@ public class SerializeHelper
 
             return var;
         }
-        fileStream.Close();
+        if (fileStream != null) fileStream.Close();
 
         JZLog.Log(name + "读取不到本地资源");
         return null;
