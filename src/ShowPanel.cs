@@ -12,6 +12,9 @@ public class ShowPanel : Panel
     //保持显示的时间
     private float _keepTime;
 
+    //当前的计时协程
+    private Coroutine _closeRoutine;
+
     protected override void _Init()
     {
         // Reset opacity and timer so a pooled panel reused after fading starts fully visible.
@@ -41,7 +44,13 @@ public class ShowPanel : Panel
     public void ShowTime(float time, bool move)
     {
         gameObject.SetActive(true);
-        StartCoroutine(CloseTime(time, move));
+        if (_closeRoutine != null)
+        {
+            StopCoroutine(_closeRoutine);
+        }
+        _keepTime = 0;
+        GetComponent<UIPanel>().alpha = 1.0f;
+        _closeRoutine = StartCoroutine(CloseTime(time, move));
     }
 
     IEnumerator CloseTime(float time, bool move)
