@@ -316,8 +316,9 @@ public class SimpleAI : ActionAI
         for (int i = index; i < _unlockActionOrders.Count; i++)
         {
             Damage damageInfo = _unlockActionOrders[i].GetComponent<Damage>();
-            // The flags carry over between actions, so the returned action may pass only the last
-            // check still needed.
+            hasAnySkillAvaliable = false;
+            hasMagicHealSkillAvaliable = false;
+            // The flags are reset for each action, so the returned action passes both checks.
             if (!isSilenced || !_unlockActionOrders[i].canBeSilended)
             {
                 hasAnySkillAvaliable = true;
@@ -334,6 +335,8 @@ public class SimpleAI : ActionAI
         for (int i = 0; i < index; i++)
         {
             Damage damageInfo = _unlockActionOrders[i].GetComponent<Damage>();
+            hasAnySkillAvaliable = false;
+            hasMagicHealSkillAvaliable = false;
             if (!isSilenced || !_unlockActionOrders[i].canBeSilended)
             {
                 hasAnySkillAvaliable = true;
