@@ -160,6 +160,7 @@ public class SocketWacher : MonoBehaviour {
     }
     void _ContinueConnect()
     {
+        _alertTimeOut = null;
         _Reconnect();        
     }
     #endregion
