@@ -836,10 +836,15 @@ public class TPLManager
     private void _OnNewActivityTplUpdate(int errCode, Activity[] down = null)
     {
         // A failed reply keeps the cached array but still marks the table as finished. Its version
-        // in tplVersionDic has already been raised by then.
+        // in tplVersionDic has already been raised by then, so it goes back to 0 to be fetched
+        // again.
         if (errCode == 0)
         {
             newActivityTplItems = down;
+        }
+        else
+        {
+            _MotifyOneTplConfig("data_activity");
         }
         EasySerializer.SerializeObjectToFile(newActivityTplItems, "data_activity");
         DoAfterTplUpdateAction(newActivityTplItems.ToString());
@@ -853,6 +858,7 @@ public class TPLManager
         {
             activityRewardTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("client_data_activecopy_hint");
         EasySerializer.SerializeObjectToFile(activityRewardTplItems, "client_data_activecopy_hint");
         DoAfterTplUpdateAction(activityRewardTplItems.ToString());
         CheckSomeTplFinishUpdate("client_data_activecopy_hint");
@@ -865,6 +871,7 @@ public class TPLManager
         {
             vipIntroductionTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("client_data_vip_hint");
         EasySerializer.SerializeObjectToFile(vipIntroductionTplItems, "client_data_vip_hint");
         DoAfterTplUpdateAction(vipIntroductionTplItems.ToString());
         CheckSomeTplFinishUpdate("client_data_vip_hint");
@@ -877,6 +884,7 @@ public class TPLManager
         {
             taskTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_achievements");
         EasySerializer.SerializeObjectToFile(taskTplItems, "data_achievements");
         DoAfterTplUpdateAction(taskTplItems.ToString());
         CheckSomeTplFinishUpdate("data_achievements");
@@ -927,6 +935,7 @@ public class TPLManager
             }
         }
 
+        if (errCode != 0) _MotifyOneTplConfig("data_shop");
         EasySerializer.SerializeObjectToFile(shopCommodityTplItems, "data_shop");
         DoAfterTplUpdateAction(shopCommodityTplItems.ToString());
         CheckSomeTplFinishUpdate("data_shop");
@@ -939,6 +948,7 @@ public class TPLManager
         {
             phyStrengthExchangeItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_diamond_exchange_ps");
         EasySerializer.SerializeObjectToFile(phyStrengthExchangeItems, "data_diamond_exchange_ps");
         DoAfterTplUpdateAction(phyStrengthExchangeItems.ToString());
         CheckSomeTplFinishUpdate("data_diamond_exchange_ps");
@@ -951,6 +961,7 @@ public class TPLManager
         {
             coinExchangeItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_diamond_exchange_coin");
         EasySerializer.SerializeObjectToFile(coinExchangeItems, "data_diamond_exchange_coin");
         DoAfterTplUpdateAction(coinExchangeItems.ToString());
         CheckSomeTplFinishUpdate("data_diamond_exchange_coin");
@@ -963,6 +974,7 @@ public class TPLManager
         {
             shopBossSpeakTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("client_data_shop_hint");
         EasySerializer.SerializeObjectToFile(shopBossSpeakTplItems, "client_data_shop_hint");
         DoAfterTplUpdateAction(shopBossSpeakTplItems.ToString());
         CheckSomeTplFinishUpdate("client_data_shop_hint");
@@ -975,6 +987,7 @@ public class TPLManager
         {
             pvpRewardTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_rank_pvp_reward");
         EasySerializer.SerializeObjectToFile(pvpRewardTplItems, "data_rank_pvp_reward");
         DoAfterTplUpdateAction(pvpRewardTplItems.ToString());
         CheckSomeTplFinishUpdate("data_rank_pvp_reward");
@@ -987,6 +1000,7 @@ public class TPLManager
         {
             openLimitTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("client_data_openlimit");
         EasySerializer.SerializeObjectToFile(openLimitTplItems, "client_data_openlimit");
         DoAfterTplUpdateAction(openLimitTplItems.ToString());
         CheckSomeTplFinishUpdate("client_data_openlimit");
@@ -999,6 +1013,7 @@ public class TPLManager
         {
             playerLevelUpTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_player");
         EasySerializer.SerializeObjectToFile(playerLevelUpTplItems, "data_player");
         DoAfterTplUpdateAction(playerLevelUpTplItems.ToString());
         CheckSomeTplFinishUpdate("data_player");
@@ -1011,6 +1026,7 @@ public class TPLManager
         {
             vipTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_vip");
         EasySerializer.SerializeObjectToFile(vipTplItems, "data_vip");
         DoAfterTplUpdateAction(vipTplItems.ToString());
         CheckSomeTplFinishUpdate("data_vip");
@@ -1040,6 +1056,7 @@ public class TPLManager
                 lotteryGoodsTplItems[i].Lottery_Icon = down[i].Lottery_Icon;
             }
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_lottery");
         EasySerializer.SerializeObjectToFile(lotteryGoodsTplItems, "data_lottery");
         DoAfterTplUpdateAction(lotteryGoodsTplItems.ToString());
         CheckSomeTplFinishUpdate("data_lottery");
@@ -1052,6 +1069,7 @@ public class TPLManager
         {
             guideHeroIdTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_player_init");
         EasySerializer.SerializeObjectToFile(guideHeroIdTplItems, "data_player_init");
         DoAfterTplUpdateAction(guideHeroIdTplItems.ToString());
         CheckSomeTplFinishUpdate("data_player_init");
@@ -1072,6 +1090,7 @@ public class TPLManager
                 colorTplItems[i].color = down[i].color;
             }
         }
+        if (errCode != 0) _MotifyOneTplConfig("client_data_color");
         EasySerializer.SerializeObjectToFile(colorTplItems, "client_data_color");
         DoAfterTplUpdateAction(colorTplItems.ToString());
         CheckSomeTplFinishUpdate("client_data_color");
@@ -1084,6 +1103,7 @@ public class TPLManager
         {
             goodstplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_goods");
         EasySerializer.SerializeObjectToFile(goodstplItems, "data_goods");
         DoAfterTplUpdateAction(goodstplItems.ToString());
         CheckSomeTplFinishUpdate("data_goods");
@@ -1096,6 +1116,7 @@ public class TPLManager
         {
             horntplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_notice");
         EasySerializer.SerializeObjectToFile(horntplItems, "data_notice");
         DoAfterTplUpdateAction(horntplItems.ToString());
         CheckSomeTplFinishUpdate("data_notice");
@@ -1108,6 +1129,7 @@ public class TPLManager
         {
             heroToStoneTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_hero_to_stone");
         EasySerializer.SerializeObjectToFile(heroToStoneTplItems, "data_hero_to_stone");
         DoAfterTplUpdateAction(heroToStoneTplItems.ToString());
         CheckSomeTplFinishUpdate("data_hero_to_stone");
@@ -1161,6 +1183,7 @@ public class TPLManager
                 equipTplItems[i].gradeColor = down[i].gradeColor;
             }
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_equips");
         EasySerializer.SerializeObjectToFile(equipTplItems, "data_equips");
         DoAfterTplUpdateAction(equipTplItems.ToString());
         CheckSomeTplFinishUpdate("data_equips");
@@ -1193,6 +1216,7 @@ public class TPLManager
                 skillTplTplItems[i].skill_property_add = down[i].skill_property_add;
             }
         }
+        if (errCode != 0) _MotifyOneTplConfig("client_data_skill");
         EasySerializer.SerializeObjectToFile(skillTplTplItems, "client_data_skill");
         DoAfterTplUpdateAction(skillTplTplItems.ToString());
         CheckSomeTplFinishUpdate("client_data_skill");
@@ -1218,6 +1242,7 @@ public class TPLManager
                 enchantingTplItems[i].ClearEnchantingData();
             }
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_enchanting");
         EasySerializer.SerializeObjectToFile(enchantingTplItems, "data_enchanting");
         DoAfterTplUpdateAction(enchantingTplItems.ToString());
         CheckSomeTplFinishUpdate("data_enchanting");
@@ -1231,6 +1256,7 @@ public class TPLManager
         {
             eliteBreakTplItems = down;
         }
+        if (errCode != 0) _MotifyOneTplConfig("data_elite_break");
         EasySerializer.SerializeObjectToFile(eliteBreakTplItems, "data_elite_break");
         DoAfterTplUpdateAction(eliteBreakTplItems.ToString());
         CheckSomeTplFinishUpdate("data_elite_break");
