@@ -143,7 +143,7 @@ public class Toturial:BaseToturial
             // The local position is treated as the sprite centre. Example: position (100, -50)
             // with size 80x40 gives a rect from x 60 to 140 and y -70 to -30. The rect is in this
             // transform's local space, the same space Update converts the tap into.
-            _accrossToturialBtnHitRect = new Rect(pos.x - imgAcrossToturial.width / 2, pos.y - imgAcrossToturial.height / 2, imgAcrossToturial.width, imgAcrossToturial.height);
+            _accrossToturialBtnHitRect = data.isAccossToturialEnable ? new Rect(pos.x - imgAcrossToturial.width / 2, pos.y - imgAcrossToturial.height / 2, imgAcrossToturial.width, imgAcrossToturial.height) : _disableHitRect;
         }
     }
 
