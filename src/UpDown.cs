@@ -76,9 +76,9 @@ public class UpDown : MoveEffect
         _homePostion = transform.position;
 
         h = _target.y - _homePostion.y;
-        // a = h/(2*up^2). The formulas below use -a*(dt)^2+h, which gives y=h/2 at the start and
-        // end; this is relative to world y 0, not home.
-        a = h / Mathf.Pow(_up, 2f) / 2f;
+        // a = h/up^2. The formulas below use -a*(dt)^2+h, which gives y=0 at the start and
+        // end; this is relative to home.
+        a = h / Mathf.Pow(_up, 2f);
         pos = transform.position;
 
         _unreachable = unreachable;
@@ -114,12 +114,12 @@ public class UpDown : MoveEffect
                     _floating = null;
                 }
 
-                pos.y = -a * Mathf.Pow(_passed - _wait - _up, 2f) + h;
+                pos.y = _homePostion.y - a * Mathf.Pow(_passed - _wait - _up, 2f) + h;
                 transform.position = pos;
             }
             else if (_passed < _up)
             {
-                pos.y = -a * Mathf.Pow(_passed - _up, 2f) + h;
+                pos.y = _homePostion.y - a * Mathf.Pow(_passed - _up, 2f) + h;
                 transform.position = pos;
             }
             else
