@@ -19,6 +19,6 @@ public class VampareDamage : Damage
             FloatText.Show(mHero, FloatTextType.AddHealth, -val);
         }
 
-        return base._ApplyDamage(attacker, target, deltaHealth);
+        return deltaHealth;
     }
 }
