@@ -40,7 +40,10 @@ public class WipeRewardInfo : Panel
 		txtItemDes.text = rewardInfo.desc1;
 		txtItemPrice.text = rewardInfo.sell_price.ToString();
         // Hidden first so a reused popup does not show the part icon of an earlier item.
-        imgPart.gameObject.SetActive(false);
+        if(imgPart != null)
+        {
+            imgPart.gameObject.SetActive(false);
+        }
 		if(!string.IsNullOrEmpty(rewardInfo.part))
 		{
             UIUtil.SetChipSprite(pngItemIcon, pngItemGrade, rewardInfo.icon, rewardInfo.quality);
