@@ -19,8 +19,8 @@ public class NormalArmor : DefendEffect
         var sameArmors = new List<NormalArmor>(GetComponents<NormalArmor>());
         foreach (var sa in sameArmors)
         {
-            // Merges into an armor for which IsSameWith is false; see the OnDieArmor override.
-            if (sa != this && !IsSameWith(sa))
+            // Merges into an armor for which IsSameWith is true; see the OnDieArmor override.
+            if (sa != this && IsSameWith(sa))
             {
                 sa.armor += this.armor;
                 Destroy(this);
