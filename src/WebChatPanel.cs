@@ -120,7 +120,7 @@ public class WebChatPanel : MonoBehaviour {
 			// seconds ago, the remaining wait is 10 - 3 = 7 seconds.
 			int divist = (int)TimeManager.instance.GetTimeInterval(proxy.iLastSpeakTime);
 			if ( divist < SPEAK_SPACING ) {
-				ResetSpeak(SPEAK_SPACING - divist);
+				ResetSpeak(divist);
 			} else {
 				bCanSpeak = true;
 			}
@@ -254,7 +254,7 @@ public class WebChatPanel : MonoBehaviour {
 		bCanSpeak = false;
 		// The send time is stored on the proxy so the cooldown carries over when the panel is
 		// re-enabled.
-		proxy.iLastSpeakTime = (int)TimeManager.instance.GetTimeInterval(0);
+		proxy.iLastSpeakTime = (int)TimeManager.instance.GetTimeInterval(0) - spacingTime;
 		iCooldownTime = spacingTime;
 		StopCoroutine("SpeakSpacing");
 		StartCoroutine("SpeakSpacing");
