@@ -187,8 +187,8 @@ public class BookManager
     }
 
     /// <summary>
-    /// Elite turns are offset by the normal chapter count of all_chapters while the index is taken
-    /// from the flat turn list; at or below the offset the answer is true, under it false.
+    /// Elite turns are offset by the normal turn count, as the index is taken from the flat turn
+    /// list; at or below the offset the answer is true, under it false.
     /// </summary>
     public bool IsPreTurnPassed(BookTurn bt)
     {
@@ -196,11 +196,11 @@ public class BookManager
         
         if (bt.type == DotaType.Elite)
         {           
-            if (index - BookManager.instance.all_chapters.Find(item => item.type == DotaType.Normal).chapters.Count > 0)//如果当前位置的上一个为普通章节最后一个或更后的节，则拿上一节的节判断
+            if (index - BookManager.instance.turns.FindAll(item => item.type == DotaType.Normal).Count > 0)//如果当前位置的上一个为普通章节最后一个或更后的节，则拿上一节的节判断
             {
                 return IsTurnPassed(BookManager.instance.turns[index - 1]);
             }
-            else if (index - BookManager.instance.all_chapters.Find(item => item.type == DotaType.Normal).chapters.Count > -1) //如果当前位置的上一个或更前的节为普通章节最后一个节，则判断普通章节为最后一个节是否通过
+            else if (index - BookManager.instance.turns.FindAll(item => item.type == DotaType.Normal).Count > -1) //如果当前位置的上一个或更前的节为普通章节最后一个节，则判断普通章节为最后一个节是否通过
             {
                 return true;
             }
