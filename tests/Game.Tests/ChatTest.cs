@@ -8,7 +8,8 @@ public class ChatTest
 	/// <summary>
 	/// The town's horn scrolls the server's notice; the chat button opens world chat with its
 	/// messages and free count; an empty message is not sent; a message sent shows first and
-	/// spends a free time; the guild channel shows the guild's messages; closing hides the chat and brings back its button.
+	/// spends a free time; the guild channel shows the guild's messages; closing hides the chat and brings back its button;
+	/// reopened 8 s after a message, the chat waits only the rest of the 10 s before the next.
 	/// </summary>
 	[Fact]
 	public void SendingAWorldMessageShowsIt()
@@ -16,7 +17,8 @@ public class ChatTest
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] { "", "", "screen",
 			"tap GUI_TownUIBar/btnChat", "", "", "", "tap GUI_ChatPanel/send", "", "screen",
 			"type GUI_ChatPanel/move/input hi all", "tap GUI_ChatPanel/send", "", "", "screen",
-			"tap GUI_ChatPanel/guild", "", "screen", "tap GUI_ChatPanel/close", "", "screen" }).ToArray());
+			"tap GUI_ChatPanel/guild", "", "screen", "tap GUI_ChatPanel/close", "", "screen", "", "", "", "", "",
+			"tap GUI_TownUIBar/btnChat", "type GUI_ChatPanel/move/input two" }).Concat(Enumerable.Repeat("", 7)).Concat(new[] { "tap GUI_ChatPanel/send", "", "screen" }).ToArray());
 		string[] screens = output.Split("> screen");
 		Assert.Matches("GUI_TownUIBar/horn/Labtxt label=\"(Borin recruited Lina in the tavern!|Cato reached VIP 3!)\"", screens[1]);
 		Assert.Contains("news/item0/content label=\"Borin fought Cato \"", screens[2]);
@@ -27,8 +29,9 @@ public class ChatTest
 		Assert.Contains("news/item2/content label=\"Hello, world!\"", screens[3]);
 		Assert.Contains("GUI_ChatPanel/Num label=\"Free messages: 2\"", screens[3]);
 		Assert.Contains("news/item0/content label=\"Guild fight tonight.\"", screens[4]);
-		Assert.DoesNotContain("GUI_ChatPanel", screens[5]);
+		Assert.DoesNotContain("GUI_ChatPanel", screens[5].Split("> tap")[0]);
 		Assert.Contains("GUI_TownUIBar/btnChat", screens[5]);
+		Assert.Contains("news/item0/content label=\"two\"", screens[6]);
 	}
 
 	/// <summary>
@@ -69,8 +72,9 @@ public class ChatTest
 	}
 
 	/// <summary>
-	/// A fetched list replaces the channel of its messages, newest first; pushed messages go on top
-	/// and the channel keeps at most MAX_CHAT_COUNT.
+	/// A fetched list replaces the channel of its messages, newest first; pushed messages go on top,
+	/// each in its own channel and the newest of a batch first, and the channel keeps at most
+	/// MAX_CHAT_COUNT.
 	/// </summary>
 	[Fact]
 	public void ChannelsKeepTheNewestMessages()
@@ -85,6 +89,10 @@ public class ChatTest
 		Assert.Equal(100 + ChatManager.MAX_CHAT_COUNT - 1, ChatManager.instance.newsWorld[0].time);
 		Assert.DoesNotContain(ChatManager.instance.newsWorld, m => m.time == 1);
 		Assert.Equal(3, ChatManager.instance.newsGuild.Count);
+
+		_Call("_UpdateNews", 0, new[] { _Msg(1, 40), _Msg(2, 300), _Msg(1, 50) });
+		Assert.Equal(new[] { 50, 40, 30, 20, 10 }, ChatManager.instance.newsGuild.Select(m => m.time));
+		Assert.Equal(300, ChatManager.instance.newsWorld[0].time);
 	}
 
 	/// <summary>
