@@ -30,15 +30,8 @@ public class GUIBookAcitivityTurnB : MonoBehaviour
 
 
 
-    void Start()
-    {
-        Pool.GetComponent<UIEventListener>(btnFight).onClick -= _OnClickFight;
-        Pool.GetComponent<UIEventListener>(btnFight).onClick += _OnClickFight;
-    }
-
     void OnEnable()
     {
-        Pool.GetComponent<UIEventListener>(btnFight).onClick -= _OnClickFight;
         Pool.GetComponent<UIEventListener>(btnFight).onClick += _OnClickFight;
     }
 

@@ -41,13 +41,7 @@ public class ImunityArmor : HeroEffect
 	}
     IEnumerator Wake()
     {
-        float waited = 0;
-        while (waited < _waker.lifeTime)
-        {
-            float step = _waker.lifeTime - waited;
-            yield return StartCoroutine(WaitForSuperAction.Do(step));
-            waited += step;
-        }
+        yield return StartCoroutine(_waker.Do());
         // The armor is kept if the hero is dead when the time runs out.
         if (mHero.state != Hero.State.Dead)
         {
