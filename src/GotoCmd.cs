@@ -95,8 +95,8 @@ public class GotoCmd : SimpleCommand
 
                 if (eliteturn != null)
                 {
-                    // An elite turn must itself be passed as well as its previous turn.
-                    if (BookManager.instance.IsTurnPassed(eliteturn) && BookManager.instance.IsPreTurnPassed(eliteturn))
+                    // An elite turn opens with its normal chapter passed and its previous turn passed.
+                    if (BookManager.instance.IsRelatedNormalChapterPassed(eliteturn.chapter) && BookManager.instance.IsPreTurnPassed(eliteturn))
                     {
                         if (PlayerManager.me.playerLevel < eliteturn.chapter.chapter.levelLimit)
                             Hint.Show(OTManager.Get("open_limit", eliteturn.chapter.chapter.levelLimit.ToString()));

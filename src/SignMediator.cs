@@ -75,9 +75,9 @@ public class SignMediator : Mediator
             case SignInNotes.SHOW_SIGNIN_PANEL:
                 // Other panels are hidden before the sign-in panel opens; HIDE_SIGNIN_PANEL
                 // restores them with _ShowAllPanel, so the two cases must stay paired.
-                _HideAllPanel();
                 if (_signInPanel == null)
                 {
+                    _HideAllPanel();
                     _signInPanel = Pool.Get("GUI_SignInPanel", Scene.Instance.uiLayer2D).GetComponent<SignInPanel>();
                     _signInPanel.UpdateSignInPanel();
                     // Sent only when the panel is first created; a repeated SHOW while it is open

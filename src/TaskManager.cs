@@ -163,9 +163,9 @@ public class TaskManager
             var turn = BookManager.instance.GetBookTurn(int.Parse(param));
             if (turn != null)
             {
-                // ElitePve needs the turn itself and its previous turn passed, plus the level
+                // ElitePve needs its normal chapter and its previous turn passed, plus the level
                 // limit.
-                if (BookManager.instance.IsTurnPassed(turn) && BookManager.instance.IsPreTurnPassed(turn))
+                if (BookManager.instance.IsRelatedNormalChapterPassed(turn.chapter) && BookManager.instance.IsPreTurnPassed(turn))
                 {
                     if (PlayerManager.me.playerLevel < turn.chapter.chapter.levelLimit)
                     {

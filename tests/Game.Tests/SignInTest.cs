@@ -6,14 +6,15 @@ using Xunit;
 public class SignInTest
 {
 	/// <summary>
-	/// From the town's sign-in button: today's day (the third, VIP 1) is claimed twice over for the
-	/// VIP 1 player, and tapping it again shows the already signed day's goods.
+	/// From the town's sign-in button (a second tap keeps the open panel): today's day (the third,
+	/// VIP 1) is claimed twice over for the VIP 1 player, and tapping it again shows the already
+	/// signed day's goods.
 	/// </summary>
 	[Fact]
 	public void SignTodayWithTheVipDouble()
 	{
 		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
-			"tap GUI_TownUIBar/btnSignIn", "", "tap phalanx/day2", "", "", "screen",
+			"tap GUI_TownUIBar/btnSignIn", "", "tap GUI_TownUIBar/btnSignIn", "", "tap phalanx/day2", "", "", "screen",
 			"tap GUI_GetSignInRewardPanel/Mask", "tap phalanx/day2", "", "screen" }).ToArray());
 		Assert.Contains("GUI_SignInPanel/txtSignTimeCount label=\"3\"", output);
 		Assert.Contains("reward1/m_labInfor label=\"Double at VIP 1\"", output);

@@ -21,4 +21,19 @@ public class TaskTest
 		Assert.Contains("GUI_OpenLimitFunctionPanel/txtDes label=\"Friends are open.\"", output);
 		Assert.Contains("GUI_TownUIBar/txtPlayerLevel label=\"11\"", output);
 	}
+
+	/// <summary>
+	/// The elite task's turn (the elite chapter's second) is not cleared yet, but its previous turn
+	/// is: the task is listed and its jump opens the elite chapter.
+	/// </summary>
+	[Fact]
+	public void EliteTaskJumpsToTheNextUnclearedTurn()
+	{
+		string output = Game.Tests.Play.Run(Game.Tests.Play.IntoTown.Concat(new[] {
+			"tap GUI_TownUIBar/btnShowRightTownBar", "", "tap GUI_TopRightBar/btnTask", "", "screen",
+			"tap phalanx/task2/btnRead", "", "", "screen" }).ToArray());
+		string[] screens = output.Split("> screen");
+		Assert.Contains("phalanx/task2/achName label=\"Elite Challenge\"", screens[1]);
+		Assert.Contains("GUI_BattlePanel/chapterParent/GUI_Battle_Elite_0/turn2", screens[2]);
+	}
 }
